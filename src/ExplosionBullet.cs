@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class ExplosionBullet : ThrouableBullet
+{
+    private BaseUnit hitUnit;
+    private Collider2D lastHitCol;
+
+    /// <summary>
+    /// A repeat trigger from the same collider reuses the cached unit without another GetComponent
+    /// call.
+    /// </summary>
+    protected new virtual void OnTriggerEnter2D(Collider2D collision)
+    {
+        // 이미 명중함.
+        if (collision.Equals(lastHitCol))
+        {
+            linkedIngameBullet.ColliderTrigger(hitUnit);
+        }
+        else
+        {
+            hitUnit = collision.GetComponent<BaseUnit>();
+
+
+            if (hitUnit != null)
+            {
+                linkedIngameBullet.ColliderTrigger(hitUnit);
+            }
+        }
+
+        // Remembered even when the collider had no BaseUnit.
+        lastHitCol = collision;
+
+    }
+}

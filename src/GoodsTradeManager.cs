@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component that has no behavior.
+/// </summary>
+public class GoodsTradeManager : MonoBehaviour
+{
+
+}

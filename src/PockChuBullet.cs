@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Bullet that grows on every collision and goes back to its base size when it dies.
+/// </summary>
+public class PockChuBullet : ThrouableBullet
+{
+    [SerializeField]
+    protected float scalePlus = 0.25f;
+    [SerializeField]
+    protected int maxBigScaleCount = 10;
+    protected int currentScaleCount = 0;
+
+    public override void TriggerCol()
+    {
+        currentScaleCount++;
+        // Each hit adds scalePlus, so after 4 hits at 0.25 the scale is 2.0. maxBigScaleCount is
+        // not checked here.
+        SetBulletScale(1f + currentScaleCount * scalePlus);
+        base.TriggerCol();
+    }
+
+    protected override void InitWhenDie()
+    {
+        currentScaleCount = 0;
+        base.InitWhenDie();
+    }
+}
