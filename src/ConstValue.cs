@@ -312,6 +312,21 @@ public class ConstValue {
     public const int EventQuestRewardUpdate = 28; // 퀘스트 리워드 변경시
     public const int EventLotteryRewardPicked = 29;
 
+    public static class EventCode
+    {
+        public const int StartGame = EventInGameStart;
+        public const int ClearGame = EventInGameEnd;
+        public const int FailGame = EventInGameForcedEnd;
+        public const int TankDied = EventTankDestory;
+        public const int EquipItem = EventItemEquip;
+        public const int UnEquipItem = EventItemUnequip;
+        public const int DragOnTankSlot = EventDragableItemOn;
+        public const int DragOffTankSlot = EventDragableItemOff;
+        public const int DragEnd = EventMainDragEnd;
+        public const int GetGold = EventCoinChanged;
+        public const int EquipTank = EventChangedMountingTank;
+    }
+
 
     public const string TriggerTankDamaged = "Damaged";
     public const int FadeFirstCanvasIndex = 0;

@@ -282,7 +282,7 @@ public class GameOverUIManager : MonoBehaviour
 
         OnClickHomeBtn(() =>
         {
-            TankManager.Instance.AddCoin(CoinCalculator.Instance.RewardCoinFromGame);
+            TankManager.Instance.AddCoin(CoinCalculator.Instance.GetCoinFromThisGame());
             isAlreadyTakeReward = true;
         }, 0.5f);
         return;

@@ -121,11 +121,11 @@ public class MonsterSpawnManager : MonoBehaviour
         {
             return current_stage_index;
         }
-        // Clamped to the number of stages. Reaching the best stage so far sets the spawn delay
+        // Clamped to the last stage. Reaching the best stage so far sets the spawn delay
         // back to the default of 0.2 seconds.
         set
         {
-            current_stage_index = Mathf.Clamp(value, 0, MaxStageIndex);
+            current_stage_index = Mathf.Clamp(value, 0, MaxStageIndex - 1);
             if (current_stage_index >= ScoreCalculator.Instance.BestStageIndex)
             {
                 SetEnemyMakeDelay(1);

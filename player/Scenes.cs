@@ -1,0 +1,494 @@
+// The game's scenes as the player builds them: which objects each scene holds, and the table entries
+// (SceneTable) for the references and inspector values the scene file would hold.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AlsaVo;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace GamePlayer
+{
+    public static class Scenes
+    {
+        public const string Title = "Title";
+        public const string Main = "Main";
+        public const string Loading = "Loading";
+        public const string Demo = "AlsaVoDemo";
+
+        /// <summary>The scene the title's play button loads (LoadScene.LoadSceneByName's argument in the inspector).</summary>
+        public static string TitlePlayTarget = Main;
+
+        /// <summary>The main scene's objects that are not UI: one root GameObject each, named after the class.</summary>
+        public static readonly Type[] MainRoots =
+        {
+            typeof(PlayerDataSaveManager), typeof(TankManager), typeof(DataManager), typeof(DataEditor), typeof(DataItemManager),
+            typeof(EquipableItemManager), typeof(ObjectPoolManager), typeof(ResourceManager), typeof(FadeInOutManager),
+            typeof(AlertManager), typeof(AudioManager), typeof(BackBtnManager), typeof(MonsterSpawnManager), typeof(ScoreCalculator),
+            typeof(CoinCalculator), typeof(CameraController), typeof(AchievementManager), typeof(ObserverManager),
+            typeof(UrgentNotice), typeof(AssetBundleManager), typeof(GoodsTradeManager), typeof(IngameTank),
+            typeof(EnemyPatternSpawner), typeof(SimultaionTank), typeof(DeviceManager), typeof(TutorialManager), typeof(Mail),
+        };
+
+        /// <summary>The UI managers, each inside the canvas FadeInOutManager fades for its screen (index into FadeCanvases).</summary>
+        public static readonly (Type type, int canvas)[] MainUI =
+        {
+            (typeof(OtherButtonManager), 2), (typeof(CoinViewManager), 2), (typeof(ShopManager), 2), (typeof(PopUpManager), 2),
+            (typeof(WeaponBtnManager), 2), (typeof(LotteryManager), 2), (typeof(SlotMachineManager), 2), (typeof(RankGroupManager), 2),
+            (typeof(PlanetManager), 2), (typeof(SettingManager), 2), (typeof(TabManager), 2), (typeof(MuteControl), 2),
+            (typeof(SoundControl), 2), (typeof(InfoListGroup), 2), (typeof(CashList), 2), (typeof(NoAdsBtn), 2), (typeof(FingerGuide), 2),
+            (typeof(NewInGameUIManager), 3), (typeof(JoystickController), 3), (typeof(DamageUiManager), 3),
+            (typeof(GameOverUIManager), 4), (typeof(GunDamageCalculator), 4), (typeof(CoinDoubleBtn), 4), (typeof(PlayerNeedToWatchAds), 4),
+        };
+
+        /// <summary>Canvas fields of panels that are closed when the scene starts ("Type.field").</summary>
+        public static readonly string[] ClosedCanvases =
+        {
+            "ShopManager.cs", "LotteryManager.canvas", "SlotMachineManager.rouletteCanvas", "RankGroupManager.rootCanvas",
+            "SettingManager.rootCanvas", "PlanetManager.rootCanvas", "PopUpManager.popupCs", "FingerGuide.fingerCanvas",
+        };
+
+        /// <summary>The five canvases FadeInOutManager fades, by canvasIndex (ConstValue.Fade*CanvasIndex).</summary>
+        public static readonly string[] FadeCanvases = { "FirstCanvas", "SelectGameMenuCanvas", "MainCanvas", "InGameCanvas", "GameOverCanvas" };
+
+        /// <summary>Buttons the scene wires to a handler (a persistent onClick listener): field path from a scene component → "Type.Method" [argument].</summary>
+        public static readonly List<(string button, string handler, string arg)> Wiring = new List<(string, string, string)>
+        {
+            ("MenuManager.playButton", "LoadScene.LoadSceneByName", null), // argument: TitlePlayTarget
+            ("MenuManager.moreButton", "LoadScene.LoadSceneByName", Demo), // the SDK's account screen
+            ("OtherButtonManager.shopBtn.btn", "OtherButtonManager.OnClickShopBtn", null),
+            ("OtherButtonManager.battleBtn.btn", "OtherButtonManager.OnClickBattleBtn", null),
+            ("OtherButtonManager.rulletBtn.btn", "OtherButtonManager.OnClickRulletBtn", null),
+            ("OtherButtonManager.lotteryBtn.btn", "OtherButtonManager.OnClickLotteryBtn", null),
+            ("OtherButtonManager.trashBtn.btn", "OtherButtonManager.OnClickTrashBtn", null),
+            ("OtherButtonManager.settingBtn.btn", "OtherButtonManager.OnClickSetting", null),
+            ("OtherButtonManager.leaderBoardBtn.btn", "OtherButtonManager.OnClickLeaderBoardBtn", null),
+            ("OtherButtonManager.achievementsBtn.btn", "OtherButtonManager.OnClickAchievementBtn", null),
+            ("OtherButtonManager.helpBtn.btn", "OtherButtonManager.OnClickHelpBtn", null),
+            ("OtherButtonManager.planetBtn.btn", "OtherButtonManager.OnClickPlanetBtn", null),
+        };
+
+        static Scenes()
+        {
+            Table();
+        }
+
+        /// <summary>Registers the scenes and the prefab maker with the engine stand-in.</summary>
+        public static void Register()
+        {
+            Engine.Scenes[Title] = BuildTitle;
+            Engine.Scenes[Main] = BuildMain;
+            Engine.Scenes[Loading] = BuildLoading;
+            Engine.Scenes[Demo] = BuildDemo;
+            Engine.MakeAsset = MakeAsset;
+        }
+
+        // ---- scenes ----
+
+        static SceneBuilder Begin(string name)
+        {
+            Engine.DeferAwake = true;
+            var b = new SceneBuilder(name);
+            b.MainCamera();
+            return b;
+        }
+
+        static void End(SceneBuilder b, Action afterFill = null)
+        {
+            try
+            {
+                b.Fill();
+                afterFill?.Invoke();
+                Wire(b);
+                b.Finish();
+            }
+            finally
+            {
+                Engine.DeferAwake = false;
+            }
+        }
+
+        public static void BuildTitle()
+        {
+            SceneBuilder b = Begin(Title);
+            b.Root<Init>("Init");
+            b.Root<LoadScene>("LoadScene");
+            var menu = b.Root<MenuManager>("MenuManager");
+            // The update notes the title lists (data.md: UpdateNotes/updateDatas).
+            var notes = Resources.Load<TextAsset>("UpdateNotes/updateDatas");
+            if (notes != null) JsonUtility.FromJsonOverwrite(notes.text, menu);
+            // The planet swiper behind the title, with its three pages (TitlePlanet.names).
+            var swiper = b.Root<SwiperWrapper>("PlanetSwiper");
+            for (int i = 0; i < 3; i++) b.Child<SwiperList>(swiper, "Page" + i);
+            b.Root<TitlePlanet>("TitlePlanet");
+            b.Root<WaveInfoPlanet>("WaveInfoPlanet");
+            End(b);
+        }
+
+        public static void BuildMain()
+        {
+            SceneBuilder b = Begin(Main);
+            b.Root<EventManager>("EventManager");
+            var canvases = new List<CanvasFadeInOut>();
+            for (int i = 0; i < FadeCanvases.Length; i++)
+            {
+                var canvas = (CanvasFadeInOut)b.Root(FadeCanvases[i], typeof(CanvasFadeInOut), typeof(AllCanvasManager));
+                canvas.canvasIndex = i;
+                canvases.Add(canvas);
+            }
+            b.Fill();
+            foreach (Type t in MainRoots) b.Root(t.Name, t);
+            foreach (var (type, index) in MainUI)
+            {
+                var all = canvases[index].GetComponent<AllCanvasManager>();
+                var canvas = ((Canvas[])SceneTable.Get(all, "controllingCanvas"))[0];
+                b.Add(type.Name, canvas.transform, type);
+            }
+            End(b, () =>
+            {
+                // Only the main canvas shows at the start; the others are faded out.
+                foreach (CanvasFadeInOut canvas in canvases)
+                {
+                    if (canvas.canvasIndex == ConstValue.FadeMainCanvasIndex) continue;
+                    var all = canvas.GetComponent<AllCanvasManager>();
+                    all.SetEnableCanvasGroup(false);
+                    all.SetCanvasGroupsAlpa(0f);
+                    all.SetBlockRayCast(false);
+                }
+                // Alert panels and the lobby's panels start closed.
+                foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
+                foreach (string key in ClosedCanvases)
+                {
+                    string[] k = key.Split('.');
+                    foreach (Component c in b.FindAll<Component>().Where(x => x.GetType().Name == k[0]).ToList())
+                        if (SceneTable.Get(c, k[1]) is Canvas cs && cs) cs.enabled = false;
+                }
+            });
+        }
+
+        public static void BuildLoading()
+        {
+            SceneBuilder b = Begin(Loading);
+            if (LoadingSceneManager.nextScene == null) LoadingSceneManager.nextScene = Main;
+            b.Root<LoadingSceneManager>("LoadingSceneManager");
+            End(b);
+        }
+
+        public static void BuildDemo()
+        {
+            SceneBuilder b = Begin(Demo);
+            // The SDK's Init comes from the title (kept across loads): the account screen needs a signed-in user.
+            b.Root<AlsaVoDemo>("AlsaVoDemo");
+            Type appLinks = typeof(AlsaVoDemo).Assembly.GetType("Facebook.Unity.Example.AppLinks");
+            if (appLinks != null) b.Root("AppLinks", appLinks);
+            End(b);
+        }
+
+        // ---- prefabs asked for by Resources.Load ----
+
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        /// <summary>Engine.MakeAsset: a prefab template for a Resources path that no file gives (enemies, bosses, bullets).</summary>
+        public static Object MakeAsset(string path, Type type)
+        {
+            string key = path + "|" + type.FullName;
+            if (assets.TryGetValue(key, out Object found) && found) return found;
+            bool defer = Engine.DeferAwake;
+            Engine.DeferAwake = true;
+            try
+            {
+                var b = new SceneBuilder("asset:" + path);
+                Type made = AssetType(path, type);
+                Component c = b.Prefab(made, path.Split('/', '\\').Last());
+                AssetSetup(path, c);
+                b.Fill();
+                Object result = type == typeof(GameObject) ? (Object)c.gameObject : c.GetComponent(type);
+                assets[key] = result;
+                return result;
+            }
+            finally
+            {
+                Engine.DeferAwake = defer;
+            }
+        }
+
+        static Type AssetType(string path, Type asked)
+        {
+            if (asked == typeof(GameObject)) return typeof(Transform);
+            if (path.StartsWith("prefabs/bullet/") && asked.IsAssignableFrom(typeof(IngameBullet))) return BulletTypes[BulletIndex(path)];
+            if (path.StartsWith("prefabs/boss/") && asked.IsAssignableFrom(typeof(LastBoss)) && path.EndsWith("/3")) return typeof(LastBoss);
+            if (path.StartsWith("prefabs/boss/") && asked.IsAssignableFrom(typeof(IngameBoss))) return typeof(IngameBoss);
+            if (path.StartsWith("prefabs/enemy/") && asked.IsAssignableFrom(typeof(IngameWalkEnemy))) return typeof(IngameWalkEnemy);
+            return SceneTable.ConcreteOf(asked);
+        }
+
+        static int BulletIndex(string path)
+        {
+            int.TryParse(path.Split('/').Last(), out int n);
+            return Math.Max(0, Math.Min(BulletTypes.Length - 1, n));
+        }
+
+        static void AssetSetup(string path, Component c)
+        {
+            if (c is BaseBullet bullet && path.StartsWith("prefabs/bullet/"))
+                SetBulletIndex(bullet, BulletIndex(path));
+        }
+
+        /// <summary>Bullet prefab classes by bullet index (data.md: 0 main gun, 1 big main gun, 2 sub gun, 3 drone).</summary>
+        public static readonly Type[] BulletTypes = { typeof(GuidedBullet), typeof(BigBullet), typeof(SpreadBullet), typeof(GuidedBullet) };
+
+        // ---- button wiring ----
+
+        static void Wire(SceneBuilder b)
+        {
+            foreach (var (button, handler, arg) in Wiring)
+            {
+                string[] bp = button.Split(new[] { '.' }, 2);
+                Component owner = FindComponent(b, bp[0]);
+                if (owner == null) continue;
+                var btn = SceneTable.Path(owner, bp[1]) as Button;
+                string[] hp = handler.Split('.');
+                Component target = FindComponent(b, hp[0]);
+                if (btn == null || target == null) continue;
+                string a = arg ?? (handler == "LoadScene.LoadSceneByName" ? TitlePlayTarget : null);
+                btn.onClick.AddListener(() => Commands.Invoke(target, hp[1], a == null ? new string[0] : new[] { a }));
+            }
+        }
+
+        static Component FindComponent(SceneBuilder b, string typeName)
+        {
+            return b.FindAll<Component>().FirstOrDefault(c => c && c.GetType().Name == typeName);
+        }
+
+        // ---- the table ----
+
+        static void Table()
+        {
+            var T = SceneTable.Refs;
+
+            // Classes a new object of an abstract or base type gets.
+            SceneTable.Concrete[typeof(Graphic)] = typeof(Image);
+            SceneTable.Concrete[typeof(MaskableGraphic)] = typeof(Image);
+            SceneTable.Concrete[typeof(Selectable)] = typeof(Button);
+            SceneTable.Concrete[typeof(Collider2D)] = typeof(BoxCollider2D);
+            SceneTable.Concrete[typeof(Renderer)] = typeof(SpriteRenderer);
+            SceneTable.Concrete[typeof(Item)] = typeof(EquipableItem);
+
+            // Components read with GetComponent on their own object.
+            SceneTable.Companions[typeof(TitlePlanet)] = new[] { typeof(Text) };
+            SceneTable.Companions[typeof(WaveInfoPlanet)] = new[] { typeof(Text) };
+            SceneTable.Companions[typeof(Mail)] = new[] { typeof(Canvas) };
+            SceneTable.Companions[typeof(UrgentNotice)] = new[] { typeof(Canvas) };
+            SceneTable.Companions[typeof(JoystickController)] = new[] { typeof(RectTransform), typeof(CanvasGroup) };
+            SceneTable.Companions[typeof(ScrollHasDragItem)] = new[] { typeof(ScrollRect) };
+            SceneTable.Companions[typeof(SimultaionTank)] = new[] { typeof(SpriteRenderer) };
+            SceneTable.Companions[typeof(AnimationHelper)] = new[] { typeof(SpriteRenderer) };
+            SceneTable.Companions[typeof(CameraController)] = new[] { typeof(Animator) };
+            SceneTable.Companions[typeof(DevilBullet)] = new[] { typeof(Animator) };
+            SceneTable.Companions[typeof(TireAnimationController)] = new[] { typeof(SpriteMask), typeof(Animator) };
+            SceneTable.Companions[typeof(BaseUnit)] = new[] { typeof(BoxCollider2D) };
+            SceneTable.Companions[typeof(BaseBullet)] = new[] { typeof(IngameBullet) };
+            SceneTable.Companions[typeof(TankSlot)] = new[] { typeof(SpriteRenderer) };
+            SceneTable.Companions[typeof(DronSlot)] = new[] { typeof(BaseDron) };
+            SceneTable.Companions[typeof(DeviceCheckForImage)] = new[] { typeof(Image) };
+            SceneTable.Companions[typeof(WeaponBtn)] = new[] { typeof(RectTransform) };
+            SceneTable.Companions[typeof(RectPos2WorldPos)] = new[] { typeof(RectTransform) };
+            SceneTable.Companions[typeof(Target_IphoneX)] = new[] { typeof(RectTransform) };
+            SceneTable.Companions[typeof(DraggingItem)] = new[] { typeof(BoxCollider2D) };
+            SceneTable.Companions[typeof(DraggableItemBtn)] = new[] { typeof(DraggableRectBtn) };
+            SceneTable.Companions[typeof(SkidMark)] = new[] { typeof(SpriteRenderer) };
+            SceneTable.Companions[typeof(IngameTank)] = new[] { typeof(Rigidbody2D) };
+
+            // Children some classes find by position.
+            SceneTable.Setups[typeof(TankSlot)] = (b, c) =>
+            {
+                var guide = b.Add("guide", c.transform, typeof(SpriteRenderer), typeof(BoxCollider2D));
+                ((Collider2D)guide.GetComponent<Collider2D>()).isTrigger = true;
+            };
+            SceneTable.Setups[typeof(InfoList)] = (b, c) =>
+            {
+                GameObject row = b.Object("row", c.transform, true);
+                b.Add("title", row.transform, typeof(Text));
+                b.Add("value", row.transform, typeof(Text));
+                b.Add("icon", c.transform, typeof(Image));
+            };
+
+            // The alert panels: one per AlertManager.EAlertType, in enum order.
+            T["AlertManager.alertPanels"] = (b, owner) =>
+            {
+                var panels = new List<BaseAlert>();
+                foreach (AlertManager.EAlertType type in Enum.GetValues(typeof(AlertManager.EAlertType)))
+                {
+                    Type cls = AlertClasses.TryGetValue(type, out Type t) ? t : typeof(BaseAlert);
+                    var alert = (BaseAlert)b.Add(type + "Alert", owner.transform, cls);
+                    alert.alertType = type;
+                    panels.Add(alert);
+                }
+                return panels;
+            };
+
+            // Tank slot groups: index = tank index (data.md "Scene shape").
+            T["TankManager.slotGroups"] = (b, owner) =>
+            {
+                var groups = new List<TankSlotGroup>();
+                for (int g = 0; g < SlotLayouts.Length; g++)
+                {
+                    var group = b.Child<TankSlotGroup>(owner, "SlotGroup" + g);
+                    for (int i = 0; i < SlotLayouts[g].Length; i++)
+                    {
+                        ItemType type = SlotLayouts[g][i];
+                        Type cls = type == ItemType.Drone ? typeof(DronSlot) : typeof(TankSlot);
+                        var slot = (TankSlot)b.Add("Slot" + g + "_" + i + "_" + type, group.transform, cls);
+                        slot.index = i;
+                        slot.transform.localPosition = new Vector3(-2f + 1.5f * i, 2f, 0f); // apart, so a drag meets one slot
+                        SceneTable.Set(slot, "slotType", type);
+                    }
+                    if (g > 0) group.gameObject.SetActive(false);
+                    groups.Add(group);
+                }
+                return groups;
+            };
+            T["TankSlotGroup.hiddenSlots"] = (b, owner) => new List<HiddenSlot>();
+
+            // Data assets (data.md).
+            T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
+            T["PlayerDataSaveManager.mainGunItems"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/MainGun").ToList();
+            T["PlayerDataSaveManager.subGunItems"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Sub1").ToList();
+            T["PlayerDataSaveManager.droneItems"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Dron").ToList();
+            T["PlayerDataSaveManager.rankDatas"] = (b, o) => Resources.LoadAll<RankData>("Rank").ToList();
+            T["EquipableItemManager.tankDatas"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
+            T["RankGroupManager.rankDataGroup"] = (b, o) => Resources.Load<RankDataGroup>("RankGroup/RankDataGroup");
+            T["PlanetManager.planetDatas"] = (b, o) => Resources.LoadAll<PlanetData>("Planet").ToList();
+            T["LotteryManager.uniqItemDatas"] = (b, o) => new List<DataWeaponItem>
+            {
+                Resources.Load<DataWeaponItem>("DataItem/MainGun/mainGun3"),
+                Resources.Load<DataWeaponItem>("DataItem/Sub1/subGun2"),
+                Resources.Load<DataWeaponItem>("DataItem/Dron/drone2"),
+            };
+            T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
+            T["LotteryManager.coinReward"] = (b, o) => Resources.Load<DataItem>("LotteryReward/coin_lottery");
+            T["DataEditor.dataTankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
+            T["DataEditor.dataDrones"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Dron").ToList();
+            T["DataEditor.dataMainWeapons"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/MainGun").ToList();
+            T["DataEditor.dataSubWeapons"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Sub1").ToList();
+            T["DataEditor.dataHiddenSlot"] = (b, o) => Resources.LoadAll<DataWeaponItem>("HiddenItem").ToList();
+            T["DataEditor.dataAds"] = (b, o) => Resources.LoadAll<DataItem>("DataItem/Coin").Where(d => d.buyType == BuyType.Ads).ToList();
+            T["DataEditor.dataCash"] = (b, o) => Resources.LoadAll<DataItem>("DataItem/Cash").ToList();
+            T["DataEditor.dataCoinInLottery"] = (b, o) => Resources.LoadAll<DataItem>("LotteryReward").ToList();
+            T["DataEditor.dataCoinForRank"] = (b, o) => Resources.LoadAll<DataItem>("RankReward").ToList();
+            T["DataEditor.dataCoinInShop"] = (b, o) => Resources.LoadAll<DataItem>("DataItem/Coin").Where(d => d.buyType != BuyType.Ads).ToList();
+            T["DataEditor.dataCoinInRoulette"] = (b, o) => Resources.LoadAll<DataItem>("DataItem/Roulette").ToList();
+
+            // Pools of the ObjectPoolManager: the pooled class of each.
+            T["ObjectPoolManager.draggingItemPool"] = (b, o) => Pool(b, o, "draggingItemPool", typeof(DraggingItem));
+            T["ObjectPoolManager.mainGunPool"] = (b, o) => Pool(b, o, "mainGunPool", typeof(EquipableItem));
+            T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
+            T["ObjectPoolManager.gunGroup"] = (b, o) => Group(b, o, "gunGroup", typeof(EquipableItem));
+            T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
+            T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameWalkEnemy), typeof(IngameMadEnemy));
+            T["ObjectPoolManager.bossGroup"] = (b, o) => Group(b, o, "bossGroup", typeof(IngameBoss), typeof(IngameBoss), typeof(IngameBoss), typeof(LastBoss));
+            T["ObjectPoolManager.enemyAttackGroup"] = (b, o) => Group(b, o, "enemyAttackGroup", typeof(IngameEnemyAttack));
+            T["ObjectPoolManager.effectGroup"] = (b, o) => Group(b, o, "effectGroup", typeof(EffectController), typeof(EffectController));
+            T["DamageUiManager.damagePool"] = (b, o) => Pool(b, o, "damagePool", typeof(DamageUI), typeof(DamageUIPool));
+            T["EnemyPatternSpawner.warningMarkPool"] = (b, o) => Pool(b, o, "warningMarkPool", typeof(WarningMark));
+            T["SkidMarkMaker.skidMarkPool"] = (b, o) => Pool(b, o, "skidMarkPool", typeof(SkidMark));
+
+            // Own transform fields.
+            foreach (string key in new[] { "TankManager.transform", "BaseDron.transform", "EffectController.transform" })
+                T[key] = (b, o) => o.transform;
+
+            // Set at run time: the owning pool (PoolableObject.Create), what a slot holds, what a dragged item came from.
+            foreach (string key in new[] { "PoolableObject.Pool", "TankSlot.item", "TankSlot.currentItem", "EquipableItem.linkedSlot", "DraggingItem.draggedFrom", "TankSlot.equipedItemData" })
+                SceneTable.Skip.Add(key);
+
+            // Objects inside other objects.
+            SceneTable.Parents["PlayerDataSaveManager.loadingText"] = "dataLoadingYetPanelObj";
+
+            // SimultaionTank: child 0 the weapon slot, child 1 the enemy marker.
+            SceneTable.Setups[typeof(SimultaionTank)] = (b, c) =>
+            {
+                b.Object("simulationSlot", c.transform);
+                b.Object("simulationEnemy", c.transform);
+            };
+            // Frame animations: three sets of four blank frames.
+            SceneTable.Setups[typeof(AnimationHelper)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
+            SceneTable.Setups[typeof(SpriteImporter)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
+
+            // The tutorial's steps 0..11 (TutorialManager starts the step the save holds; TutoInfoBtn registers itself).
+            SceneTable.Setups[typeof(TutorialManager)] = (b, c) =>
+            {
+                for (int i = 0; i < TutorialSteps; i++)
+                {
+                    var step = (TutoInfoBtn)b.Add("TutoStep" + i, c.transform, typeof(TutoInfoBtn));
+                    step.SetIndex(i, i + 1);
+                    SceneTable.Set(step, "localKey", "tuto" + i);
+                }
+            };
+
+            SceneTable.Counts["AudioManager.sfxClips"] = 26;
+            SceneTable.Counts["AudioManager.bgmClips"] = 2;
+            SceneTable.Counts["TireAnimationController.skidMarkMakers"] = 2;
+            SceneTable.Counts["InfoListGroup.infoLists"] = 3;
+            SceneTable.Counts["RankGroupManager.rankLists"] = 6; // one row per rank tier (Resources/Rank)
+        }
+
+        /// <summary>Number of tutorial steps placed in the main scene (TutorialManager turns the finger guide on at 11).</summary>
+        public static int TutorialSteps = 12;
+
+        static SpritesData[] BlankFrames(string name)
+        {
+            return Enumerable.Range(0, 3).Select(i => new SpritesData
+            {
+                index = i,
+                sprites = Enumerable.Range(0, 4).Select(f => new Sprite { name = name + i + "_" + f }).ToArray(),
+            }).ToArray();
+        }
+
+        static readonly Dictionary<AlertManager.EAlertType, Type> AlertClasses = new Dictionary<AlertManager.EAlertType, Type>
+        {
+            { AlertManager.EAlertType.Goods, typeof(GoodsAlert) },
+            { AlertManager.EAlertType.Reward, typeof(RewardAlert) },
+            { AlertManager.EAlertType.Ads, typeof(AdsAlrt) },
+            { AlertManager.EAlertType.Callback, typeof(CallbackAlert) },
+            { AlertManager.EAlertType.Info, typeof(InfoAlert) },
+        };
+
+        /// <summary>Slot types of each tank's slot group, by slot index (data.md).</summary>
+        public static readonly ItemType[][] SlotLayouts =
+        {
+            new[] { ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
+            new[] { ItemType.MainGun, ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
+        };
+
+        /// <summary>A pool object under owner whose poolObj is a prefab of itemType.</summary>
+        public static ObjectPool Pool(SceneBuilder b, Component owner, string name, Type itemType, Type poolType = null)
+        {
+            var pool = (ObjectPool)b.Add(name, owner.transform, poolType ?? typeof(ObjectPool));
+            pool.poolObj = (PoolableObject)b.Prefab(itemType, name + "Obj");
+            return pool;
+        }
+
+        /// <summary>DataBullet.bulletIndex of a bullet prefab: its pool's position in ObjectPoolManager.bulletGroup.</summary>
+        static void SetBulletIndex(BaseBullet bullet, int index)
+        {
+            if (bullet.BulletData == null) SceneTable.Set(bullet, "data", new DataBullet());
+            bullet.BulletData.bulletIndex = index;
+        }
+
+        /// <summary>A PoolGroup under owner with one pool per item class, in order.</summary>
+        public static PoolGroup Group(SceneBuilder b, Component owner, string name, params Type[] itemTypes)
+        {
+            var group = (PoolGroup)b.Add(name, owner.transform, typeof(PoolGroup));
+            var pools = new List<ObjectPool>();
+            for (int i = 0; i < itemTypes.Length; i++)
+            {
+                ObjectPool pool = Pool(b, group, name + i, itemTypes[i]);
+                if (pool.poolObj is BaseBullet bullet) SetBulletIndex(bullet, i);
+                pools.Add(pool);
+            }
+            group.pools = pools.ToArray();
+            return group;
+        }
+    }
+}

@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine (UnityEngine): renderers, Animator, AudioSource, Canvas and CanvasGroup as plain holders (nothing is drawn or heard).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        [field: SerializeField] public bool enabled { get; set; } = true;
+        [field: SerializeField] public int sortingLayerID { get; set; }
+        [field: SerializeField] public int sortingOrder { get; set; }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        [field: SerializeField] public Sprite sprite { get; set; }
+        [field: SerializeField] public Color color { get; set; } = Color.white;
+    }
+
+    public class SpriteMask : Renderer
+    {
+        [field: SerializeField] public Sprite sprite { get; set; }
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        [field: SerializeField] public Color startColor { get; set; } = Color.white;
+        [field: SerializeField] public Color endColor { get; set; } = Color.white;
+        public void Clear() { }
+    }
+
+    // Keeps what was asked of it: the states played and the triggers set, in order.
+    public class Animator : Behaviour
+    {
+        [field: SerializeField] public float speed { get; set; } = 1f;
+        public string LastPlayed { get; private set; }
+        public List<string> Played { get; } = new List<string>();
+        public List<string> Triggers { get; } = new List<string>();
+
+        public void Play(string stateName) => Record(stateName);
+        public void Play(int stateNameHash) => Record("#" + stateNameHash);
+
+        private void Record(string state)
+        {
+            LastPlayed = state;
+            Played.Add(state);
+        }
+
+        public void SetTrigger(string name) => Triggers.Add(name);
+    }
+
+    // Remembers its settings and whether it is playing; Play calls are counted.
+    public class AudioSource : Behaviour
+    {
+        [field: SerializeField] public AudioClip clip { get; set; }
+        [field: SerializeField] public bool loop { get; set; }
+        [field: SerializeField] public bool mute { get; set; }
+        [field: SerializeField] public float volume { get; set; } = 1f;
+        [field: SerializeField] public int priority { get; set; } = 128;
+        [field: SerializeField] public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        public int PlayCount { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = clip != null;
+            PlayCount++;
+        }
+
+        public void Stop() => isPlaying = false;
+    }
+
+    public class Canvas : Behaviour
+    {
+        [field: SerializeField] public Camera worldCamera { get; set; }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        [field: SerializeField] public float alpha { get; set; } = 1f;
+        [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using AlsaVo;
+using AlsaVo.Server;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class SdkTests : IDisposable
+{
+    readonly GameServer server = new GameServer();
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "sdk-tests-" + Guid.NewGuid().ToString("N"));
+
+    public SdkTests()
+    {
+        Environment.SetEnvironmentVariable(Request.ServerSetting, server.Start(0));
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Environment.SetEnvironmentVariable(Request.ServerSetting, null);
+        server.Stop();
+        Directory.Delete(dataPath, true);
+    }
+
+    static void FrameUntil(Func<bool> done)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "no answer from the server");
+            Engine.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    // A start of the game on this device: a fresh engine over the same data folder, and Init signing in.
+    void StartGame()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = dataPath;
+        User.data = new User.JsonAuth();
+        Init init = new GameObject("Init").AddComponent<Init>();
+        FrameUntil(() => init.IsSignedIn);
+    }
+
+    [Fact]
+    public void SignInJoinsFirstThenLogsInWithTheKeptIdAndToken()
+    {
+        StartGame();
+        int id = User.duoUserId;
+        string token = User.duoToken;
+        Assert.NotEqual(-1, id);
+        Assert.False(string.IsNullOrEmpty(token));
+
+        StartGame();
+        Assert.Equal(id, User.duoUserId);
+        Assert.Equal(token, User.duoToken);
+        Assert.Equal(id, User.data.duo_user_id);
+        Assert.Equal(new[] { "/game/user/join", "/game/user/login" }, server.Requests.Where(path => path != "/game/user/check"));
+    }
+
+    [Fact]
+    public void MailGivenToTheServerIsListedAndReceived()
+    {
+        server.AddMail("Welcome", "A gift for you", 100);
+        StartGame();
+
+        Mail.JsonMails mails = ListMail();
+        Assert.Single(mails.list);
+        Assert.Equal("Welcome", mails.list[0].json.title);
+        Assert.Equal(100, mails.list[0].json.count);
+
+        Response received = null;
+        User.ReceiveMail(mails.list[0].mail_id, res => received = res);
+        FrameUntil(() => received != null);
+        Assert.True(string.IsNullOrEmpty(received.json.languageTag));
+        Assert.Empty(ListMail().list);
+    }
+
+    static Mail.JsonMails ListMail()
+    {
+        Response answer = null;
+        User.GetNewMailList(res => answer = res);
+        FrameUntil(() => answer != null);
+        return JsonUtility.FromJson<Mail.JsonMails>(answer.resultText);
+    }
+}
