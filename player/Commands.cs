@@ -108,6 +108,8 @@ namespace GamePlayer
             if (t == typeof(float)) return float.Parse(s, CultureInfo.InvariantCulture);
             if (t == typeof(int)) return int.Parse(s, CultureInfo.InvariantCulture);
             if (t == typeof(double)) return double.Parse(s, CultureInfo.InvariantCulture);
+            if (typeof(ScriptableObject).IsAssignableFrom(t))
+                return Resources.Load(s, t); // a data asset by its Resources path, e.g. DataItem/MainGun/mainGun0
             if (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject))
             {
                 GameObject go = FindObject(s);

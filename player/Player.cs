@@ -41,7 +41,8 @@ namespace GamePlayer
 
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(AlsaVo.Request.ServerSetting)))
             {
-                Server = new AlsaVo.Server.GameServer();
+                // The server keeps its accounts beside the device's data, so the next start logs in.
+                Server = new AlsaVo.Server.GameServer(Path.Combine(Application.persistentDataPath, "server.json"));
                 string url = Server.Start();
                 Environment.SetEnvironmentVariable(AlsaVo.Request.ServerSetting, url);
                 Out("(server stand-in at " + url + ")");
@@ -85,6 +86,8 @@ namespace GamePlayer
             {
                 Engine.Frame();
                 if (RealMsPerFrame > 0) Thread.Sleep(RealMsPerFrame);
+                // The server stand-in answers within the frame, as a quick server would.
+                for (int w = 0; AlsaVo.Request.Busy && w < 1000; w++) Thread.Sleep(5);
                 if (Engine.QuitRequested) Quit = true;
             }
         }
@@ -124,11 +127,12 @@ namespace GamePlayer
                     case "wait": Wait(float.Parse(args[0], CultureInfo.InvariantCulture)); frames = 0; break;
                     case "press": Facebook.Unity.Example.ConsoleBase.Press(string.Join(" ", args)); break;
                     case "show": frames = 0; ShowAll(); break;
+                    case "inspect": frames = 0; Inspect(string.Join(" ", args)); break;
                     case "quit": Quit = true; frames = 0; break;
-                    default: Out("(unknown command: " + verb + "; commands: click, key, drag, wait, press, show, quit)"); frames = 0; break;
+                    default: Out("(unknown command: " + verb + "; commands: click, key, drag, wait, press, show, inspect, quit)"); frames = 0; break;
                 }
             }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException || e is OverflowException)
             {
                 Out("(bad command: " + text + ": " + e.Message + ")");
             }
@@ -167,6 +171,7 @@ namespace GamePlayer
             if (from == null || to == null) { Out("(drag: cannot find " + (from == null ? fromName : toName) + ")"); return; }
             Vector2 start = Commands.ScreenPosition(from);
             Vector2 end = Commands.ScreenPosition(to);
+            if (SceneBuilder.Debug) Out("(drag " + SceneBuilder.PathOf(from.transform) + " " + start + " -> " + SceneBuilder.PathOf(to.transform) + " " + end + ")");
 
             Input.SetMousePosition(start);
             Input.SetMouseButton(0, true);
@@ -192,6 +197,9 @@ namespace GamePlayer
                 Frames(1);
             }
             Frames(3);
+            if (SceneBuilder.Debug)
+                foreach (DraggingItem d in Object.FindObjectsOfType<DraggingItem>())
+                    Out("(dragging " + d.name + " at " + d.transform.position + ")");
 
             Input.SetMouseButton(0, false);
             Input.SetTouches(new Touch { fingerId = 0, position = end, rawPosition = start, phase = TouchPhase.Ended });
@@ -218,6 +226,27 @@ namespace GamePlayer
             {
                 shown[t] = t.text ?? "";
                 Out("[" + NameOf(t) + "] " + t.text);
+            }
+        }
+
+        /// <summary>Prints an object (NAME, a/b path or Type#n): its place, components and their serialized fields.</summary>
+        public void Inspect(string name)
+        {
+            GameObject go = Commands.FindObject(name);
+            if (go == null) { Out("(nothing active named " + name + ")"); return; }
+            Out(SceneBuilder.PathOf(go.transform) + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position);
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                Out("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
+                if (c is Text text) Out("    text = " + text.text);
+                foreach (var f in SceneBuilder.SerializedFields(c.GetType()))
+                {
+                    object v = f.GetValue(c);
+                    string shownValue = v is Object o ? (o ? o.name + " (" + o.GetType().Name + ")" : "null")
+                        : v is System.Collections.IList list && !(v is string) ? "[" + list.Count + "] " + string.Join(", ", list.Cast<object>().Take(8).Select(x => x is Object ox ? (ox ? ox.name : "null") : x?.ToString() ?? "null"))
+                        : v?.ToString() ?? "null";
+                    Out("    " + f.Name + " = " + shownValue);
+                }
             }
         }
 

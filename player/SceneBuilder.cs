@@ -131,10 +131,7 @@ namespace GamePlayer
             Register(go, ctx, depth);
             foreach (Type companion in SceneTable.CompanionsOf(type))
                 if (go.GetComponent(companion) == null)
-                {
-                    go.AddComponent(companion);
-                    Register(go, ctx, depth);
-                }
+                    AddComponent(go, companion, ctx, depth);
             foreach (Action<SceneBuilder, Component> setup in SceneTable.SetupsOf(type))
                 setup(this, c);
             return c;
@@ -290,7 +287,14 @@ namespace GamePlayer
                 }
                 else if (et != null && IsEngineObject(et))
                 {
-                    if (current is IList list && list.Count > 0) continue;
+                    if (current is IList list && list.Count > 0)
+                    {
+                        // A sized array of empty slots (new GameObject[4]): each slot gets its object.
+                        for (int i = 0; i < list.Count; i++)
+                            if (!(list[i] is Object e && e))
+                                list[i] = Resolve(owner, name + "[" + i + "]", et, SceneTable.PrefabFields.Contains(key), parent);
+                        continue;
+                    }
                     int count = SceneTable.Counts.TryGetValue(key, out int n) ? n : DefaultCount(et);
                     var items = new List<object>();
                     if (!SceneTable.PrefabFields.Contains(key) && !IsPrefabName(f.Name) && IsShared(owner, et))
@@ -430,6 +434,9 @@ namespace GamePlayer
             }
             if (type == typeof(GameObject))
                 return NewObject(name, parent, false);
+            // A class's own "transform" field (kept to skip the engine's lookup) is its own Transform.
+            if (type == typeof(Transform) && name == "transform")
+                return owner.transform;
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 GameObject go = NewObject(name, parent, type == typeof(RectTransform));

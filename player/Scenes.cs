@@ -25,7 +25,7 @@ namespace GamePlayer
         {
             typeof(PlayerDataSaveManager), typeof(TankManager), typeof(DataManager), typeof(DataEditor), typeof(DataItemManager),
             typeof(EquipableItemManager), typeof(ObjectPoolManager), typeof(ResourceManager), typeof(FadeInOutManager),
-            typeof(AlertManager), typeof(AudioManager), typeof(BackBtnManager), typeof(MonsterSpawnManager), typeof(ScoreCalculator),
+            typeof(AlertManager), typeof(AudioManager), typeof(BackBtnManager), typeof(MonsterSpawnManager),
             typeof(CoinCalculator), typeof(CameraController), typeof(AchievementManager), typeof(ObserverManager),
             typeof(UrgentNotice), typeof(AssetBundleManager), typeof(GoodsTradeManager), typeof(IngameTank),
             typeof(EnemyPatternSpawner), typeof(SimultaionTank), typeof(DeviceManager), typeof(TutorialManager), typeof(Mail),
@@ -37,9 +37,17 @@ namespace GamePlayer
             (typeof(OtherButtonManager), 2), (typeof(CoinViewManager), 2), (typeof(ShopManager), 2), (typeof(PopUpManager), 2),
             (typeof(WeaponBtnManager), 2), (typeof(LotteryManager), 2), (typeof(SlotMachineManager), 2), (typeof(RankGroupManager), 2),
             (typeof(PlanetManager), 2), (typeof(SettingManager), 2), (typeof(TabManager), 2), (typeof(MuteControl), 2),
-            (typeof(SoundControl), 2), (typeof(InfoListGroup), 2), (typeof(CashList), 2), (typeof(NoAdsBtn), 2), (typeof(FingerGuide), 2),
+            (typeof(SoundControl), 2), (typeof(InfoListGroup), 2), (typeof(ScoreCalculator), 2), (typeof(CashList), 2), (typeof(NoAdsBtn), 2), (typeof(FingerGuide), 2),
             (typeof(NewInGameUIManager), 3), (typeof(JoystickController), 3), (typeof(DamageUiManager), 3),
             (typeof(GameOverUIManager), 4), (typeof(GunDamageCalculator), 4), (typeof(CoinDoubleBtn), 4), (typeof(PlayerNeedToWatchAds), 4),
+        };
+
+        /// <summary>Small parts of the main scene: the pointer-delta reader, the sprite frame picker, …: (class, canvas index, or -1 for a root).</summary>
+        public static readonly (Type type, int canvas)[] MainParts =
+        {
+            (typeof(AlsavoController), -1), (typeof(FbManager), -1), (typeof(SpriteImporter), -1), (typeof(PlayAs), -1),
+            (typeof(SelectBtn), 2), (typeof(DeviceCheckForImage), 2), (typeof(Target_IphoneX), 2), (typeof(RectPos2WorldPos), 2),
+            (typeof(CashItemBuyBtn), 2), (typeof(TankSightCleaner), 3),
         };
 
         /// <summary>Canvas fields of panels that are closed when the scene starts ("Type.field").</summary>
@@ -139,8 +147,9 @@ namespace GamePlayer
             }
             b.Fill();
             foreach (Type t in MainRoots) b.Root(t.Name, t);
-            foreach (var (type, index) in MainUI)
+            foreach (var (type, index) in MainUI.Concat(MainParts))
             {
+                if (index < 0) { b.Root(type.Name, type); continue; }
                 var all = canvases[index].GetComponent<AllCanvasManager>();
                 var canvas = ((Canvas[])SceneTable.Get(all, "controllingCanvas"))[0];
                 b.Add(type.Name, canvas.transform, type);
@@ -156,6 +165,10 @@ namespace GamePlayer
                     all.SetCanvasGroupsAlpa(0f);
                     all.SetBlockRayCast(false);
                 }
+                // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
+                GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
+                lastBoss.SetActive(false);
+                b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
                 // Alert panels and the lobby's panels start closed.
                 foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
                 foreach (string key in ClosedCanvases)
@@ -289,7 +302,8 @@ namespace GamePlayer
             SceneTable.Companions[typeof(TireAnimationController)] = new[] { typeof(SpriteMask), typeof(Animator) };
             SceneTable.Companions[typeof(BaseUnit)] = new[] { typeof(BoxCollider2D) };
             SceneTable.Companions[typeof(BaseBullet)] = new[] { typeof(IngameBullet) };
-            SceneTable.Companions[typeof(TankSlot)] = new[] { typeof(SpriteRenderer) };
+            // A slot's drop trigger sits on the slot itself (guideCol), so the trigger messages reach TankSlot.
+            SceneTable.Companions[typeof(TankSlot)] = new[] { typeof(SpriteRenderer), typeof(BoxCollider2D) };
             SceneTable.Companions[typeof(DronSlot)] = new[] { typeof(BaseDron) };
             SceneTable.Companions[typeof(DeviceCheckForImage)] = new[] { typeof(Image) };
             SceneTable.Companions[typeof(WeaponBtn)] = new[] { typeof(RectTransform) };
@@ -298,22 +312,15 @@ namespace GamePlayer
             SceneTable.Companions[typeof(DraggingItem)] = new[] { typeof(BoxCollider2D) };
             SceneTable.Companions[typeof(DraggableItemBtn)] = new[] { typeof(DraggableRectBtn) };
             SceneTable.Companions[typeof(SkidMark)] = new[] { typeof(SpriteRenderer) };
+            SceneTable.Companions[typeof(SpriteImporter)] = new[] { typeof(SpriteRenderer) };
             SceneTable.Companions[typeof(IngameTank)] = new[] { typeof(Rigidbody2D) };
 
             // Children some classes find by position.
             SceneTable.Setups[typeof(TankSlot)] = (b, c) =>
             {
-                var guide = b.Add("guide", c.transform, typeof(SpriteRenderer), typeof(BoxCollider2D));
-                ((Collider2D)guide.GetComponent<Collider2D>()).isTrigger = true;
+                b.Add("guide", c.transform, typeof(SpriteRenderer));
+                c.GetComponent<Collider2D>().isTrigger = true;
             };
-            SceneTable.Setups[typeof(InfoList)] = (b, c) =>
-            {
-                GameObject row = b.Object("row", c.transform, true);
-                b.Add("title", row.transform, typeof(Text));
-                b.Add("value", row.transform, typeof(Text));
-                b.Add("icon", c.transform, typeof(Image));
-            };
-
             // The alert panels: one per AlertManager.EAlertType, in enum order.
             T["AlertManager.alertPanels"] = (b, owner) =>
             {
@@ -349,6 +356,9 @@ namespace GamePlayer
                 }
                 return groups;
             };
+            // A slot's guide sprite (the drop highlight) is its first child; its trigger is on the slot.
+            T["TankSlot.guideSr"] = (b, o) => o.transform.GetChild(0).GetComponent<SpriteRenderer>();
+            T["TankSlot.guideCol"] = (b, o) => o.GetComponent<Collider2D>();
             T["TankSlotGroup.hiddenSlots"] = (b, owner) => new List<HiddenSlot>();
 
             // Data assets (data.md).
@@ -394,9 +404,11 @@ namespace GamePlayer
             T["EnemyPatternSpawner.warningMarkPool"] = (b, o) => Pool(b, o, "warningMarkPool", typeof(WarningMark));
             T["SkidMarkMaker.skidMarkPool"] = (b, o) => Pool(b, o, "skidMarkPool", typeof(SkidMark));
 
-            // Own transform fields.
-            foreach (string key in new[] { "TankManager.transform", "BaseDron.transform", "EffectController.transform" })
-                T[key] = (b, o) => o.transform;
+            // Layers: enemies on EnemyLayer, the tank on TankLayer; what each kind of unit looks for.
+            SceneTable.Setups[typeof(IngameEnemy)] = (b, c) => { c.gameObject.layer = EnemyLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << TankLayer)); };
+            SceneTable.Setups[typeof(IngameTank)] = (b, c) => { c.gameObject.layer = TankLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer)); };
+            SceneTable.Setups[typeof(IngameBullet)] = (b, c) => SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer));
+            SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer));
 
             // Set at run time: the owning pool (PoolableObject.Create), what a slot holds, what a dragged item came from.
             foreach (string key in new[] { "PoolableObject.Pool", "TankSlot.item", "TankSlot.currentItem", "EquipableItem.linkedSlot", "DraggingItem.draggedFrom", "TankSlot.equipedItemData" })
@@ -432,6 +444,9 @@ namespace GamePlayer
             SceneTable.Counts["InfoListGroup.infoLists"] = 3;
             SceneTable.Counts["RankGroupManager.rankLists"] = 6; // one row per rank tier (Resources/Rank)
         }
+
+        public const int EnemyLayer = 8;
+        public const int TankLayer = 9;
 
         /// <summary>Number of tutorial steps placed in the main scene (TutorialManager turns the finger guide on at 11).</summary>
         public static int TutorialSteps = 12;

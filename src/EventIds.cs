@@ -40,7 +40,7 @@ public static class GameEvent
     public const int INIT_INGAME = ConstValue.EventInGameStart;
     public const int IngameEnd = ConstValue.EventInGameEnd;
     public const int IngameFail = ConstValue.EventInGameForcedEnd;
-    public const int GAME_END = ConstValue.EventTankDestory;
+    public const int GAME_END = UnityEventType.EVENT_GAMEOVER_TO_UI;
     public const int BOSS_KILLED = ConstValue.EventBossDestory;
     public const int STAGE_PROGRESS_UP = ConstValue.EventEnemyDestory;
     public const int ENEMY_KILLED = ConstValue.EventEnemyPushed;
@@ -66,7 +66,7 @@ public static class EventType
     public const int playerEquipmentChanged = ConstValue.EventItemUnequip;
     public const int moneyValueChanged = ConstValue.EventCoinChanged;
     public const int goldValueChanged = ConstValue.EventCoinChanged;
-    public const int newTabBtnClickedDone = ConstValue.EventNewWeaponBtnSelect;
+    public const int newTabBtnClickedDone = ConstValue.EventTabClick;
     public const int weaponBtnManagerInitDone = ConstValue.EventWeaponBtnNeedToUpdate;
     public const int weaponBtnClicked = 31;
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A tab of TabManager. A click calls the tab; when TabManager then asks for the filter, the
-/// current tab tells the weapon list which item type to show.
+/// A tab of TabManager. A click calls the tab, which brings it to the front and filters the weapon
+/// list by its item type.
 /// </summary>
 public class NewTabBtn : MonoBehaviour
 {
@@ -18,16 +18,6 @@ public class NewTabBtn : MonoBehaviour
         {
             button.onClick.AddListener(OnClickTab);
         }
-
-        // TabManager posts TabFilter without a poster once it has brought the called tab to the
-        // front.
-        EventManager.Instance.AddListener(GameEvent.TabFilter, new EventData(gameObject, (poster) =>
-        {
-            if (poster == null && TabManager.Instance.currentClickedTab == this)
-            {
-                EventManager.Instance.EventPost(EventType.newTabBtnClickedDone, this);
-            }
-        }));
     }
 
     public void OnClickTab()

@@ -22,13 +22,14 @@ public class PlayerTests
             player.Run(new[] { "wait 2", "click playButton", "wait 3" });
 
             Assert.Equal(Scenes.Main, Engine.ActiveScene);
-            Assert.True(File.Exists(FileIOManager.UserDataPath));
 
             var views = CoinViewManager.Instance;
             var coin = (CoinView[])SceneTable.Get(views, "coinViewers");
             var dia = (CoinView[])SceneTable.Get(views, "diaViewers");
             Assert.Equal(TankManager.Instance.Coin.ToString(ConstValue.Number0Form), ((Text)SceneTable.Get(coin[0], "coinText")).text);
             Assert.Equal(TankManager.Instance.Dia.ToString(ConstValue.Number0Form), ((Text)SceneTable.Get(dia[0], "coinText")).text);
+            Assert.True(PlayerDataSaveManager.Instance.IsLoadAll);
+            Assert.NotNull(PlayerDataSaveManager.Instance.PlayerData);
         }
         finally
         {

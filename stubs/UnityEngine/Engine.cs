@@ -113,6 +113,8 @@ namespace UnityEngine
             {
                 MonoBehaviour mb = behaviours[i];
                 if (mb.started || !mb.enabledLive || !Object.IsAlive(mb)) continue;
+                // An object whose Destroy is pending (e.g. a second singleton) never starts.
+                if (destroyQueue.Contains(mb) || destroyQueue.Contains(mb.gameObject)) continue;
                 mb.started = true;
                 object result = CallMessage(mb, "Start");
                 if (result is IEnumerator routine && Object.IsAlive(mb) && mb.gameObject.activeInHierarchy) mb.StartCoroutine(routine);
