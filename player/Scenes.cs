@@ -75,6 +75,8 @@ namespace GamePlayer
             ("OtherButtonManager.achievementsBtn.btn", "OtherButtonManager.OnClickAchievementBtn", null),
             ("OtherButtonManager.helpBtn.btn", "OtherButtonManager.OnClickHelpBtn", null),
             ("OtherButtonManager.planetBtn.btn", "OtherButtonManager.OnClickPlanetBtn", null),
+            ("LotteryManager.goLotteryBtn", "LotteryManager.OnClickBuyLottery", null),
+            ("LotteryManager.backBtn", "LotteryManager.OnClickBackBtn", null),
         };
 
         static Scenes()
@@ -378,6 +380,29 @@ namespace GamePlayer
             };
             T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
             T["LotteryManager.coinReward"] = (b, o) => Resources.Load<DataItem>("LotteryReward/coin_lottery");
+            // The lottery panel: three preview tiles inside RewardBtnsObj; twelve slots in a row (a slot's index is its
+            // sibling order and picks its opened sprite), each a button that picks it; the used mark, a button offering a rebuy.
+            SceneTable.Counts["LotteryManager.lotteryBtns"] = 3;
+            SceneTable.Counts["LotteryManager.opendLotterySprites"] = 12;
+            SceneTable.Parents["LotteryManager.lotteryBtns"] = "RewardBtnsObj";
+            SceneTable.Setups[typeof(LotteryManager)] = (b, c) =>
+            {
+                var canvas = (Canvas)b.Resolve(c, "canvas", typeof(Canvas));
+                SceneTable.Set(c, "canvas", canvas);
+                GameObject group = b.Object("lotterySlots", canvas.transform, true);
+                for (int i = 0; i < 12; i++)
+                {
+                    var slot = (LotterySlot)b.Add("LotterySlot" + i, group.transform, typeof(LotterySlot), typeof(Button));
+                    slot.GetComponent<Button>().onClick.AddListener(() => ((LotteryManager)c).OnClickLotterySlot(slot));
+                }
+            };
+            T["LotteryManager.usedMarkObj"] = (b, o) =>
+            {
+                var mark = (Button)b.Add("usedMarkObj", ((Canvas)SceneTable.Get(o, "canvas")).transform, typeof(Button));
+                mark.onClick.AddListener(() => ((LotteryManager)o).OnClickUsedMark());
+                mark.gameObject.SetActive(false);
+                return mark.gameObject;
+            };
             T["DataEditor.dataTankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
             T["DataEditor.dataDrones"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Dron").ToList();
             T["DataEditor.dataMainWeapons"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/MainGun").ToList();
