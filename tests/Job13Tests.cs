@@ -34,7 +34,7 @@ public class Job13Tests
             LotteryManager lottery = LotteryManager.Instance;
             p.Run(new[] { "click lotteryBtn", "click goLotteryBtn" });
             Assert.Equal(ConstValue.notEnoughDiaMsg, AlertText(AlertManager.EAlertType.Msg));
-            Assert.False(lottery.lotterySlots.Count == 0);
+            Assert.Equal(12, lottery.lotterySlots.Count);
 
             TankManager.Instance.AddDia(200);
             p.Run(new[] { "wait 1.5", "click goLotteryBtn", "click backBtn" });
