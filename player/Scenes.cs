@@ -28,7 +28,7 @@ namespace GamePlayer
             typeof(AlertManager), typeof(AudioManager), typeof(BackBtnManager), typeof(MonsterSpawnManager),
             typeof(CoinCalculator), typeof(CameraController), typeof(AchievementManager), typeof(ObserverManager),
             typeof(UrgentNotice), typeof(AssetBundleManager), typeof(GoodsTradeManager), typeof(IngameTank),
-            typeof(EnemyPatternSpawner), typeof(SimultaionTank), typeof(DeviceManager), typeof(TutorialManager), typeof(Mail),
+            typeof(EnemyPatternSpawner), typeof(SimultaionTank), typeof(DeviceManager), typeof(TutorialManager),
         };
 
         /// <summary>The UI managers, each inside the canvas FadeInOutManager fades for its screen (index into FadeCanvases).</summary>
@@ -75,6 +75,7 @@ namespace GamePlayer
             ("OtherButtonManager.achievementsBtn.btn", "OtherButtonManager.OnClickAchievementBtn", null),
             ("OtherButtonManager.helpBtn.btn", "OtherButtonManager.OnClickHelpBtn", null),
             ("OtherButtonManager.planetBtn.btn", "OtherButtonManager.OnClickPlanetBtn", null),
+            ("OtherButtonManager.rankBtn.btn", "RankGroupManager.SetActiveRankPanel", "true"), // no handler in OtherButtonManager: the button opens the panel itself
         };
 
         static Scenes()
@@ -195,7 +196,10 @@ namespace GamePlayer
             b.Root<AlsaVoDemo>("AlsaVoDemo");
             Type appLinks = typeof(AlsaVoDemo).Assembly.GetType("Facebook.Unity.Example.AppLinks");
             if (appLinks != null) b.Root("AppLinks", appLinks);
-            End(b);
+            // The SDK's mailbox beside the screen that shows the mail count; its button opens it (Mail.Open).
+            var mail = b.Root<Mail>("Mail");
+            b.Root<Button>("mailButton").onClick.AddListener(mail.Open);
+            End(b, () => mail.GetComponent<Canvas>().enabled = false);
         }
 
         // ---- prefabs asked for by Resources.Load ----
@@ -360,6 +364,22 @@ namespace GamePlayer
             T["TankSlot.guideSr"] = (b, o) => o.transform.GetChild(0).GetComponent<SpriteRenderer>();
             T["TankSlot.guideCol"] = (b, o) => o.GetComponent<Collider2D>();
             T["TankSlotGroup.hiddenSlots"] = (b, owner) => new List<HiddenSlot>();
+            // A rank row's claim button: the button's image, wired to the row's OnClickGetReward.
+            T["RankList.rewardGetBtnImg"] = (b, o) =>
+            {
+                var img = (Image)b.Add("rewardGetBtn", o.transform, typeof(Image), typeof(Button));
+                img.GetComponent<Button>().onClick.AddListener(((RankList)o).OnClickGetReward);
+                return img;
+            };
+            // A rank row's fill sits in its progress bar (a row without a reward hides the bar: the fill's parent).
+            T["RankList.fillImg"] = (b, o) => b.Add("fillImg", b.Object("fillBar", o.transform, true).transform, typeof(Image));
+            // The main menu's rank button counts the rank rewards left to claim (BtnInMain.btnType in the inspector).
+            T["OtherButtonManager.rankBtn"] = (b, o) =>
+            {
+                var btn = (BtnInMain)b.Add("rankBtn", o.transform, typeof(BtnInMain));
+                btn.btnType = EMainBtnType.RANK;
+                return btn;
+            };
 
             // Data assets (data.md).
             T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using AlsaVo;
+using GamePlayer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Job 14: rank rewards and mail, through the main scene's rank panel and the account screen's mailbox.
+public class Job14Tests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "job14-test-" + Guid.NewGuid().ToString("N"));
+    Player player;
+
+    void StartAt(params string[] commands)
+    {
+        player = new Player { Out = _ => { } };
+        player.Start(dir);
+        player.Run(commands);
+    }
+
+    public void Dispose()
+    {
+        player?.Stop();
+        Engine.Reset();
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void ReachedTierIsClaimedOnceAndUnreachedOrClaimedTiersAreRefused()
+    {
+        StartAt("wait 2", "click playButton", "wait 3");
+        // A run ended with 2500 points: tier 1 (2000, 500 coins) is reached, tier 2 (10000) is not.
+        ScoreCalculator.Instance.BestScore = 2500;
+        player.Run(new[] { "click rankBtn" });
+        Assert.True(RankGroupManager.Instance.IsRankPanelOn);
+        Assert.Equal(1, RankGroupManager.Instance.GetCountOfItemAbleToGet);
+        int coin = TankManager.Instance.Coin;
+
+        player.Run(new[] { "click RankList#1", "wait 0.5" });
+        Assert.Equal(coin + 500, TankManager.Instance.Coin);
+        Assert.True(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[1]);
+        BtnInMain badge = OtherButtonManager.Instance.rankBtn;
+        Assert.False(badge.btnAlertObj.activeSelf);
+        Assert.Equal("0", badge.alertText.text);
+
+        player.Run(new[] { "click RankList#1", "click RankList#2", "wait 0.5" });
+        Assert.Equal(coin + 500, TankManager.Instance.Coin);
+        Assert.False(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[2]);
+
+        // The claim was saved: the next start still has it.
+        player.Stop();
+        StartAt("wait 2", "click playButton", "wait 3");
+        Assert.True(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[1]);
+        Assert.False(RankGroupManager.Instance.GetRankDataByIndex(1).IsAbleToGet);
+    }
+
+    [Fact]
+    public void MailGivenToTheServerIsReceivedThroughTheMailbox()
+    {
+        StartAt("wait 2");
+        player.Server.AddMail("Welcome", "A gift for you", 100);
+        player.Run(new[] { "click moreButton", "wait 1", "click mailButton", "wait 0.5" });
+
+        MailList row = UnityEngine.Object.FindObjectsOfType<MailList>()[0];
+        Assert.Equal("Welcome", row.textTitle.text);
+        Assert.Equal("A gift for you", row.textMessage.text);
+        Assert.Equal("x 100", row.textCount.text);
+        Assert.Equal(1, User.MailCount);
+        Assert.False(CommonLoading.Instance.IsOpen);
+
+        player.Run(new[] { "click ButtonBase#0", "wait 0.5" });
+        Assert.False(row.gameObject.activeSelf);
+        Assert.Equal(0, User.MailCount);
+        Assert.False(CommonLoading.Instance.IsOpen);
+        Assert.Equal("0", GameObject.Find("textMailCount").GetComponent<Text>().text);
+        Assert.Contains("/game/user/receiveMail", player.Server.Requests);
+    }
+}
