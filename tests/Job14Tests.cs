@@ -30,23 +30,24 @@ public class Job14Tests : IDisposable
     public void ReachedTierIsClaimedOnceAndUnreachedOrClaimedTiersAreRefused()
     {
         StartAt("wait 2", "click playButton", "wait 3");
-        // A run ended with 2500 points: tier 1 (2000, 500 coins) is reached, tier 2 (10000) is not.
-        ScoreCalculator.Instance.BestScore = 2500;
+        // A run ended with 12000 points: tiers 1 (2000, 500 coins) and 2 (10000, 20 dia) are reached, tier 3 (30000) is not.
+        ScoreCalculator.Instance.BestScore = 12000;
         player.Run(new[] { "click rankBtn" });
         Assert.True(RankGroupManager.Instance.IsRankPanelOn);
-        Assert.Equal(1, RankGroupManager.Instance.GetCountOfItemAbleToGet);
         int coin = TankManager.Instance.Coin;
+        int dia = TankManager.Instance.Dia;
 
         player.Run(new[] { "click RankList#1", "wait 0.5" });
         Assert.Equal(coin + 500, TankManager.Instance.Coin);
         Assert.True(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[1]);
         BtnInMain badge = OtherButtonManager.Instance.rankBtn;
-        Assert.False(badge.btnAlertObj.activeSelf);
-        Assert.Equal("0", badge.alertText.text);
+        Assert.True(badge.btnAlertObj.activeSelf);
+        Assert.Equal("1", badge.alertText.text);
 
-        player.Run(new[] { "click RankList#1", "click RankList#2", "wait 0.5" });
+        player.Run(new[] { "click RankList#1", "click RankList#3", "wait 0.5" });
         Assert.Equal(coin + 500, TankManager.Instance.Coin);
-        Assert.False(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[2]);
+        Assert.Equal(dia, TankManager.Instance.Dia);
+        Assert.False(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[3]);
 
         // The claim was saved: the next start still has it.
         player.Stop();
