@@ -119,7 +119,7 @@ namespace GamePlayer
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>A click on an object: its Button's onClick, else its pointer-click handlers, else a button below it.</summary>
+        /// <summary>A click on an object: its Button's onClick, else its pointer-click handlers, else a button below it, else a mouse press on its collider.</summary>
         public static bool Click(GameObject go)
         {
             var button = go.GetComponent<Button>();
@@ -143,6 +143,15 @@ namespace GamePlayer
             }
             var below = go.GetComponentsInChildren<Button>().FirstOrDefault();
             if (below != null) return Click(below.gameObject);
+            // A world object with a collider: a mouse press there (the engine sends OnMouseDown to what is under the pointer); released on the next frames.
+            if (go.GetComponentInChildren<Collider2D>() != null)
+            {
+                Input.SetMousePosition(pos);
+                Input.SetMouseButton(0, true);
+                Engine.Frame();
+                Input.SetMouseButton(0, false);
+                return true;
+            }
             return false;
         }
 

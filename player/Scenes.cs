@@ -169,6 +169,11 @@ namespace GamePlayer
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
                 b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
+                // The auto-fill button (no field holds it): fills the empty slots, then refreshes the weapon buttons' counts.
+                var mainCanvas = ((Canvas[])SceneTable.Get(canvases[ConstValue.FadeMainCanvasIndex].GetComponent<AllCanvasManager>(), "controllingCanvas"))[0];
+                var autoSet = (Button)b.Add("autoSetBtn", mainCanvas.transform, typeof(Button));
+                autoSet.onClick.AddListener(() => OtherButtonManager.Instance.OnClickAutoSetBtn());
+                autoSet.onClick.AddListener(() => WeaponBtnManager.Instance.UpdateAllWeabtns());
                 // Alert panels and the lobby's panels start closed.
                 foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
                 foreach (string key in ClosedCanvases)
@@ -354,12 +359,16 @@ namespace GamePlayer
                     if (g > 0) group.gameObject.SetActive(false);
                     groups.Add(group);
                 }
+                // The tank body's slot: a tank dropped here switches the tank.
+                SceneTable.Set(b.Add("TankBodySlot", owner.transform, typeof(TankBodySlot)), "slotType", ItemType.Tank);
                 return groups;
             };
             // A slot's guide sprite (the drop highlight) is its first child; its trigger is on the slot.
             T["TankSlot.guideSr"] = (b, o) => o.transform.GetChild(0).GetComponent<SpriteRenderer>();
             T["TankSlot.guideCol"] = (b, o) => o.GetComponent<Collider2D>();
             T["TankSlotGroup.hiddenSlots"] = (b, owner) => new List<HiddenSlot>();
+            // A group lists its own slots (in the scene file; OnValidate would find none under the switched-off group).
+            T["TankSlotGroup.tankSlots"] = (b, owner) => owner.GetComponentsInChildren<TankSlot>(true).ToList();
 
             // Data assets (data.md).
             T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
@@ -394,7 +403,8 @@ namespace GamePlayer
             T["ObjectPoolManager.draggingItemPool"] = (b, o) => Pool(b, o, "draggingItemPool", typeof(DraggingItem));
             T["ObjectPoolManager.mainGunPool"] = (b, o) => Pool(b, o, "mainGunPool", typeof(EquipableItem));
             T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
-            T["ObjectPoolManager.gunGroup"] = (b, o) => Group(b, o, "gunGroup", typeof(EquipableItem));
+            // A mounted weapon has a collider: a click on it (OnMouseDown) unequips it.
+            T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>(); return g; };
             T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
             T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameWalkEnemy), typeof(IngameMadEnemy));
             T["ObjectPoolManager.bossGroup"] = (b, o) => Group(b, o, "bossGroup", typeof(IngameBoss), typeof(IngameBoss), typeof(IngameBoss), typeof(LastBoss));

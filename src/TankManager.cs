@@ -74,6 +74,8 @@ public class TankManager : MonoBehaviour
         // The tank's linkedSlotGroupIndex is stored as the current tank index, so tank index and
         // slot group index must match.
         PlayerDataSaveManager.Instance.PlayerData.currentUsedTankIndex = value.linkedSlotGroupIndex;
+        // Saved here: the body slot saves right after setting TankData, a frame before this switch.
+        PlayerDataSaveManager.Instance.Save();
 
         tankSlotParent = slotGroups[currentUsedTankIndex].gameObject;
         slotGroups[TankData.linkedSlotGroupIndex].SetActive(true);
