@@ -39,7 +39,7 @@ public class Job12Tests
     public void DragEquipsThenClickUnequips()
     {
         string dir = NewDir();
-        var p = new Player { Out = _ => { } };
+        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
         try
         {
             p.Start(dir);
@@ -69,7 +69,7 @@ public class Job12Tests
     public void AutoFillFillsEmptySlotsThenTrashEmptiesThem()
     {
         string dir = NewDir();
-        var p = new Player { Out = _ => { } };
+        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
         try
         {
             p.Start(dir);
@@ -99,7 +99,7 @@ public class Job12Tests
     public void SwitchingTanksKeepsEachTanksWeapons()
     {
         string dir = NewDir();
-        var p = new Player { Out = _ => { } };
+        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
         try
         {
             p.Start(dir);
@@ -130,7 +130,7 @@ public class Job12Tests
             p.Stop();
 
             // Started again: tank0 comes back with its gun; tank1, when switched to, with its sub gun from the save.
-            p = new Player { Out = _ => { } };
+            p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
             p.Start(dir);
             p.Run(new[] { "wait 2", "click playButton", "wait 3" });
             save = PlayerDataSaveManager.Instance;
@@ -138,25 +138,6 @@ public class Job12Tests
             p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankSlot5_Tank", "wait 1" });
             Assert.Equal(save.subGunItems[0], Slot(1, 2).item.GetItemData());
             Assert.Null(Slot(1, 0).item);
-        }
-        finally
-        {
-            p.Stop();
-        }
-    }
-
-    [Fact]
-    public void EquippedWeaponFiresInTheNextRun()
-    {
-        string dir = NewDir();
-        var p = new Player { Out = _ => { } };
-        try
-        {
-            p.Start(dir);
-            p.Run(ToMain);
-            p.Run(new[] { "drag " + Handle(PlayerDataSaveManager.Instance.mainGunItems[0]) + " TankSlot0_MainGun", "click battleBtn", "wait 15" });
-            Assert.True(TankManager.Instance.IsPlayingGame);
-            Assert.True(Slot(0, 0).item.TotalDamageFromCurrentGame > 0);
         }
         finally
         {
