@@ -111,7 +111,7 @@ public class Job12Tests
             p.Run(new[] { "wait 1", "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
 
             // tank1: its own slot group; its slots start empty; the sub gun goes on it.
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankSlot5_Tank", "wait 1" });
+            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
             Assert.Equal(1, save.PlayerData.currentUsedTankIndex);
             Assert.Equal(1, Saved(dir).currentUsedTankIndex);
             Assert.True(Slot(1, 0).gameObject.activeInHierarchy);
@@ -122,7 +122,7 @@ public class Job12Tests
             Assert.Equal(new[] { -1, -1, 0, -1, -1 }, Saved(dir).slotDatas[1].weaponIndex);
 
             // Back to tank0: its main gun is still there.
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[0]) + " TankSlot5_Tank", "wait 1" });
+            p.Run(new[] { "drag " + Handle(save.tankAsItems[0]) + " TankBodySlot#0", "wait 1" });
             Assert.Equal(0, save.PlayerData.currentUsedTankIndex);
             Assert.Equal(gun, Slot(0, 0).item.GetItemData());
             Assert.Equal("tank0", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
@@ -135,7 +135,7 @@ public class Job12Tests
             p.Run(new[] { "wait 2", "click playButton", "wait 3" });
             save = PlayerDataSaveManager.Instance;
             Assert.Equal(save.mainGunItems[0], Slot(0, 0).item.GetItemData());
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankSlot5_Tank", "wait 1" });
+            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
             Assert.Equal(save.subGunItems[0], Slot(1, 2).item.GetItemData());
             Assert.Null(Slot(1, 0).item);
         }
