@@ -57,6 +57,8 @@ namespace GamePlayer
         /// <summary>Stops the server stand-in this player started.</summary>
         public void Stop()
         {
+            // The application ends: the engine writes PlayerPrefs to disk, as it does on quit.
+            PlayerPrefs.Save();
             if (Server != null)
             {
                 Server.Stop();
@@ -171,6 +173,9 @@ namespace GamePlayer
             if (from == null || to == null) { Out("(drag: cannot find " + (from == null ? fromName : toName) + ")"); return; }
             Vector2 start = Commands.ScreenPosition(from);
             Vector2 end = Commands.ScreenPosition(to);
+            // The press goes to the nearest object above that handles it (a page of a swiper: the swiper).
+            for (Transform t = from.transform; t != null; t = t.parent)
+                if (t.GetComponents<MonoBehaviour>().Any(c => c is UnityEngine.EventSystems.IPointerDownHandler)) { from = t.gameObject; break; }
             if (SceneBuilder.Debug) Out("(drag " + SceneBuilder.PathOf(from.transform) + " " + start + " -> " + SceneBuilder.PathOf(to.transform) + " " + end + ")");
 
             Input.SetMousePosition(start);

@@ -168,6 +168,7 @@ namespace GamePlayer
                 // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
+                PointTutorialSteps(b);
                 b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
                 // Alert panels and the lobby's panels start closed.
                 foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
@@ -438,6 +439,13 @@ namespace GamePlayer
                 }
             };
 
+            // The planet pages are built under the swiper itself (SwiperWrapper gathers the SwiperLists below it).
+            T["PlanetManager.rootTrs"] = (b, o) => ((PlanetManager)o).swiperWrapper.transform;
+            // The settings panel: the music (key 0) and effects (key 1) mute buttons, and its two pages (main, language).
+            T["SettingManager.bgmSc"] = (b, o) => MuteButton(b, o, "bgmSc", 0);
+            T["SettingManager.otherSc"] = (b, o) => MuteButton(b, o, "otherSc", 1);
+            SceneTable.Counts["SettingManager.controllingCgs"] = 2;
+
             SceneTable.Counts["AudioManager.sfxClips"] = 26;
             SceneTable.Counts["AudioManager.bgmClips"] = 2;
             SceneTable.Counts["TireAnimationController.skidMarkMakers"] = 2;
@@ -450,6 +458,39 @@ namespace GamePlayer
 
         /// <summary>Number of tutorial steps placed in the main scene (TutorialManager turns the finger guide on at 11).</summary>
         public static int TutorialSteps = 12;
+
+        /// <summary>A mute button inside the settings panel for an AudioManager key (0 music, 1 effects).</summary>
+        static MuteControl MuteButton(SceneBuilder b, Component settings, string name, int key)
+        {
+            var canvas = (Canvas)SceneTable.Get(settings, "rootCanvas");
+            var mute = (MuteControl)b.Add(name, canvas ? canvas.transform : settings.transform, typeof(MuteControl));
+            SceneTable.Set(mute, "muteKey", key);
+            mute.gameObject.AddComponent<Button>().onClick.AddListener(mute.OnClickBtn);
+            return mute;
+        }
+
+        /// <summary>What each tutorial step points at (its InfoBtn.rectTrs), by step: a field path from a scene component.
+        /// Step 11 also shows the finger guide (drag a weapon onto the tank).</summary>
+        public static readonly string[] TutorialTargets =
+        {
+            "OtherButtonManager.transform", "CoinViewManager.transform", "OtherButtonManager.shopBtn", "OtherButtonManager.lotteryBtn",
+            "OtherButtonManager.rulletBtn", "OtherButtonManager.rankBtn", "OtherButtonManager.trashBtn", "OtherButtonManager.settingBtn",
+            "OtherButtonManager.helpBtn", "OtherButtonManager.leaderBoardBtn", "OtherButtonManager.battleBtn", "WeaponBtnManager.transform",
+        };
+
+        /// <summary>Points each tutorial step at the part of the main screen it explains (TutorialTargets).</summary>
+        static void PointTutorialSteps(SceneBuilder b)
+        {
+            foreach (TutoInfoBtn step in b.FindAll<TutoInfoBtn>())
+            {
+                if (step.tutorialIndex >= TutorialTargets.Length) continue;
+                string[] p = TutorialTargets[step.tutorialIndex].Split(new[] { '.' }, 2);
+                Component owner = FindComponent(b, p[0]);
+                if (owner == null) continue;
+                object target = p[1] == "transform" ? owner : SceneTable.Path(owner, p[1]);
+                if (target is Component c && c.transform is RectTransform rect) SceneTable.Set(step, "rectTrs", rect);
+            }
+        }
 
         static SpritesData[] BlankFrames(string name)
         {
