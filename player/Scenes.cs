@@ -47,7 +47,7 @@ namespace GamePlayer
         {
             (typeof(AlsavoController), -1), (typeof(FbManager), -1), (typeof(SpriteImporter), -1), (typeof(PlayAs), -1),
             (typeof(SelectBtn), 2), (typeof(DeviceCheckForImage), 2), (typeof(Target_IphoneX), 2), (typeof(RectPos2WorldPos), 2),
-            (typeof(CashItemBuyBtn), 2), (typeof(TankSightCleaner), 3),
+            (typeof(CashItemBuyBtn), 2), (typeof(TankSightCleaner), 3), (typeof(CashBundleOffer), -1),
         };
 
         /// <summary>Canvas fields of panels that are closed when the scene starts ("Type.field").</summary>
@@ -378,6 +378,7 @@ namespace GamePlayer
                 Resources.Load<DataWeaponItem>("DataItem/Dron/drone2"),
             };
             T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
+            T["CashBundleOffer.bundle"] = (b, o) => Resources.Load<DataCash>("CashBundle/bundle0");
             T["LotteryManager.coinReward"] = (b, o) => Resources.Load<DataItem>("LotteryReward/coin_lottery");
             T["DataEditor.dataTankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
             T["DataEditor.dataDrones"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Dron").ToList();
@@ -426,7 +427,14 @@ namespace GamePlayer
             };
             // Frame animations: three sets of four blank frames.
             SceneTable.Setups[typeof(AnimationHelper)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
-            SceneTable.Setups[typeof(SpriteImporter)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
+            SceneTable.Setups[typeof(SpriteImporter)] = (b, c) => { SceneTable.Set(c, "spritesDatas", BlankFrames("frame")); SceneTable.Set(c, "currentFrameRate", 0.75f); };
+            // The pointer-delta reader gets the presses and releases on its object (the scene's event trigger).
+            SceneTable.Setups[typeof(AlsavoController)] = (b, c) =>
+            {
+                var trigger = c.gameObject.AddComponent<PointerTrigger>();
+                trigger.Down = ((AlsavoController)c).PointerDown;
+                trigger.Up = ((AlsavoController)c).PointerUp;
+            };
 
             // The tutorial's steps 0..11 (TutorialManager starts the step the save holds; TutoInfoBtn registers itself).
             SceneTable.Setups[typeof(TutorialManager)] = (b, c) =>
