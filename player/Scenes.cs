@@ -452,7 +452,15 @@ namespace GamePlayer
             // The settings panel: the music (key 0) and effects (key 1) mute buttons, and its two pages (main, language).
             T["SettingManager.bgmSc"] = (b, o) => MuteButton(b, o, "bgmSc", 0);
             T["SettingManager.otherSc"] = (b, o) => MuteButton(b, o, "otherSc", 1);
-            SceneTable.Counts["SettingManager.controllingCgs"] = 2;
+            T["SettingManager.controllingCgs"] = (b, o) =>
+            {
+                var canvas = (Canvas)SceneTable.Get(o, "rootCanvas");
+                var main = (CanvasGroup)b.Add("mainPage", canvas.transform, typeof(CanvasGroup));
+                var language = (CanvasGroup)b.Add("languagePage", canvas.transform, typeof(CanvasGroup));
+                language.alpha = 0f;
+                language.blocksRaycasts = false;
+                return new List<CanvasGroup> { main, language };
+            };
 
             SceneTable.Counts["AudioManager.sfxClips"] = 26;
             SceneTable.Counts["AudioManager.bgmClips"] = 2;
