@@ -143,6 +143,9 @@ namespace GamePlayer
             }
             var below = go.GetComponentsInChildren<Button>().FirstOrDefault();
             if (below != null) return Click(below.gameObject);
+            // Else the press goes to the nearest object above that takes it (a swiper's page: the swiper).
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                if (t.GetComponents<MonoBehaviour>().Any(c => c is IPointerClickHandler || c is IPointerDownHandler)) return Click(t.gameObject);
             return false;
         }
 
