@@ -152,6 +152,9 @@ namespace GamePlayer
                 Input.SetMouseButton(0, false);
                 return true;
             }
+            // Else the press goes to the nearest object above that takes it (a swiper's page: the swiper).
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                if (t.GetComponents<MonoBehaviour>().Any(c => c is IPointerClickHandler || c is IPointerDownHandler)) return Click(t.gameObject);
             return false;
         }
 

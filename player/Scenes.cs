@@ -47,7 +47,7 @@ namespace GamePlayer
         {
             (typeof(AlsavoController), -1), (typeof(FbManager), -1), (typeof(SpriteImporter), -1), (typeof(PlayAs), -1),
             (typeof(SelectBtn), 2), (typeof(DeviceCheckForImage), 2), (typeof(Target_IphoneX), 2), (typeof(RectPos2WorldPos), 2),
-            (typeof(CashItemBuyBtn), 2), (typeof(TankSightCleaner), 3),
+            (typeof(CashItemBuyBtn), 2), (typeof(TankSightCleaner), 3), (typeof(CashBundleOffer), -1),
         };
 
         /// <summary>Canvas fields of panels that are closed when the scene starts ("Type.field").</summary>
@@ -171,6 +171,7 @@ namespace GamePlayer
                 // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
+                PointTutorialSteps(b);
                 b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
                 // The auto-fill button (no field holds it): fills the empty slots, then refreshes the weapon buttons' counts.
                 var mainCanvas = ((Canvas[])SceneTable.Get(canvases[ConstValue.FadeMainCanvasIndex].GetComponent<AllCanvasManager>(), "controllingCanvas"))[0];
@@ -408,6 +409,7 @@ namespace GamePlayer
                 Resources.Load<DataWeaponItem>("DataItem/Dron/drone2"),
             };
             T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
+            T["CashBundleOffer.bundle"] = (b, o) => Resources.Load<DataCash>("CashBundle/bundle0");
             T["LotteryManager.coinReward"] = (b, o) => Resources.Load<DataItem>("LotteryReward/coin_lottery");
             // The lottery panel: three preview tiles inside RewardBtnsObj; twelve slots in a row (a slot's index is its
             // sibling order and picks its opened sprite), each a button that picks it; the used mark, a button offering a rebuy.
@@ -480,7 +482,14 @@ namespace GamePlayer
             };
             // Frame animations: three sets of four blank frames.
             SceneTable.Setups[typeof(AnimationHelper)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
-            SceneTable.Setups[typeof(SpriteImporter)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
+            SceneTable.Setups[typeof(SpriteImporter)] = (b, c) => { SceneTable.Set(c, "spritesDatas", BlankFrames("frame")); SceneTable.Set(c, "currentFrameRate", 0.75f); };
+            // The pointer-delta reader gets the presses and releases on its object (the scene's event trigger).
+            SceneTable.Setups[typeof(AlsavoController)] = (b, c) =>
+            {
+                var trigger = c.gameObject.AddComponent<PointerTrigger>();
+                trigger.Down = ((AlsavoController)c).PointerDown;
+                trigger.Up = ((AlsavoController)c).PointerUp;
+            };
 
             // The tutorial's steps 0..11 (TutorialManager starts the step the save holds; TutoInfoBtn registers itself).
             SceneTable.Setups[typeof(TutorialManager)] = (b, c) =>
@@ -491,6 +500,21 @@ namespace GamePlayer
                     step.SetIndex(i, i + 1);
                     SceneTable.Set(step, "localKey", "tuto" + i);
                 }
+            };
+
+            // The planet pages are built under the swiper itself (SwiperWrapper gathers the SwiperLists below it).
+            T["PlanetManager.rootTrs"] = (b, o) => ((PlanetManager)o).swiperWrapper.transform;
+            // The settings panel: the music (key 0) and effects (key 1) mute buttons, and its two pages (main, language).
+            T["SettingManager.bgmSc"] = (b, o) => MuteButton(b, o, "bgmSc", 0);
+            T["SettingManager.otherSc"] = (b, o) => MuteButton(b, o, "otherSc", 1);
+            T["SettingManager.controllingCgs"] = (b, o) =>
+            {
+                var canvas = (Canvas)SceneTable.Get(o, "rootCanvas");
+                var main = (CanvasGroup)b.Add("mainPage", canvas.transform, typeof(CanvasGroup));
+                var language = (CanvasGroup)b.Add("languagePage", canvas.transform, typeof(CanvasGroup));
+                language.alpha = 0f;
+                language.blocksRaycasts = false;
+                return new List<CanvasGroup> { main, language };
             };
 
             SceneTable.Counts["AudioManager.sfxClips"] = 26;
@@ -505,6 +529,39 @@ namespace GamePlayer
 
         /// <summary>Number of tutorial steps placed in the main scene (TutorialManager turns the finger guide on at 11).</summary>
         public static int TutorialSteps = 12;
+
+        /// <summary>A mute button inside the settings panel for an AudioManager key (0 music, 1 effects).</summary>
+        static MuteControl MuteButton(SceneBuilder b, Component settings, string name, int key)
+        {
+            var canvas = (Canvas)SceneTable.Get(settings, "rootCanvas");
+            var mute = (MuteControl)b.Add(name, canvas ? canvas.transform : settings.transform, typeof(MuteControl));
+            SceneTable.Set(mute, "muteKey", key);
+            mute.gameObject.AddComponent<Button>().onClick.AddListener(mute.OnClickBtn);
+            return mute;
+        }
+
+        /// <summary>What each tutorial step points at (its InfoBtn.rectTrs), by step: a field path from a scene component.
+        /// Step 11 also shows the finger guide (drag a weapon onto the tank).</summary>
+        public static readonly string[] TutorialTargets =
+        {
+            "OtherButtonManager.transform", "CoinViewManager.transform", "OtherButtonManager.shopBtn", "OtherButtonManager.lotteryBtn",
+            "OtherButtonManager.rulletBtn", "OtherButtonManager.rankBtn", "OtherButtonManager.trashBtn", "OtherButtonManager.settingBtn",
+            "OtherButtonManager.helpBtn", "OtherButtonManager.leaderBoardBtn", "OtherButtonManager.battleBtn", "WeaponBtnManager.transform",
+        };
+
+        /// <summary>Points each tutorial step at the part of the main screen it explains (TutorialTargets).</summary>
+        static void PointTutorialSteps(SceneBuilder b)
+        {
+            foreach (TutoInfoBtn step in b.FindAll<TutoInfoBtn>())
+            {
+                if (step.tutorialIndex >= TutorialTargets.Length) continue;
+                string[] p = TutorialTargets[step.tutorialIndex].Split(new[] { '.' }, 2);
+                Component owner = FindComponent(b, p[0]);
+                if (owner == null) continue;
+                object target = p[1] == "transform" ? owner : SceneTable.Path(owner, p[1]);
+                if (target is Component c && c.transform is RectTransform rect) SceneTable.Set(step, "rectTrs", rect);
+            }
+        }
 
         static SpritesData[] BlankFrames(string name)
         {
