@@ -250,7 +250,7 @@ namespace GamePlayer
             }
         }
 
-        /// <summary>Texts on the screen: active, and no disabled Canvas above them.</summary>
+        /// <summary>Texts on the screen: active, and no disabled Canvas (or CanvasGroup at alpha 0) above them.</summary>
         public static IEnumerable<Text> VisibleTexts()
         {
             foreach (Text t in Object.FindObjectsOfType<Text>())
@@ -260,6 +260,8 @@ namespace GamePlayer
                 {
                     var canvas = p.GetComponent<Canvas>();
                     if (canvas != null && !canvas.enabled) visible = false;
+                    var group = p.GetComponent<CanvasGroup>();
+                    if (group != null && group.alpha <= 0f) visible = false;
                 }
                 if (visible) yield return t;
             }

@@ -417,11 +417,11 @@ namespace GamePlayer
             // Objects inside other objects.
             SceneTable.Parents["PlayerDataSaveManager.loadingText"] = "dataLoadingYetPanelObj";
 
-            // SimultaionTank: child 0 the weapon slot, child 1 the enemy marker.
+            // SimultaionTank: child 0 the weapon slot, child 1 the enemy marker (the dummy the preview shoots at).
             SceneTable.Setups[typeof(SimultaionTank)] = (b, c) =>
             {
                 b.Object("simulationSlot", c.transform);
-                b.Object("simulationEnemy", c.transform);
+                b.Add("simulationEnemy", c.transform, typeof(SimulationEnemy)).transform.localPosition = new Vector3(0f, 3f, 0f);
             };
             // Frame animations: three sets of four blank frames.
             SceneTable.Setups[typeof(AnimationHelper)] = (b, c) => SceneTable.Set(c, "spritesDatas", BlankFrames("frame"));
@@ -438,11 +438,90 @@ namespace GamePlayer
                 }
             };
 
+            // The shop (job 11): its canvas holds the category menu (btnGroup: one btnInShopMenu tab per kind) and
+            // the item list (shopBtnGroup around itemBtnRootTrs); each menu's animator clips fade its group.
+            SceneTable.Setups[typeof(ShopManager)] = (b, c) =>
+            {
+                var cs = b.Child<Canvas>(c, "cs");
+                SceneTable.Set(c, "cs", cs);
+                var menu = b.Child<CanvasGroup>(cs, "btnGroup");
+                SceneTable.Set(c, "btnGroup", menu);
+                foreach (ItemType type in ShopTabs)
+                {
+                    var tab = (btnInShopMenu)b.Add("shopTab" + type, menu.transform, typeof(btnInShopMenu));
+                    SceneTable.Set(tab, "btnType", type);
+                }
+                var list = b.Child<CanvasGroup>(cs, "shopBtnGroup");
+                SceneTable.Set(c, "shopBtnGroup", list);
+                Transform root = b.Object("itemBtnRootTrs", list.transform, true).transform;
+                SceneTable.Set(c, "itemBtnRootTrs", root);
+                SceneTable.Set(c, "itemBtnRootRect", root);
+            };
+            T["ShopManager.btnGroupAnim"] = (b, o) => FadeClips((CanvasGroup)SceneTable.Get(o, "btnGroup"), "ShopBtnIntro", "ShopOutro");
+            T["ShopManager.shopBtnGroupAnim"] = (b, o) => FadeClips((CanvasGroup)SceneTable.Get(o, "shopBtnGroup"), "ItemShopBtnIntro", "ItemShopBtnOutro");
+            // A shop entry: the sold-out text inside the sold-out mark, the price inside the buy button; a goods
+            // entry shows its store price inside the cash (dia) buy object and its dia price inside the coin one.
+            SceneTable.Parents["ItemBtnInShop.soulOutText"] = "soldOutObj";
+            SceneTable.Parents["btnInShopMenu.alertText"] = "alertObj";
+            SceneTable.Parents["ItemBtnInShop.btnTitleText"] = "buyBtn";
+            SceneTable.Parents["ItemBtnInShop.coinText"] = "buyBtn";
+            SceneTable.Parents["GoodsBtnInShop.coinText"] = "diaBuyObj";
+            SceneTable.Parents["GoodsBtnInShop.diaText"] = "coinBuyObj";
+            // The item popup: three attribute rows; btnObjs[0] the buy/upgrade button (PopUpManager.buyBtn) with
+            // its price, btnObjs[1] the disabled one with its text.
+            SceneTable.Counts["Viewer.attributeViewer"] = 3;
+            T["Viewer.btnObjs"] = (b, o) => ViewerButtons(b, (Viewer)o);
+            T["PopUpManager.buyBtn"] = (b, o) => b.Add("buyBtn", ViewerButtons(b, ((PopUpManager)o).popUpView)[0].transform, typeof(Button));
+            foreach (string f in new[] { "btnTitleText", "btnExpectedValueText", "btnPriceText", "goodsImg" })
+            {
+                string field = f;
+                T["Viewer." + field] = (b, o) => b.Add(field, ViewerButtons(b, (Viewer)o)[0].transform, field == "goodsImg" ? typeof(Image) : typeof(Text));
+            }
+            T["Viewer.UnableBtnText"] = (b, o) => b.Add("UnableBtnText", ViewerButtons(b, (Viewer)o)[1].transform, typeof(Text));
+            // The stat rows (job 19): rank, zombies killed, games played, each with its title; an info button beside them.
+            T["InfoListGroup.infoLists"] = (b, o) => StatRows.Select(r =>
+            {
+                var row = b.Add(r.type.Name, o.transform, r.type);
+                var title = (Text)b.Add("titleText", row.transform, typeof(Text));
+                title.text = r.title;
+                SceneTable.Set(row, "titleText", title);
+                return (object)row;
+            }).ToList();
+            SceneTable.Setups[typeof(InfoListGroup)] = (b, c) =>
+            {
+                var info = (InfoBtn)b.Add("rankInfoBtn", c.transform, typeof(InfoBtn));
+                SceneTable.Set(info, "localKey", "rankInfo");
+            };
             SceneTable.Counts["AudioManager.sfxClips"] = 26;
             SceneTable.Counts["AudioManager.bgmClips"] = 2;
             SceneTable.Counts["TireAnimationController.skidMarkMakers"] = 2;
             SceneTable.Counts["InfoListGroup.infoLists"] = 3;
             SceneTable.Counts["RankGroupManager.rankLists"] = 6; // one row per rank tier (Resources/Rank)
+        }
+
+        /// <summary>The shop's category tabs (btnInShopMenu.btnType), in menu order.</summary>
+        public static readonly ItemType[] ShopTabs = { ItemType.MainGun, ItemType.SubGun, ItemType.Drone, ItemType.Tank, ItemType.Treasure };
+
+        static readonly (Type type, string title)[] StatRows =
+        {
+            (typeof(RankInfo), "Rank"), (typeof(ZombieKillCountInfo), "Zombies killed"), (typeof(GamePlayCountInfo), "Games played"),
+        };
+
+        /// <summary>An animator on the group's object whose intro clip leaves the group shown (alpha 1) and its outro hidden.</summary>
+        static Animator FadeClips(CanvasGroup group, string intro, string outro)
+        {
+            var anim = group.gameObject.AddComponent<Animator>();
+            anim.Clips[intro] = () => group.alpha = 1f;
+            anim.Clips[outro] = () => group.alpha = 0f;
+            return anim;
+        }
+
+        /// <summary>Viewer.btnObjs: the enabled button object and the disabled one, made once.</summary>
+        static GameObject[] ViewerButtons(SceneBuilder b, Viewer view)
+        {
+            if (view.btnObjs == null || view.btnObjs.Length < 2)
+                view.btnObjs = new[] { b.Object("btnObjs[0]", view.transform, true), b.Object("btnObjs[1]", view.transform, true) };
+            return view.btnObjs;
         }
 
         public const int EnemyLayer = 8;

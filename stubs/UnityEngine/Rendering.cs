@@ -35,6 +35,8 @@ namespace UnityEngine
         public string LastPlayed { get; private set; }
         public List<string> Played { get; } = new List<string>();
         public List<string> Triggers { get; } = new List<string>();
+        // What the scene's animation clips leave behind, by state name (set by the player): applied when the state plays.
+        public Dictionary<string, System.Action> Clips { get; } = new Dictionary<string, System.Action>();
 
         public void Play(string stateName) => Record(stateName);
         public void Play(int stateNameHash) => Record("#" + stateNameHash);
@@ -43,6 +45,7 @@ namespace UnityEngine
         {
             LastPlayed = state;
             Played.Add(state);
+            if (Clips.TryGetValue(state, out System.Action clip)) clip();
         }
 
         public void SetTrigger(string name) => Triggers.Add(name);
