@@ -75,6 +75,7 @@ namespace GamePlayer
             ("OtherButtonManager.achievementsBtn.btn", "OtherButtonManager.OnClickAchievementBtn", null),
             ("OtherButtonManager.helpBtn.btn", "OtherButtonManager.OnClickHelpBtn", null),
             ("OtherButtonManager.planetBtn.btn", "OtherButtonManager.OnClickPlanetBtn", null),
+            ("OtherButtonManager.rankBtn.btn", "RankGroupManager.SetActiveRankPanel", "true"), // the rank panel with the stat rows
         };
 
         static Scenes()
@@ -467,11 +468,13 @@ namespace GamePlayer
             SceneTable.Parents["ItemBtnInShop.coinText"] = "buyBtn";
             SceneTable.Parents["GoodsBtnInShop.coinText"] = "diaBuyObj";
             SceneTable.Parents["GoodsBtnInShop.diaText"] = "coinBuyObj";
+            // A goods entry has no weapon buy button or sold-out mark (its buy objects take their place).
+            foreach (string f in new[] { "soldOutObj", "buyBtn", "btnTitleText", "soulOutText" }) SceneTable.Skip.Add("GoodsBtnInShop." + f);
             // The item popup: three attribute rows; btnObjs[0] the buy/upgrade button (PopUpManager.buyBtn) with
             // its price, btnObjs[1] the disabled one with its text.
             SceneTable.Counts["Viewer.attributeViewer"] = 3;
             T["Viewer.btnObjs"] = (b, o) => ViewerButtons(b, (Viewer)o);
-            T["PopUpManager.buyBtn"] = (b, o) => b.Add("buyBtn", ViewerButtons(b, ((PopUpManager)o).popUpView)[0].transform, typeof(Button));
+            T["PopUpManager.buyBtn"] = (b, o) => b.Add("popUpBuyBtn", ViewerButtons(b, ((PopUpManager)o).popUpView)[0].transform, typeof(Button));
             foreach (string f in new[] { "btnTitleText", "btnExpectedValueText", "btnPriceText", "goodsImg" })
             {
                 string field = f;
@@ -487,10 +490,17 @@ namespace GamePlayer
                 SceneTable.Set(row, "titleText", title);
                 return (object)row;
             }).ToList();
+            T["RankGroupManager.infoListGroup"] = (b, o) =>
+            {
+                var group = b.Find<InfoListGroup>();
+                group.transform.SetParent(((Canvas)SceneTable.Get(o, "rootCanvas")).transform, false);
+                return group;
+            };
             SceneTable.Setups[typeof(InfoListGroup)] = (b, c) =>
             {
                 var info = (InfoBtn)b.Add("rankInfoBtn", c.transform, typeof(InfoBtn));
                 SceneTable.Set(info, "localKey", "rankInfo");
+                info.gameObject.AddComponent<Button>().onClick.AddListener(info.OnClickInfoBtn); // its button, wired in the scene
             };
             SceneTable.Counts["AudioManager.sfxClips"] = 26;
             SceneTable.Counts["AudioManager.bgmClips"] = 2;
