@@ -470,11 +470,11 @@ namespace GamePlayer
             SceneTable.Parents["GoodsBtnInShop.diaText"] = "coinBuyObj";
             // A goods entry has no weapon buy button or sold-out mark (its buy objects take their place).
             foreach (string f in new[] { "soldOutObj", "buyBtn", "btnTitleText", "soulOutText" }) SceneTable.Skip.Add("GoodsBtnInShop." + f);
-            // The item popup: three attribute rows; btnObjs[0] the buy/upgrade button (PopUpManager.buyBtn) with
-            // its price, btnObjs[1] the disabled one with its text.
+            // The item popup: three attribute rows; its buy/upgrade button (PopUpManager.buyBtn) holds the two looks
+            // Viewer switches: btnObjs[0] the enabled one with the price, btnObjs[1] the disabled one with its text.
             SceneTable.Counts["Viewer.attributeViewer"] = 3;
             T["Viewer.btnObjs"] = (b, o) => ViewerButtons(b, (Viewer)o);
-            T["PopUpManager.buyBtn"] = (b, o) => b.Add("popUpBuyBtn", ViewerButtons(b, ((PopUpManager)o).popUpView)[0].transform, typeof(Button));
+            T["PopUpManager.buyBtn"] = (b, o) => ViewerButtons(b, ((PopUpManager)o).popUpView)[0].transform.parent.GetComponent<Button>();
             foreach (string f in new[] { "btnTitleText", "btnExpectedValueText", "btnPriceText", "goodsImg" })
             {
                 string field = f;
@@ -526,11 +526,14 @@ namespace GamePlayer
             return anim;
         }
 
-        /// <summary>Viewer.btnObjs: the enabled button object and the disabled one, made once.</summary>
+        /// <summary>Viewer.btnObjs: the enabled look and the disabled look of the popup's button (popUpBuyBtn), made once.</summary>
         static GameObject[] ViewerButtons(SceneBuilder b, Viewer view)
         {
             if (view.btnObjs == null || view.btnObjs.Length < 2)
-                view.btnObjs = new[] { b.Object("btnObjs[0]", view.transform, true), b.Object("btnObjs[1]", view.transform, true) };
+            {
+                Transform button = b.Add("popUpBuyBtn", view.transform, typeof(Button)).transform;
+                view.btnObjs = new[] { b.Object("btnObjs[0]", button, true), b.Object("btnObjs[1]", button, true) };
+            }
             return view.btnObjs;
         }
 

@@ -245,7 +245,7 @@ public class PopUpManager : MonoBehaviour
 
     /// <summary>
     /// In the shop, buying is refused with a message once the obtain count reaches the maximum.
-    /// Outside the shop this button upgrades.
+    /// Outside the shop this button upgrades, and is refused with a message at the maximum level.
     /// </summary>
     public void OnClickBuyBtn()
     {
@@ -260,6 +260,11 @@ public class PopUpManager : MonoBehaviour
         }
         else
         {
+            if ((CurrentItemData as DataWeaponItem).IsMaxLevel)
+            {
+                AlertManager.Instance.MsgAlert(ConstValue.alreadyMaxLevelMsg);
+                return;
+            }
             UpgradeItemProcess();
         }
     }

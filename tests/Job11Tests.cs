@@ -56,7 +56,7 @@ public class Job11Tests
     }
 
     [Fact]
-    public void UpgradeFromTheLobbyPopupPaysItsLevelsCoinsAndRaisesThePower()
+    public void UpgradeFromTheLobbyPopupPaysItsLevelsCoinsAndRaisesThePowerAndAlertsAtMaxLevel()
     {
         var player = new Player { Out = _ => { } };
         try
@@ -74,6 +74,14 @@ public class Job11Tests
             Assert.Equal(1, gun.itemLevel);
             Assert.Equal(150 - price, TankManager.Instance.Coin);
             Assert.True(gun.GetCurrentPower() > power);
+
+            // At the maximum level the button alerts and the level stays.
+            int max = gun.itemMaxLevel, coin = TankManager.Instance.Coin;
+            PlayerDataSaveManager.Instance.PlayerData.mainGunDatas[gun.itemIndex].currentLevel = max;
+            player.Run(new[] { "click popUpBuyBtn", "wait 1" });
+            Assert.Equal(ConstValue.alreadyMaxLevelMsg, MsgAlertText());
+            Assert.Equal(max, gun.itemLevel);
+            Assert.Equal(coin, TankManager.Instance.Coin);
         }
         finally
         {
