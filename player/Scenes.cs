@@ -192,7 +192,13 @@ namespace GamePlayer
         {
             SceneBuilder b = Begin(Demo);
             // The SDK's Init comes from the title (kept across loads): the account screen needs a signed-in user.
-            b.Root<AlsaVoDemo>("AlsaVoDemo");
+            var demo = b.Root<AlsaVoDemo>("AlsaVoDemo");
+            // The screen's buttons, each wired to its handler: click ChangeNickname, ChangeLanguage, SyncGooglePlayGame, Block.
+            foreach (string handler in new[] { "ChangeNickname", "ChangeLanguage", "SyncGooglePlayGame", "Block" })
+            {
+                var button = (Button)b.Add(handler, demo.transform, typeof(Button));
+                button.onClick.AddListener(() => Commands.Invoke(demo, handler, new string[0]));
+            }
             Type appLinks = typeof(AlsaVoDemo).Assembly.GetType("Facebook.Unity.Example.AppLinks");
             if (appLinks != null) b.Root("AppLinks", appLinks);
             End(b);
@@ -377,6 +383,14 @@ namespace GamePlayer
                 Resources.Load<DataWeaponItem>("DataItem/Dron/drone2"),
             };
             T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
+            // The account screen's language list: SystemLanguage names (AlsaVoDemo parses the caption), User's supported languages.
+            T["AlsaVoDemo.dropdownLanguage"] = (b, o) =>
+            {
+                var dropdown = (Dropdown)b.Add("dropdownLanguage", o.transform, typeof(Dropdown));
+                dropdown.options = new[] { SystemLanguage.English, SystemLanguage.Korean, SystemLanguage.Japanese, SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional }
+                    .Select(l => new Dropdown.OptionData(l.ToString())).ToList();
+                return dropdown;
+            };
             T["LotteryManager.coinReward"] = (b, o) => Resources.Load<DataItem>("LotteryReward/coin_lottery");
             T["DataEditor.dataTankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
             T["DataEditor.dataDrones"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Dron").ToList();

@@ -30,6 +30,10 @@ namespace AlsaVo
 
         internal void Refresh()
         {
+            if (textId == "")
+            {
+                return;
+            }
             Text text = GetComponent<Text>();
             if (!text)
             {

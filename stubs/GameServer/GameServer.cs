@@ -44,6 +44,7 @@ namespace AlsaVo.Server
             public string nickname;
             public string language = "English";
             public string blockCode;
+            public bool tester;
             public List<Mail> mailbox = new List<Mail>();
         }
 
@@ -224,7 +225,7 @@ namespace AlsaVo.Server
                 { "duo_user_id", account.id },
                 { "duo_token", account.token },
                 { "nickname", account.nickname },
-                { "is_tester", false },
+                { "is_tester", account.tester },
                 { "is_blocked", account.blockCode != null },
             };
         }
