@@ -25,10 +25,11 @@ namespace AlsaVo
         int waiting;
 
         /// <summary>
-        /// True while a post has not yet been handed to its callback. The game's frames run on
-        /// simulated time, so whoever drives them can wait for the server while this holds.
+        /// True while a post has not yet been answered by the server (an answer waits for the next
+        /// Update to reach its callback). The game's frames run on simulated time, so whoever drives
+        /// them can wait for the server while this holds.
         /// </summary>
-        public static bool Busy { get { return Exists && Instance.waiting > 0; } }
+        public static bool Busy { get { return Exists && Instance.waiting > Instance.answered.Count; } }
 
         public void Post(string url, Dictionary<string, string> form, UnityAction<Response> callback)
         {
