@@ -165,10 +165,15 @@ namespace GamePlayer
                     all.SetCanvasGroupsAlpa(0f);
                     all.SetBlockRayCast(false);
                 }
+                // The tank's body (what enemies chase and hit) rides on the tank that the joystick moves.
+                b.Find<IngameTank>().transform.SetParent(b.Find<TankManager>().transform, false);
                 // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
-                b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
+                var lastBossAnim = b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation)).gameObject.AddComponent<Animator>();
+                // Its clip plays while the game is paused (timeScale 0) and ends with the event that hides it and resumes.
+                lastBossAnim.UnscaledTime = true;
+                lastBossAnim.AddClipEvent("", LastBossClipSeconds, "SetActiveParentFalse");
                 // Alert panels and the lobby's panels start closed.
                 foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
                 foreach (string key in ClosedCanvases)
@@ -314,6 +319,11 @@ namespace GamePlayer
             SceneTable.Companions[typeof(SkidMark)] = new[] { typeof(SpriteRenderer) };
             SceneTable.Companions[typeof(SpriteImporter)] = new[] { typeof(SpriteRenderer) };
             SceneTable.Companions[typeof(IngameTank)] = new[] { typeof(Rigidbody2D) };
+            // Animators whose clips end with an animation event to the script beside them.
+            SceneTable.Companions[typeof(StartInGameAnimation)] = new[] { typeof(Animator) };
+            SceneTable.Companions[typeof(GameOverUIManager)] = new[] { typeof(Animator) };
+            SceneTable.Setups[typeof(StartInGameAnimation)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("", 2.5f, "SetActiveFalse");
+            SceneTable.Setups[typeof(GameOverUIManager)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("GameOverIntro", 1.5f, "UpdateNewBestScore");
 
             // Children some classes find by position.
             SceneTable.Setups[typeof(TankSlot)] = (b, c) =>
@@ -360,6 +370,13 @@ namespace GamePlayer
             T["TankSlot.guideSr"] = (b, o) => o.transform.GetChild(0).GetComponent<SpriteRenderer>();
             T["TankSlot.guideCol"] = (b, o) => o.GetComponent<Collider2D>();
             T["TankSlotGroup.hiddenSlots"] = (b, owner) => new List<HiddenSlot>();
+            // A lobby button's item only holds the data and sprites it shows (switched off: it takes no part in a run);
+            // a bullet's item is the weapon that fires it (set at run time).
+            T["DraggableItemBtn.item"] = (b, o) => { var item = (Component)b.Resolve(o, "item", typeof(Item)); item.gameObject.SetActive(false); return item; };
+            SceneTable.Skip.Add("BaseBullet.linkedItem");
+            // A drone rests in its slot group (at its slot's place) and makes its rotation anchor itself at run time.
+            T["BaseDron.SlotGroup"] = (b, o) => { SceneTable.Set(o, "firstPos", o.transform.localPosition); return o.transform.parent.gameObject; };
+            SceneTable.Skip.Add("BaseDron.rotationAnchorObj");
 
             // Data assets (data.md).
             T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
@@ -396,7 +413,8 @@ namespace GamePlayer
             T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
             T["ObjectPoolManager.gunGroup"] = (b, o) => Group(b, o, "gunGroup", typeof(EquipableItem));
             T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
-            T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameWalkEnemy), typeof(IngameMadEnemy));
+            // Enemy types: 0 the chaser from the edges, 1 the mad one (from stage 6), 2 the walker of line and tornado waves.
+            T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameEnemy), typeof(IngameMadEnemy), typeof(IngameWalkEnemy));
             T["ObjectPoolManager.bossGroup"] = (b, o) => Group(b, o, "bossGroup", typeof(IngameBoss), typeof(IngameBoss), typeof(IngameBoss), typeof(LastBoss));
             T["ObjectPoolManager.enemyAttackGroup"] = (b, o) => Group(b, o, "enemyAttackGroup", typeof(IngameEnemyAttack));
             T["ObjectPoolManager.effectGroup"] = (b, o) => Group(b, o, "effectGroup", typeof(EffectController), typeof(EffectController));
@@ -408,6 +426,11 @@ namespace GamePlayer
             SceneTable.Setups[typeof(IngameEnemy)] = (b, c) => { c.gameObject.layer = EnemyLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << TankLayer)); };
             SceneTable.Setups[typeof(IngameTank)] = (b, c) => { c.gameObject.layer = TankLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer)); };
             SceneTable.Setups[typeof(IngameBullet)] = (b, c) => SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer));
+            // Enemy prefabs: a trigger body (the tank's OnTriggerEnter2D) and a walking speed in world units a second
+            // (move_speed and firstMoveSpeed hold the same inspector value: Init runs before Start copies it).
+            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; EnemySpeed(c, 1.2f); };
+            SceneTable.Setups[typeof(IngameWalkEnemy)] = (b, c) => EnemySpeed(c, 2f);
+            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => EnemySpeed(c, 0.6f);
             SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer));
 
             // Set at run time: the owning pool (PoolableObject.Create), what a slot holds, what a dragged item came from.
@@ -444,6 +467,15 @@ namespace GamePlayer
             SceneTable.Counts["InfoListGroup.infoLists"] = 3;
             SceneTable.Counts["RankGroupManager.rankLists"] = 6; // one row per rank tier (Resources/Rank)
         }
+
+        static void EnemySpeed(Component enemy, float speed)
+        {
+            ((IngameEnemy)enemy).move_speed = speed;
+            SceneTable.Set(enemy, "firstMoveSpeed", speed);
+        }
+
+        /// <summary>Length of the last boss's entrance clip (unscaled seconds).</summary>
+        public static float LastBossClipSeconds = 3f;
 
         public const int EnemyLayer = 8;
         public const int TankLayer = 9;

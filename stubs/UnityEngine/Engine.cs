@@ -42,6 +42,7 @@ namespace UnityEngine
             Broadcast("Update");
             RunInvokes();
             RunCoroutines();
+            Animator.RunClipEvents();
             Broadcast("LateUpdate");
             EndOfFrame();
             Input.EndFrame();

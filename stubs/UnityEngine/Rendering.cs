@@ -41,11 +41,53 @@ namespace UnityEngine
 
         private void Record(string state)
         {
+            if (clipEvents.ContainsKey(state)) Enter(state);
             LastPlayed = state;
             Played.Add(state);
         }
 
         public void SetTrigger(string name) => Triggers.Add(name);
+
+        // Animation events of the states' clips, as the scene's animation assets hold them (the player sets them):
+        // at `time` seconds into a state the clip calls `message` on the scripts of the animator's object.
+        // State "" is the one entered when the animator becomes active; UnscaledTime clips run while timeScale is 0.
+        private static readonly List<Animator> withEvents = new List<Animator>();
+        private readonly Dictionary<string, List<(float time, string message)>> clipEvents = new Dictionary<string, List<(float, string)>>();
+        public bool UnscaledTime;
+        private string state;
+        private float stateTime;
+        private int nextEvent;
+        private bool wasActive;
+
+        public void AddClipEvent(string stateName, float time, string message)
+        {
+            if (!clipEvents.TryGetValue(stateName, out var list)) clipEvents[stateName] = list = new List<(float, string)>();
+            list.Add((time, message));
+            list.Sort((a, b) => a.time.CompareTo(b.time));
+            if (!withEvents.Contains(this)) withEvents.Add(this);
+        }
+
+        private void Enter(string stateName)
+        {
+            state = stateName;
+            stateTime = 0f;
+            nextEvent = 0;
+        }
+
+        // Once a frame (after Update and the coroutines): advances the clip of each animator with events and sends those due.
+        internal static void RunClipEvents()
+        {
+            withEvents.RemoveAll(a => !Object.IsAlive(a));
+            foreach (Animator a in withEvents.ToArray())
+            {
+                if (!a.isActiveAndEnabled) { a.wasActive = false; continue; }
+                if (!a.wasActive) { a.wasActive = true; a.Enter(""); continue; }
+                if (a.state == null || !a.clipEvents.TryGetValue(a.state, out var list)) continue;
+                a.stateTime += a.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
+                while (a.nextEvent < list.Count && list[a.nextEvent].time <= a.stateTime && a.isActiveAndEnabled)
+                    Engine.SendToObject(a.gameObject, list[a.nextEvent++].message);
+            }
+        }
     }
 
     // Remembers its settings and whether it is playing; Play calls are counted.
