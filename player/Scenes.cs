@@ -167,6 +167,7 @@ namespace GamePlayer
                 }
                 // The tank's body (what enemies chase and hit) rides on the tank that the joystick moves.
                 b.Find<IngameTank>().transform.SetParent(b.Find<TankManager>().transform, false);
+                SceneTable.Set(SceneTable.Get(b.Find<NewInGameUIManager>(), "tankHpView"), "hpName", "TANK");
                 // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
