@@ -168,16 +168,22 @@ namespace GamePlayer
                     all.SetCanvasGroupsAlpa(0f);
                     all.SetBlockRayCast(false);
                 }
+                // The tank's body (what enemies chase and hit) rides on the tank that the joystick moves.
+                b.Find<IngameTank>().transform.SetParent(b.Find<TankManager>().transform, false);
+                SceneTable.Set(SceneTable.Get(b.Find<NewInGameUIManager>(), "tankHpView"), "hpName", "TANK");
                 // The last boss's entrance animation waits, switched off, under its parent (ResourceManager turns it on).
                 GameObject lastBoss = b.Find<MonsterSpawnManager>().lastBossAnimationParentObj;
                 lastBoss.SetActive(false);
                 PointTutorialSteps(b);
-                b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation));
                 // The auto-fill button (no field holds it): fills the empty slots, then refreshes the weapon buttons' counts.
                 var mainCanvas = ((Canvas[])SceneTable.Get(canvases[ConstValue.FadeMainCanvasIndex].GetComponent<AllCanvasManager>(), "controllingCanvas"))[0];
                 var autoSet = (Button)b.Add("autoSetBtn", mainCanvas.transform, typeof(Button));
                 autoSet.onClick.AddListener(() => OtherButtonManager.Instance.OnClickAutoSetBtn());
                 autoSet.onClick.AddListener(() => WeaponBtnManager.Instance.UpdateAllWeabtns());
+                var lastBossAnim = b.Add("LastBossAnimation", lastBoss.transform, typeof(LastBossAnimation)).gameObject.AddComponent<Animator>();
+                // Its clip plays while the game is paused (timeScale 0) and ends with the event that hides it and resumes.
+                lastBossAnim.UnscaledTime = true;
+                lastBossAnim.AddClipEvent("", LastBossClipSeconds, "SetActiveParentFalse");
                 // Alert panels and the lobby's panels start closed.
                 foreach (BaseAlert alert in b.FindAll<BaseAlert>()) alert.SetActiveCanvas(false);
                 foreach (string key in ClosedCanvases)
@@ -332,6 +338,11 @@ namespace GamePlayer
             SceneTable.Companions[typeof(SkidMark)] = new[] { typeof(SpriteRenderer) };
             SceneTable.Companions[typeof(SpriteImporter)] = new[] { typeof(SpriteRenderer) };
             SceneTable.Companions[typeof(IngameTank)] = new[] { typeof(Rigidbody2D) };
+            // Animators whose clips end with an animation event to the script beside them.
+            SceneTable.Companions[typeof(StartInGameAnimation)] = new[] { typeof(Animator) };
+            SceneTable.Companions[typeof(GameOverUIManager)] = new[] { typeof(Animator) };
+            SceneTable.Setups[typeof(StartInGameAnimation)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("", 2.5f, "SetActiveFalse");
+            SceneTable.Setups[typeof(GameOverUIManager)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("GameOverIntro", 1.5f, "UpdateNewBestScore");
 
             // Children some classes find by position.
             SceneTable.Setups[typeof(TankSlot)] = (b, c) =>
@@ -398,6 +409,13 @@ namespace GamePlayer
             };
             // A group lists its own slots (in the scene file; OnValidate would find none under the switched-off group).
             T["TankSlotGroup.tankSlots"] = (b, owner) => owner.GetComponentsInChildren<TankSlot>(true).ToList();
+            // A lobby button's item only holds the data and sprites it shows (switched off: it takes no part in a run);
+            // a bullet's item is the weapon that fires it (set at run time).
+            T["DraggableItemBtn.item"] = (b, o) => { var item = (Component)b.Resolve(o, "item", typeof(Item)); item.gameObject.SetActive(false); return item; };
+            SceneTable.Skip.Add("BaseBullet.linkedItem");
+            // A drone rests in its slot group (at its slot's place) and makes its rotation anchor itself at run time.
+            T["BaseDron.SlotGroup"] = (b, o) => { SceneTable.Set(o, "firstPos", o.transform.localPosition); return o.transform.parent.gameObject; };
+            SceneTable.Skip.Add("BaseDron.rotationAnchorObj");
 
             // Data assets (data.md).
             T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
@@ -467,7 +485,8 @@ namespace GamePlayer
             // A mounted weapon has a collider: a click on it (OnMouseDown) unequips it.
             T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>(); return g; };
             T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
-            T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameWalkEnemy), typeof(IngameMadEnemy));
+            // Enemy types: 0 the chaser from the edges, 1 the mad one (from stage 6), 2 the walker of line and tornado waves.
+            T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameEnemy), typeof(IngameMadEnemy), typeof(IngameWalkEnemy));
             T["ObjectPoolManager.bossGroup"] = (b, o) => Group(b, o, "bossGroup", typeof(IngameBoss), typeof(IngameBoss), typeof(IngameBoss), typeof(LastBoss));
             T["ObjectPoolManager.enemyAttackGroup"] = (b, o) => Group(b, o, "enemyAttackGroup", typeof(IngameEnemyAttack));
             T["ObjectPoolManager.effectGroup"] = (b, o) => Group(b, o, "effectGroup", typeof(EffectController), typeof(EffectController));
@@ -479,6 +498,11 @@ namespace GamePlayer
             SceneTable.Setups[typeof(IngameEnemy)] = (b, c) => { c.gameObject.layer = EnemyLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << TankLayer)); };
             SceneTable.Setups[typeof(IngameTank)] = (b, c) => { c.gameObject.layer = TankLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer)); };
             SceneTable.Setups[typeof(IngameBullet)] = (b, c) => SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer));
+            // Enemy prefabs: a trigger body (the tank's OnTriggerEnter2D) and a walking speed in world units a second
+            // (move_speed and firstMoveSpeed hold the same inspector value: Init runs before Start copies it).
+            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; EnemySpeed(c, 1.2f); };
+            SceneTable.Setups[typeof(IngameWalkEnemy)] = (b, c) => EnemySpeed(c, 2f);
+            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => EnemySpeed(c, 0.6f);
             SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer));
 
             // Set at run time: the owning pool (PoolableObject.Create), what a slot holds, what a dragged item came from.
@@ -628,6 +652,14 @@ namespace GamePlayer
             }
             return view.btnObjs;
         }
+        static void EnemySpeed(Component enemy, float speed)
+        {
+            ((IngameEnemy)enemy).move_speed = speed;
+            SceneTable.Set(enemy, "firstMoveSpeed", speed);
+        }
+
+        /// <summary>Length of the last boss's entrance clip (unscaled seconds).</summary>
+        public static float LastBossClipSeconds = 3f;
 
         public const int EnemyLayer = 8;
         public const int TankLayer = 9;
