@@ -74,8 +74,8 @@ public static class EventType
 public static class EventName
 {
     public const int GAME_START = ConstValue.EventInGameStart;
-    public const int GAME_END_EXIT = ConstValue.EventInGameEnd;
-    public const int GAME_END_DAMAGED_BY_TRIGGER = ConstValue.EventInGameForcedEnd;
+    public const int GAME_END_EXIT = ConstValue.EventInGameForcedEnd;
+    public const int GAME_END_DAMAGED_BY_TRIGGER = ConstValue.EventInGameEnd;
     public const int GAME_END = ConstValue.EventTankDestory;
     public const int BOSS_DESTROY = ConstValue.EventBossDestory;
     public const int ENEMY_DESTROY = ConstValue.EventEnemyDestory;

@@ -46,10 +46,10 @@ public class DataTests
 
         int count = manager.GetStageCount();
         var stages = Enumerable.Range(0, count).Select(manager.GetStageData).ToList();
-        // Every line parsed to its last column, and the last boss (boss_Index 3) comes before the end.
+        // Every line parsed to its last column, and the last boss (boss_Index 3) comes at the final stage only.
         Assert.All(stages, s => Assert.True(s.boss_RewardCoin > 0));
         int lastBoss = stages.FindIndex(s => s.boss_Index == 3);
-        Assert.InRange(lastBoss, 0, count - 2);
+        Assert.Equal(count - 1, lastBoss);
 
         manager.ValidCheck();
 

@@ -57,9 +57,9 @@ public class EventTests
         manager.EventPost(EventType.Event_OnZombieDie);
         Assert.Equal(new[] { "Killed", "ENEMY_DESTROY", "Killed", "ENEMY_DESTROY" }, kill);
 
-        // A tank death is a failed run for the score, once, and not a cleared one.
+        // A tank death ends the run for the score once; only a quit is a sudden game over.
         manager.EventPost(EventName.GAME_END_DAMAGED_BY_TRIGGER);
         manager.EventPost(EventName.GAME_END);
-        Assert.Equal(new[] { "SuddenGameOver" }, end);
+        Assert.Equal(new[] { "EndGame" }, end);
     }
 }

@@ -46,8 +46,7 @@ public class Job15Tests : IDisposable
         player.Run(new[]
         {
             "wait 2", "click playButton", "wait 3", "click InfoAlert.OnClickBtnOnAlert",
-            "drag DraggableRectBtn#1 TankSlot#0", "click battleBtn", "wait 4",
-            "key Escape", "click NewInGameUIManager.OnClickHomeBtn", "wait 2",
+            "drag DraggableRectBtn#1 TankSlot#0", "click battleBtn", "wait 20",
             "click GameOverUIManager.OnClickNormalRewardBtn", "wait 1",
         });
 
