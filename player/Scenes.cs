@@ -400,13 +400,16 @@ namespace GamePlayer
             };
             // A rank row's fill sits in its progress bar (a row without a reward hides the bar: the fill's parent).
             T["RankList.fillImg"] = (b, o) => b.Add("fillImg", b.Object("fillBar", o.transform, true).transform, typeof(Image));
-            // The main menu's rank button counts the rank rewards left to claim (BtnInMain.btnType in the inspector).
-            T["OtherButtonManager.rankBtn"] = (b, o) =>
+            // Each main menu button's kind (BtnInMain.btnType in the inspector): its badge counts what it offers.
+            foreach (var (field, type) in MainButtonTypes)
             {
-                var btn = (BtnInMain)b.Add("rankBtn", o.transform, typeof(BtnInMain));
-                btn.btnType = EMainBtnType.RANK;
-                return btn;
-            };
+                T["OtherButtonManager." + field] = (b, o) =>
+                {
+                    var btn = (BtnInMain)b.Add(field, o.transform, typeof(BtnInMain));
+                    btn.btnType = type;
+                    return btn;
+                };
+            }
             // A group lists its own slots (in the scene file; OnValidate would find none under the switched-off group).
             T["TankSlotGroup.tankSlots"] = (b, owner) => owner.GetComponentsInChildren<TankSlot>(true).ToList();
             // A lobby button's item only holds the data and sprites it shows (switched off: it takes no part in a run);
@@ -624,6 +627,14 @@ namespace GamePlayer
             SceneTable.Counts["InfoListGroup.infoLists"] = 3;
             SceneTable.Counts["RankGroupManager.rankLists"] = 6; // one row per rank tier (Resources/Rank)
         }
+
+        static readonly (string field, EMainBtnType type)[] MainButtonTypes =
+        {
+            ("shopBtn", EMainBtnType.SHOP), ("battleBtn", EMainBtnType.BATTLE), ("rulletBtn", EMainBtnType.RULLET),
+            ("lotteryBtn", EMainBtnType.LOTTERY), ("trashBtn", EMainBtnType.TRASH), ("settingBtn", EMainBtnType.SETTING),
+            ("leaderBoardBtn", EMainBtnType.LEADER), ("achievementsBtn", EMainBtnType.ACHIEVEMENTS), ("helpBtn", EMainBtnType.ETC),
+            ("planetBtn", EMainBtnType.PLANET), ("rankBtn", EMainBtnType.RANK),
+        };
 
         /// <summary>The shop's category tabs (btnInShopMenu.btnType), in menu order.</summary>
         public static readonly ItemType[] ShopTabs = { ItemType.MainGun, ItemType.SubGun, ItemType.Drone, ItemType.Tank, ItemType.Treasure };
