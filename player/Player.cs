@@ -112,7 +112,9 @@ namespace GamePlayer
         /// <summary>One command line. Returns false when the program should end.</summary>
         public bool Execute(string line)
         {
-            string text = line.Trim();
+            // A comment runs from " #" (or a leading "#") to the end of the line.
+            int comment = line.IndexOf(" #", StringComparison.Ordinal);
+            string text = (comment < 0 ? line : line.Substring(0, comment)).Trim();
             if (text.Length == 0 || text.StartsWith("#")) return !Quit;
             Out("> " + text);
             string[] parts = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
