@@ -1,16 +1,16 @@
-using System;
-using System.IO;
 using System.Linq;
 using GamePlayer;
 using UnityEngine;
 using Xunit;
 
 // Job 11: the shop (buy with coins, too few coins, unpaid cash item) and the lobby upgrade popup.
-public class Job11Tests
+public class Job11Tests : PlayerTest
 {
-    static readonly string[] ToMain = { "wait 2", "click playButton", "wait 3" };
-
-    static string NewDir() => Path.Combine(Path.GetTempPath(), "job11-test-" + Guid.NewGuid().ToString("N"));
+    public Job11Tests()
+    {
+        player.Start(dir);
+        player.Run(ToMain);
+    }
 
     static string MsgAlertText()
     {
@@ -21,94 +21,61 @@ public class Job11Tests
     [Fact]
     public void ShopBuysASubGunWithEnoughCoinsAndRefusesTheNextWithTooFew()
     {
-        string dir = NewDir();
-        var player = new Player { Out = _ => { } };
-        try
-        {
-            player.Start(dir);
-            player.Run(ToMain);
-            TankManager.Instance.AddCoin(300); // the test's coins (a run's reward in the game)
-            player.Run(new[] { "click shopBtn", "wait 1", "click shopTabSubGun", "wait 1" });
-            var shown = UnityEngine.Object.FindObjectsOfType<ItemBtnInShop>().Where(b => !(b is GoodsBtnInShop)).ToList();
-            Assert.All(shown, b => Assert.Equal(ItemType.SubGun, b.itemData.itemType));
+        TankManager.Instance.AddCoin(300); // the test's coins (a run's reward in the game)
+        player.Run(new[] { "click shopBtn", "wait 1", "click shopTabSubGun", "wait 1" });
+        var shown = UnityEngine.Object.FindObjectsOfType<ItemBtnInShop>().Where(b => !(b is GoodsBtnInShop)).ToList();
+        Assert.All(shown, b => Assert.Equal(ItemType.SubGun, b.itemData.itemType));
 
-            player.Run(new[] { "click ItemBtnInShop#0.OnClickBtnInShop", "wait 1", "click popUpBuyBtn", "wait 1" });
-            Assert.Equal(0, TankManager.Instance.Coin);
-            Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
-            Assert.Contains(UnityEngine.Object.FindObjectsOfType<WeaponBtn>(), b => b.itemData.itemType == ItemType.SubGun);
+        player.Run(new[] { "click ItemBtnInShop#0.OnClickBtnInShop", "wait 1", "click popUpBuyBtn", "wait 1" });
+        Assert.Equal(0, TankManager.Instance.Coin);
+        Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<WeaponBtn>(), b => b.itemData.itemType == ItemType.SubGun);
 
-            // The second one costs 600: too few coins, an alert, nothing added.
-            player.Run(new[] { "click popUpBuyBtn", "wait 1" });
-            Assert.Equal(ConstValue.notEnoughCoinMsg, MsgAlertText());
-            Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
-            player.Stop();
+        // The second one costs 600: too few coins, an alert, nothing added.
+        player.Run(new[] { "click popUpBuyBtn", "wait 1" });
+        Assert.Equal(ConstValue.notEnoughCoinMsg, MsgAlertText());
+        Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
 
-            // The purchase is in the save.
-            player = new Player { Out = _ => { } };
-            player.Start(dir);
-            player.Run(ToMain);
-            Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
-        }
-        finally
-        {
-            player.Stop();
-        }
+        // The purchase is in the save.
+        Restart();
+        player.Run(ToMain);
+        Assert.Equal(1, PlayerDataSaveManager.Instance.PlayerData.subGunDatas[0].currentObtainCount);
     }
 
     [Fact]
     public void UpgradeFromTheLobbyPopupPaysItsLevelsCoinsAndRaisesThePowerAndAlertsAtMaxLevel()
     {
-        var player = new Player { Out = _ => { } };
-        try
-        {
-            player.Start(NewDir());
-            player.Run(ToMain);
-            TankManager.Instance.AddCoin(150);
-            WeaponBtn gunBtn = UnityEngine.Object.FindObjectsOfType<WeaponBtn>().First(b => b.itemData.itemType == ItemType.MainGun);
-            DataWeaponItem gun = gunBtn.itemData;
-            int price = gun.needCoinForUpgrade, power = gun.GetCurrentPower();
+        TankManager.Instance.AddCoin(150);
+        WeaponBtn gunBtn = UnityEngine.Object.FindObjectsOfType<WeaponBtn>().First(b => b.itemData.itemType == ItemType.MainGun);
+        DataWeaponItem gun = gunBtn.itemData;
+        int price = gun.needCoinForUpgrade, power = gun.GetCurrentPower();
 
-            gunBtn.OnClickRectBtn(); // the button's click
-            player.Run(new[] { "wait 1", "click popUpBuyBtn", "wait 1" });
+        gunBtn.OnClickRectBtn(); // the button's click
+        player.Run(new[] { "wait 1", "click popUpBuyBtn", "wait 1" });
 
-            Assert.Equal(1, gun.itemLevel);
-            Assert.Equal(150 - price, TankManager.Instance.Coin);
-            Assert.True(gun.GetCurrentPower() > power);
+        Assert.Equal(1, gun.itemLevel);
+        Assert.Equal(150 - price, TankManager.Instance.Coin);
+        Assert.True(gun.GetCurrentPower() > power);
 
-            // At the maximum level the button alerts and the level stays.
-            int max = gun.itemMaxLevel, coin = TankManager.Instance.Coin;
-            PlayerDataSaveManager.Instance.PlayerData.mainGunDatas[gun.itemIndex].currentLevel = max;
-            player.Run(new[] { "click popUpBuyBtn", "wait 1" });
-            Assert.Equal(ConstValue.alreadyMaxLevelMsg, MsgAlertText());
-            Assert.Equal(max, gun.itemLevel);
-            Assert.Equal(coin, TankManager.Instance.Coin);
-        }
-        finally
-        {
-            player.Stop();
-        }
+        // At the maximum level the button alerts and the level stays.
+        int max = gun.itemMaxLevel, coin = TankManager.Instance.Coin;
+        PlayerDataSaveManager.Instance.PlayerData.mainGunDatas[gun.itemIndex].currentLevel = max;
+        player.Run(new[] { "click popUpBuyBtn", "wait 1" });
+        Assert.Equal(ConstValue.alreadyMaxLevelMsg, MsgAlertText());
+        Assert.Equal(max, gun.itemLevel);
+        Assert.Equal(coin, TankManager.Instance.Coin);
     }
 
     [Fact]
     public void UnpaidCashItemGrantsNothing()
     {
-        var player = new Player { Out = _ => { } };
-        try
-        {
-            player.Start(NewDir());
-            player.Run(ToMain);
-            player.Run(new[] { "click shopBtn", "wait 1", "click shopTabTreasure", "wait 1" });
-            GoodsBtnInShop cash = UnityEngine.Object.FindObjectsOfType<GoodsBtnInShop>().First(b => b.itemData.buyType == BuyType.Cash);
-            int dia = TankManager.Instance.Dia;
+        player.Run(new[] { "click shopBtn", "wait 1", "click shopTabTreasure", "wait 1" });
+        GoodsBtnInShop cash = UnityEngine.Object.FindObjectsOfType<GoodsBtnInShop>().First(b => b.itemData.buyType == BuyType.Cash);
+        int dia = TankManager.Instance.Dia;
 
-            cash.OnClickBtnInShop();
-            player.Run(new[] { "wait 2" });
+        cash.OnClickBtnInShop();
+        player.Run(new[] { "wait 2" });
 
-            Assert.Equal(dia, TankManager.Instance.Dia);
-        }
-        finally
-        {
-            player.Stop();
-        }
+        Assert.Equal(dia, TankManager.Instance.Dia);
     }
 }

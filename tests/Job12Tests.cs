@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using GamePlayer;
@@ -8,13 +7,18 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Job 7: equip weapons by drag, unequip by a click, auto-fill and trash, switch the tank body.
-public class Job12Tests
+public class Job12Tests : PlayerTest
 {
-    static readonly string[] ToMain = { "wait 2", "click playButton", "wait 3", "click InfoAlert.OnClickBtnOnAlert" };
+    // A new player on the main screen, the tutorial's first info closed.
+    public Job12Tests()
+    {
+        player.RealMsPerFrame = 0;
+        player.Start(dir);
+        player.Run(ToMain);
+        player.Run(new[] { "click InfoAlert.OnClickBtnOnAlert" });
+    }
 
-    static string NewDir() => Path.Combine(Path.GetTempPath(), "job12-test-" + Guid.NewGuid().ToString("N"));
-
-    static PlayerSaveData Saved(string dir) => JsonUtility.FromJson<PlayerSaveData>(File.ReadAllText(Path.Combine(dir, "udn.dat")));
+    PlayerSaveData Saved() => JsonUtility.FromJson<PlayerSaveData>(File.ReadAllText(Path.Combine(dir, "udn.dat")));
 
     static WeaponBtn Btn(DataWeaponItem data) => Object.FindObjectsOfType<WeaponBtn>().First(b => b.itemData == data);
 
@@ -38,110 +42,75 @@ public class Job12Tests
     [Fact]
     public void DragEquipsThenClickUnequips()
     {
-        string dir = NewDir();
-        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
-        try
-        {
-            p.Start(dir);
-            p.Run(ToMain);
-            var gun = PlayerDataSaveManager.Instance.mainGunItems[0];
-            Assert.Equal("1", Count(gun));
+        var gun = PlayerDataSaveManager.Instance.mainGunItems[0];
+        Assert.Equal("1", Count(gun));
 
-            p.Run(new[] { "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
-            TankSlot slot = Slot(0, 0);
-            Assert.Equal(gun, slot.item.GetItemData());
-            Assert.Equal(slot.transform, slot.item.transform.parent);
-            Assert.Equal("", Count(gun));
-            Assert.Equal(0, Saved(dir).slotDatas[0].weaponIndex[0]);
+        player.Run(new[] { "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
+        TankSlot slot = Slot(0, 0);
+        Assert.Equal(gun, slot.item.GetItemData());
+        Assert.Equal(slot.transform, slot.item.transform.parent);
+        Assert.Equal("", Count(gun));
+        Assert.Equal(0, Saved().slotDatas[0].weaponIndex[0]);
 
-            p.Run(new[] { "click TankSlot0_MainGun", "wait 1" });
-            Assert.Null(slot.item);
-            Assert.Equal("1", Count(gun));
-            Assert.Equal(-1, Saved(dir).slotDatas[0].weaponIndex[0]);
-        }
-        finally
-        {
-            p.Stop();
-        }
+        player.Run(new[] { "click TankSlot0_MainGun", "wait 1" });
+        Assert.Null(slot.item);
+        Assert.Equal("1", Count(gun));
+        Assert.Equal(-1, Saved().slotDatas[0].weaponIndex[0]);
     }
 
     [Fact]
     public void AutoFillFillsEmptySlotsThenTrashEmptiesThem()
     {
-        string dir = NewDir();
-        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
-        try
-        {
-            p.Start(dir);
-            p.Run(ToMain);
-            var save = PlayerDataSaveManager.Instance;
-            Obtain(save.subGunItems[0], 2);
-            Obtain(save.droneItems[0], 1);
-            p.Run(new[] { "wait 1", "click autoSetBtn", "wait 1" });
+        var save = PlayerDataSaveManager.Instance;
+        Obtain(save.subGunItems[0], 2);
+        Obtain(save.droneItems[0], 1);
+        player.Run(new[] { "wait 1", "click autoSetBtn", "wait 1" });
 
-            Assert.Equal(new[] { 0, 0, 0, 0 }, Saved(dir).slotDatas[0].weaponIndex);
-            Assert.Equal(save.subGunItems[0], Slot(0, 2).item.GetItemData());
-            Assert.Equal(save.droneItems[0], Slot(0, 3).item.GetItemData());
-            Assert.Equal("", Count(save.subGunItems[0]));
+        Assert.Equal(new[] { 0, 0, 0, 0 }, Saved().slotDatas[0].weaponIndex);
+        Assert.Equal(save.subGunItems[0], Slot(0, 2).item.GetItemData());
+        Assert.Equal(save.droneItems[0], Slot(0, 3).item.GetItemData());
+        Assert.Equal("", Count(save.subGunItems[0]));
 
-            p.Run(new[] { "click trashBtn", "wait 1" });
-            Assert.Equal(new[] { -1, -1, -1, -1 }, Saved(dir).slotDatas[0].weaponIndex);
-            Assert.True(Enumerable.Range(0, 4).All(i => Slot(0, i).item == null));
-            Assert.Equal("2", Count(save.subGunItems[0]));
-        }
-        finally
-        {
-            p.Stop();
-        }
+        player.Run(new[] { "click trashBtn", "wait 1" });
+        Assert.Equal(new[] { -1, -1, -1, -1 }, Saved().slotDatas[0].weaponIndex);
+        Assert.True(Enumerable.Range(0, 4).All(i => Slot(0, i).item == null));
+        Assert.Equal("2", Count(save.subGunItems[0]));
     }
 
     [Fact]
     public void SwitchingTanksKeepsEachTanksWeapons()
     {
-        string dir = NewDir();
-        var p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
-        try
-        {
-            p.Start(dir);
-            p.Run(ToMain);
-            var save = PlayerDataSaveManager.Instance;
-            var gun = save.mainGunItems[0];
-            Obtain(save.tankAsItems[1], 1);
-            Obtain(save.subGunItems[0], 1);
-            p.Run(new[] { "wait 1", "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
+        var save = PlayerDataSaveManager.Instance;
+        var gun = save.mainGunItems[0];
+        Obtain(save.tankAsItems[1], 1);
+        Obtain(save.subGunItems[0], 1);
+        player.Run(new[] { "wait 1", "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
 
-            // tank1: its own slot group; its slots start empty; the sub gun goes on it.
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
-            Assert.Equal(1, save.PlayerData.currentUsedTankIndex);
-            Assert.Equal(1, Saved(dir).currentUsedTankIndex);
-            Assert.True(Slot(1, 0).gameObject.activeInHierarchy);
-            Assert.False(Slot(0, 0).gameObject.activeInHierarchy);
-            Assert.Equal("tank1", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
-            Assert.Null(Slot(1, 0).item);
-            p.Run(new[] { "drag " + Handle(save.subGunItems[0]) + " TankSlot2_SubGun", "wait 1" });
-            Assert.Equal(new[] { -1, -1, 0, -1, -1 }, Saved(dir).slotDatas[1].weaponIndex);
+        // tank1: its own slot group; its slots start empty; the sub gun goes on it.
+        player.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
+        Assert.Equal(1, save.PlayerData.currentUsedTankIndex);
+        Assert.Equal(1, Saved().currentUsedTankIndex);
+        Assert.True(Slot(1, 0).gameObject.activeInHierarchy);
+        Assert.False(Slot(0, 0).gameObject.activeInHierarchy);
+        Assert.Equal("tank1", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
+        Assert.Null(Slot(1, 0).item);
+        player.Run(new[] { "drag " + Handle(save.subGunItems[0]) + " TankSlot2_SubGun", "wait 1" });
+        Assert.Equal(new[] { -1, -1, 0, -1, -1 }, Saved().slotDatas[1].weaponIndex);
 
-            // Back to tank0: its main gun is still there.
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[0]) + " TankBodySlot#0", "wait 1" });
-            Assert.Equal(0, save.PlayerData.currentUsedTankIndex);
-            Assert.Equal(gun, Slot(0, 0).item.GetItemData());
-            Assert.Equal("tank0", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
-            Assert.Equal(new[] { 0, -1, -1, -1 }, Saved(dir).slotDatas[0].weaponIndex);
-            p.Stop();
+        // Back to tank0: its main gun is still there.
+        player.Run(new[] { "drag " + Handle(save.tankAsItems[0]) + " TankBodySlot#0", "wait 1" });
+        Assert.Equal(0, save.PlayerData.currentUsedTankIndex);
+        Assert.Equal(gun, Slot(0, 0).item.GetItemData());
+        Assert.Equal("tank0", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
+        Assert.Equal(new[] { 0, -1, -1, -1 }, Saved().slotDatas[0].weaponIndex);
 
-            // Started again: tank0 comes back with its gun; tank1, when switched to, with its sub gun from the save.
-            p = new Player { Out = _ => { }, RealMsPerFrame = 0 };
-            p.Start(dir);
-            p.Run(new[] { "wait 2", "click playButton", "wait 3" });
-            save = PlayerDataSaveManager.Instance;
-            Assert.Equal(save.mainGunItems[0], Slot(0, 0).item.GetItemData());
-            p.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
-            Assert.Equal(save.subGunItems[0], Slot(1, 2).item.GetItemData());
-            Assert.Null(Slot(1, 0).item);
-        }
-        finally
-        {
-            p.Stop();
-        }
+        // Started again: tank0 comes back with its gun; tank1, when switched to, with its sub gun from the save.
+        Restart();
+        player.Run(ToMain);
+        save = PlayerDataSaveManager.Instance;
+        Assert.Equal(save.mainGunItems[0], Slot(0, 0).item.GetItemData());
+        player.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
+        Assert.Equal(save.subGunItems[0], Slot(1, 2).item.GetItemData());
+        Assert.Null(Slot(1, 0).item);
     }
 }

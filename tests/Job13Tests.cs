@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GamePlayer;
 using UnityEngine;
@@ -8,15 +7,12 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 8 and 9: the lottery and the roulette, played from the main scene.
-public class Job13Tests
+public class Job13Tests : PlayerTest
 {
-    static Player StartMain()
+    public Job13Tests()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "job13-test-" + Guid.NewGuid().ToString("N"));
-        var p = new Player { Out = _ => { } };
-        p.Start(dir);
-        p.Run(new[] { "wait 2", "click playButton", "wait 3" });
-        return p;
+        player.Start(dir);
+        player.Run(ToMain);
     }
 
     static string AlertText(AlertManager.EAlertType type)
@@ -28,75 +24,59 @@ public class Job13Tests
     [Fact]
     public void LotteryRoundTakesDiaAndGrantsTheItemOpenedThreeTimes()
     {
-        Player p = StartMain();
-        try
-        {
-            LotteryManager lottery = LotteryManager.Instance;
-            p.Run(new[] { "click lotteryBtn", "click goLotteryBtn" });
-            Assert.Equal(ConstValue.notEnoughDiaMsg, AlertText(AlertManager.EAlertType.Msg));
-            Assert.Equal(12, lottery.lotterySlots.Count);
+        LotteryManager lottery = LotteryManager.Instance;
+        player.Run(new[] { "click lotteryBtn", "click goLotteryBtn" });
+        Assert.Equal(ConstValue.notEnoughDiaMsg, AlertText(AlertManager.EAlertType.Msg));
+        Assert.Equal(12, lottery.lotterySlots.Count);
 
-            TankManager.Instance.AddDia(200);
-            p.Run(new[] { "wait 1.5", "click goLotteryBtn", "click backBtn" });
-            Assert.Equal(200 - ConstValue.LotteryPrice, TankManager.Instance.Dia);
-            Assert.True(lottery.IsLotteryPanelOn);
-            Assert.Equal(ConstValue.exitAfterUseLotteryAllMsg, AlertText(AlertManager.EAlertType.Msg));
+        TankManager.Instance.AddDia(200);
+        player.Run(new[] { "wait 1.5", "click goLotteryBtn", "click backBtn" });
+        Assert.Equal(200 - ConstValue.LotteryPrice, TankManager.Instance.Dia);
+        Assert.True(lottery.IsLotteryPanelOn);
+        Assert.Equal(ConstValue.exitAfterUseLotteryAllMsg, AlertText(AlertManager.EAlertType.Msg));
 
-            int coin = TankManager.Instance.Coin;
-            for (int i = 0; i < 12; i++)
-                p.Run(new[] { "click LotterySlot" + i });
-            p.Run(new[] { "wait 3" });
+        int coin = TankManager.Instance.Coin;
+        for (int i = 0; i < 12; i++)
+            player.Run(new[] { "click LotterySlot" + i });
+        player.Run(new[] { "wait 3" });
 
-            Assert.Empty(Engine.Exceptions);
-            var opened = (Dictionary<DataItem, int>)SceneTable.Get(lottery, "opendItemsDic");
-            DataItem won = opened.Single(e => e.Value >= 3).Key;
-            Assert.Equal(string.Format(ConstValue.rewardGetFormat, won.itemName), AlertText(AlertManager.EAlertType.Reward));
-            Assert.All(lottery.lotterySlots, s => Assert.True(s.IsOpend));
-            if (won.itemType == ItemType.Coin)
-                Assert.Equal(coin + won.addGoodValue, TankManager.Instance.Coin);
-            else
-                Assert.Equal(1, won.currentObtainCount);
-            PlayerSaveData saved = FileIOManager.Instance.LoadData();
-            Assert.Equal(TankManager.Instance.Coin, saved.Coin);
-            Assert.Equal(200 - ConstValue.LotteryPrice, saved.Dia);
-            Assert.Equal(1, saved.LotteryTryCount);
-        }
-        finally
-        {
-            p.Stop();
-        }
+        Assert.Empty(Engine.Exceptions);
+        var opened = (Dictionary<DataItem, int>)SceneTable.Get(lottery, "opendItemsDic");
+        DataItem won = opened.Single(e => e.Value >= 3).Key;
+        Assert.Equal(string.Format(ConstValue.rewardGetFormat, won.itemName), AlertText(AlertManager.EAlertType.Reward));
+        Assert.All(lottery.lotterySlots, s => Assert.True(s.IsOpend));
+        if (won.itemType == ItemType.Coin)
+            Assert.Equal(coin + won.addGoodValue, TankManager.Instance.Coin);
+        else
+            Assert.Equal(1, won.currentObtainCount);
+        PlayerSaveData saved = FileIOManager.Instance.LoadData();
+        Assert.Equal(TankManager.Instance.Coin, saved.Coin);
+        Assert.Equal(200 - ConstValue.LotteryPrice, saved.Dia);
+        Assert.Equal(1, saved.LotteryTryCount);
     }
 
     [Fact]
     public void FreeSpinGrantsItsRewardAndSetsTheNextTimeThenASecondFreeSpinIsRefused()
     {
-        Player p = StartMain();
-        try
-        {
-            SlotMachineManager roulette = SlotMachineManager.Instance;
-            int coin = TankManager.Instance.Coin, dia = TankManager.Instance.Dia;
-            p.Run(new[] { "click rulletBtn", "click getSlotChanceBtn", "wait 8" });
+        SlotMachineManager roulette = SlotMachineManager.Instance;
+        int coin = TankManager.Instance.Coin, dia = TankManager.Instance.Dia;
+        player.Run(new[] { "click rulletBtn", "click getSlotChanceBtn", "wait 8" });
 
-            var won = (DataItem)SceneTable.Get(roulette, "currentDataItem");
-            Assert.Equal(string.Format(ConstValue.rewardGetFormat, won.itemInfoString), AlertText(AlertManager.EAlertType.Reward));
-            Assert.Equal(coin + (won.itemType == ItemType.Coin ? won.addGoodValue : 0), TankManager.Instance.Coin);
-            Assert.Equal(dia + (won.itemType == ItemType.Dia ? won.addGoodValue : 0), TankManager.Instance.Dia);
-            DateTime next = FileIOManager.Instance.LoadData().NextRouletteTime;
-            Assert.InRange(next, DateTime.Now.AddHours(12).AddMinutes(-1), DateTime.Now.AddHours(12));
-            Assert.False(roulette.IsAvailabeTimeToTurnOn());
+        var won = (DataItem)SceneTable.Get(roulette, "currentDataItem");
+        Assert.Equal(string.Format(ConstValue.rewardGetFormat, won.itemInfoString), AlertText(AlertManager.EAlertType.Reward));
+        Assert.Equal(coin + (won.itemType == ItemType.Coin ? won.addGoodValue : 0), TankManager.Instance.Coin);
+        Assert.Equal(dia + (won.itemType == ItemType.Dia ? won.addGoodValue : 0), TankManager.Instance.Dia);
+        DateTime next = FileIOManager.Instance.LoadData().NextRouletteTime;
+        Assert.InRange(next, DateTime.Now.AddHours(12).AddMinutes(-1), DateTime.Now.AddHours(12));
+        Assert.False(roulette.IsAvailabeTimeToTurnOn());
 
-            // The spin button has no spin left; the free-spin button offers an ad instead of a free spin.
-            int ads = AlsavoMopubManager.RewardedCount;
-            p.Run(new[] { "click RewardAlert.OnClickBtnOnAlert", "click tryRouletteBtn" });
-            Assert.Equal(ConstValue.rouletteGuideMsg, AlertText(AlertManager.EAlertType.Msg));
-            p.Run(new[] { "click getSlotChanceBtn" });
-            Assert.Equal(ads + 1, AlsavoMopubManager.RewardedCount);
-            Assert.False((bool)SceneTable.Get(roulette, "IsRollingNow"));
-            Assert.Equal(next, PlayerDataSaveManager.Instance.PlayerData.NextRouletteTime);
-        }
-        finally
-        {
-            p.Stop();
-        }
+        // The spin button has no spin left; the free-spin button offers an ad instead of a free spin.
+        int ads = AlsavoMopubManager.RewardedCount;
+        player.Run(new[] { "click RewardAlert.OnClickBtnOnAlert", "click tryRouletteBtn" });
+        Assert.Equal(ConstValue.rouletteGuideMsg, AlertText(AlertManager.EAlertType.Msg));
+        player.Run(new[] { "click getSlotChanceBtn" });
+        Assert.Equal(ads + 1, AlsavoMopubManager.RewardedCount);
+        Assert.False((bool)SceneTable.Get(roulette, "IsRollingNow"));
+        Assert.Equal(next, PlayerDataSaveManager.Instance.PlayerData.NextRouletteTime);
     }
 }

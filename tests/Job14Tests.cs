@@ -1,35 +1,16 @@
-using System;
-using System.IO;
 using AlsaVo;
-using GamePlayer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // Job 14: rank rewards and mail, through the main scene's rank panel and the account screen's mailbox.
-public class Job14Tests : IDisposable
+public class Job14Tests : PlayerTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "job14-test-" + Guid.NewGuid().ToString("N"));
-    Player player;
-
-    void StartAt(params string[] commands)
-    {
-        player = new Player { Out = _ => { } };
-        player.Start(dir);
-        player.Run(commands);
-    }
-
-    public void Dispose()
-    {
-        player?.Stop();
-        Engine.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void ReachedTierIsClaimedOnceAndUnreachedOrClaimedTiersAreRefused()
     {
-        StartAt("wait 2", "click playButton", "wait 3");
+        player.Start(dir);
+        player.Run(ToMain);
         // A run ended with 12000 points: tiers 1 (2000, 500 coins) and 2 (10000, 20 dia) are reached, tier 3 (30000) is not.
         ScoreCalculator.Instance.BestScore = 12000;
         player.Run(new[] { "click rankBtn" });
@@ -50,8 +31,8 @@ public class Job14Tests : IDisposable
         Assert.False(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[3]);
 
         // The claim was saved: the next start still has it.
-        player.Stop();
-        StartAt("wait 2", "click playButton", "wait 3");
+        Restart();
+        player.Run(ToMain);
         Assert.True(PlayerDataSaveManager.Instance.PlayerData.rankQuestRewardHasGotten[1]);
         Assert.False(RankGroupManager.Instance.GetRankDataByIndex(1).IsAbleToGet);
     }
@@ -59,7 +40,8 @@ public class Job14Tests : IDisposable
     [Fact]
     public void MailGivenToTheServerIsReceivedThroughTheMailbox()
     {
-        StartAt("wait 2");
+        player.Start(dir);
+        player.Run(new[] { "wait 2" });
         player.Server.AddMail("Welcome", "A gift for you", 100);
         player.Run(new[] { "click moreButton", "wait 1", "click mailButton", "wait 0.5" });
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using AlsaVo;
 using GamePlayer;
@@ -7,18 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Account screen (SDK demo), achievements and leaderboard.
-public class Job15Tests : IDisposable
+public class Job15Tests : PlayerTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "job15-test-" + Guid.NewGuid().ToString("N"));
-    readonly Player player = new Player { Out = _ => { } };
-
-    public void Dispose()
-    {
-        player.Stop();
-        Engine.Reset();
-        Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void AccountScreenChangesTheNicknameAndShowsTheServersRefusal()
     {
