@@ -77,7 +77,8 @@ namespace GamePlayer
         public Component Add(string name, Transform parent, params Type[] types)
         {
             foreach (Type t in types) rootTypes.Add(t);
-            GameObject go = NewObject(name, parent, types.Any(Engine_NeedsRect));
+            // A UI component turns the object's Transform into a RectTransform as it is added (the engine does that).
+            GameObject go = NewObject(name, parent, false);
             Component first = null;
             foreach (Type t in types)
             {
@@ -96,13 +97,6 @@ namespace GamePlayer
         public GameObject Object(string name, Transform parent, bool rect = false)
         {
             return NewObject(name, parent, rect);
-        }
-
-        static bool Engine_NeedsRect(Type t)
-        {
-            for (; t != null; t = t.BaseType)
-                if (t.Namespace == "UnityEngine.UI" || t == typeof(Canvas) || t == typeof(CanvasGroup) || t == typeof(RectTransform)) return true;
-            return false;
         }
 
         static GameObject NewObject(string name, Transform parent, bool rect)
@@ -157,7 +151,6 @@ namespace GamePlayer
         {
             GameObject root = new GameObject(name);
             Engine.MarkAsAsset(root);
-            if (Engine_NeedsRect(type)) root.AddComponent(typeof(RectTransform));
             var ctx = new Context { IsPrefab = true };
             if (type == typeof(GameObject) || type == typeof(Transform))
             {
@@ -465,7 +458,7 @@ namespace GamePlayer
                 }
                 Type concrete = SceneTable.ConcreteOf(type);
                 if (concrete.IsAbstract) return null;
-                GameObject go = NewObject(name, parent, Engine_NeedsRect(concrete));
+                GameObject go = NewObject(name, parent, false);
                 return AddComponent(go, concrete, ctx, depth);
             }
             // Data assets come from the table (SceneTable.Refs, after data.md); others stay empty.
