@@ -246,7 +246,7 @@ namespace GamePlayer
             {
                 Out("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
                 if (c is Text text) Out("    text = " + text.text);
-                foreach (var f in SceneBuilder.SerializedFields(c.GetType()))
+                foreach (var f in UnityEngine.SerializedFields.Of(c.GetType()))
                 {
                     object v = f.GetValue(c);
                     string shownValue = v is Object o ? (o ? o.name + " (" + o.GetType().Name + ")" : "null")

@@ -201,22 +201,6 @@ namespace GamePlayer
             }
         }
 
-        /// <summary>Serialized fields of a class by the engine's rules: public or [SerializeField], not static/readonly/[NonSerialized].</summary>
-        public static IEnumerable<FieldInfo> SerializedFields(Type type)
-        {
-            var chain = new List<Type>();
-            for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
-                 && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
-                chain.Insert(0, t);
-            foreach (Type t in chain)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    yield return f;
-                }
-        }
-
         static bool IsEngineObject(Type t) => typeof(Object).IsAssignableFrom(t);
 
         static Type ElementOf(Type t)
@@ -242,7 +226,7 @@ namespace GamePlayer
             Transform uiParent = null;
             if (nesting == 0 && !(owner is Canvas))
             {
-                FieldInfo cf = SerializedFields(type).FirstOrDefault(f => f.FieldType == typeof(Canvas));
+                FieldInfo cf = UnityEngine.SerializedFields.Of(type).FirstOrDefault(f => f.FieldType == typeof(Canvas));
                 if (cf != null && !SceneTable.Skip.Contains(SceneTable.KeyOf(target.GetType(), cf)))
                 {
                     var canvas = cf.GetValue(target) as Canvas;
@@ -254,7 +238,7 @@ namespace GamePlayer
                     if (canvas && Below(canvas.transform, owner.transform)) uiParent = canvas.transform;
                 }
             }
-            foreach (FieldInfo f in SerializedFields(type))
+            foreach (FieldInfo f in UnityEngine.SerializedFields.Of(type))
             {
                 string key = SceneTable.KeyOf(target.GetType(), f);
                 string name = prefix + FieldName(f);

@@ -10,12 +10,13 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    internal static class SerializedFields
+    // The player fills a scene's references through the same list.
+    public static class SerializedFields
     {
         private static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
 
         // Public non-[NonSerialized] and [SerializeField] fields, from the class up through its bases, of serializable types.
-        internal static FieldInfo[] Of(Type type)
+        public static FieldInfo[] Of(Type type)
         {
             lock (cache)
             {
