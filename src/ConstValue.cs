@@ -312,8 +312,7 @@ public class ConstValue {
     public const int EventQuestRewardUpdate = 28; // 퀘스트 리워드 변경시
     public const int EventLotteryRewardPicked = 29;
 
-    public static class EventCode
-    {
+    public static class EventCode {
         public const int StartGame = EventInGameStart;
         public const int ClearGame = EventInGameEnd;
         public const int FailGame = EventInGameForcedEnd;

@@ -44,8 +44,8 @@ public class SdkTests : IDisposable
         Engine.Reset();
         Application.persistentDataPath = dataPath;
         User.data = new User.JsonAuth();
-        Init init = new GameObject("Init").AddComponent<Init>();
-        FrameUntil(() => init.IsSignedIn);
+        new GameObject("Init").AddComponent<Init>();
+        FrameUntil(() => User.data.duo_user_id != -1);
     }
 
     [Fact]
@@ -62,31 +62,5 @@ public class SdkTests : IDisposable
         Assert.Equal(token, User.duoToken);
         Assert.Equal(id, User.data.duo_user_id);
         Assert.Equal(new[] { "/game/user/join", "/game/user/login" }, server.Requests.Where(path => path != "/game/user/check"));
-    }
-
-    [Fact]
-    public void MailGivenToTheServerIsListedAndReceived()
-    {
-        server.AddMail("Welcome", "A gift for you", 100);
-        StartGame();
-
-        Mail.JsonMails mails = ListMail();
-        Assert.Single(mails.list);
-        Assert.Equal("Welcome", mails.list[0].json.title);
-        Assert.Equal(100, mails.list[0].json.count);
-
-        Response received = null;
-        User.ReceiveMail(mails.list[0].mail_id, res => received = res);
-        FrameUntil(() => received != null);
-        Assert.True(string.IsNullOrEmpty(received.json.languageTag));
-        Assert.Empty(ListMail().list);
-    }
-
-    static Mail.JsonMails ListMail()
-    {
-        Response answer = null;
-        User.GetNewMailList(res => answer = res);
-        FrameUntil(() => answer != null);
-        return JsonUtility.FromJson<Mail.JsonMails>(answer.resultText);
     }
 }

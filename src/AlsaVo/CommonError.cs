@@ -1,13 +1,13 @@
 namespace AlsaVo
 {
-    /// <summary>
-    /// The SDK's error popup; its OK button calls Close.
-    /// </summary>
-    public class CommonError : Popup<CommonError>
+  /// <summary>
+  /// The SDK's error popup; its OK button calls Close.
+  /// </summary>
+  public class CommonError : Popup<CommonError>
+  {
+    public void Show(string title, string msg)
     {
-        public void Show(string title, string msg)
-        {
-            Open(title, msg);
-        }
+      Open(title, msg);
     }
+  }
 }

@@ -1,13 +1,13 @@
 namespace AlsaVo
 {
-    /// <summary>
-    /// The SDK's loading overlay, shown while a server call runs.
-    /// </summary>
-    public class CommonLoading : Popup<CommonLoading>
+  /// <summary>
+  /// The SDK's loading overlay, shown while a server call runs.
+  /// </summary>
+  public class CommonLoading : Popup<CommonLoading>
+  {
+    public void Show()
     {
-        public void Show()
-        {
-            Open("", "Loading...");
-        }
+      Open("", "Loading...");
     }
+  }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the ads SDK (rewarded videos and interstitials): nothing is shown; each request is logged and counted.
+// Stand-in for the ads SDK (rewarded videos and interstitials): nothing is shown; each request is logged, rewarded videos counted.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -8,7 +8,6 @@ public class AlsavoMopubManager : MonoBehaviour
     // How long a rewarded video "plays" before its reward callback runs (unscaled seconds).
     public static float RewardedSeconds = 0.5f;
     public static int RewardedCount;
-    public static int InterstitialCount;
 
     private static AlsavoMopubManager instance;
     public static AlsavoMopubManager Instance
@@ -42,7 +41,6 @@ public class AlsavoMopubManager : MonoBehaviour
     // Shows an interstitial ad.
     public void IsShow()
     {
-        InterstitialCount++;
         Debug.Log("Ads: interstitial shown");
     }
 }

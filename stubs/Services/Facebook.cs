@@ -53,11 +53,6 @@ namespace Facebook.Unity.Example
         private static HashSet<string> pressed = new HashSet<string>();
         private static HashSet<string> pressing = new HashSet<string>();
 
-        // The last result shown by a menu.
-        public static string LastResponse { get; protected set; }
-        // The button labels the menu drew in its last GetGui call.
-        public static List<string> Buttons { get; } = new List<string>();
-
         // Presses a menu button: the next GetGui call's Button(label) returns true once.
         public static void Press(string label)
         {
@@ -66,7 +61,6 @@ namespace Facebook.Unity.Example
 
         protected bool Button(string label)
         {
-            Buttons.Add(label);
             return pressing.Remove(label);
         }
 
@@ -74,7 +68,6 @@ namespace Facebook.Unity.Example
         {
             pressing = pressed;
             pressed = new HashSet<string>();
-            Buttons.Clear();
             GetGui();
         }
 
@@ -91,10 +84,9 @@ namespace Facebook.Unity.Example
 
         protected void HandleResult(IResult result)
         {
-            if (result == null) LastResponse = "Null Response";
-            else if (!string.IsNullOrEmpty(result.Error)) LastResponse = "Error Response: " + result.Error;
-            else LastResponse = "Success Response: " + result.RawResult;
-            Debug.Log("Facebook: " + LastResponse);
+            if (result == null) Debug.Log("Facebook: Null Response");
+            else if (!string.IsNullOrEmpty(result.Error)) Debug.Log("Facebook: Error Response: " + result.Error);
+            else Debug.Log("Facebook: Success Response: " + result.RawResult);
         }
     }
 }

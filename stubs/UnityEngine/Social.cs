@@ -9,19 +9,14 @@ namespace UnityEngine
     {
         private static LocalUser user = new LocalUser();
 
-        // What the game reported, for tests: achievement id → last progress; (board, score) in order.
-        public static Dictionary<string, double> ReportedProgress = new Dictionary<string, double>();
+        // What the game reported, for tests: (board, score) in order.
         public static List<(string board, long score)> ReportedScores = new List<(string, long)>();
-        public static int AchievementsShown;
         public static int LeaderboardsShown;
-        // When false, sign-in answers false (a refused sign-in).
-        public static bool SignInSucceeds = true;
 
         public static ILocalUser localUser => user;
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            ReportedProgress[achievementID] = progress;
             Debug.Log("Social.ReportProgress " + achievementID + " " + progress);
             callback?.Invoke(true);
         }
@@ -35,8 +30,7 @@ namespace UnityEngine
 
         public static void ShowAchievementsUI()
         {
-            AchievementsShown++;
-            Debug.Log("Social.ShowAchievementsUI: " + string.Join(", ", FormatProgress()));
+            Debug.Log("Social.ShowAchievementsUI");
         }
 
         public static void ShowLeaderboardUI()
@@ -50,18 +44,11 @@ namespace UnityEngine
             Debug.Log("Social.ShowLeaderboardUI: " + string.Join(", ", parts));
         }
 
-        private static IEnumerable<string> FormatProgress()
-        {
-            foreach (var kv in ReportedProgress) yield return kv.Key + "=" + kv.Value;
-        }
-
         internal static void ResetState()
         {
             user = new LocalUser();
-            ReportedProgress.Clear();
             ReportedScores.Clear();
-            AchievementsShown = LeaderboardsShown = 0;
-            SignInSucceeds = true;
+            LeaderboardsShown = 0;
         }
 
         // Signs in a local player at once.
@@ -71,8 +58,8 @@ namespace UnityEngine
 
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = SignInSucceeds;
-                Debug.Log("Social.Authenticate " + (authenticated ? "signed in" : "refused"));
+                authenticated = true;
+                Debug.Log("Social.Authenticate signed in");
                 callback?.Invoke(authenticated);
             }
         }

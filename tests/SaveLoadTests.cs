@@ -2,13 +2,13 @@ using System.IO;
 using AlsaVo;
 using Xunit;
 
-// Job 9: start, sign in, and keep progress (save and load).
-public class Job9Tests : PlayerTest
+// Progress kept across starts: the save (JSON and its HMAC) and its load.
+public class SaveLoadTests : PlayerTest
 {
     // Equipping saves (TankSlot): the first main gun onto the first slot.
     static readonly string[] Equip = { "click InfoAlert.OnClickBtnOnAlert", "drag DraggableRectBtn#1 TankSlot#0", "wait 1" };
 
-    public Job9Tests()
+    public SaveLoadTests()
     {
         player.Start(dir);
         player.Run(ToMain);

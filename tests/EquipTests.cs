@@ -6,11 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Job 7: equip weapons by drag, unequip by a click, auto-fill and trash, switch the tank body.
-public class Job12Tests : PlayerTest
+// Equip weapons by drag, unequip by a click, auto-fill and trash, switch the tank body.
+public class EquipTests : PlayerTest
 {
     // A new player on the main screen, the tutorial's first info closed.
-    public Job12Tests()
+    public EquipTests()
     {
         player.RealMsPerFrame = 0;
         player.Start(dir);

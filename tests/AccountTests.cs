@@ -4,8 +4,8 @@ using GamePlayer;
 using UnityEngine;
 using Xunit;
 
-// Account screen (SDK demo), achievements and leaderboard.
-public class Job15Tests : PlayerTest
+// The account screen (SDK demo), achievements and leaderboard.
+public class AccountTests : PlayerTest
 {
     [Fact]
     public void AccountScreenChangesTheNicknameAndShowsTheServersRefusal()

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 16: planets, settings, tutorial and the back key, played through the player as a person would.
-public class Job16Tests : PlayerTest
+// Planets, settings, tutorial and the back key, played through the player as a person would.
+public class PlanetsSettingsTutorialTests : PlayerTest
 {
     void StartMain(params string[] commands)
     {

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 14: rank rewards and mail, through the main scene's rank panel and the account screen's mailbox.
-public class Job14Tests : PlayerTest
+// Rank rewards and mail, through the main scene's rank panel and the account screen's mailbox.
+public class RankMailTests : PlayerTest
 {
     [Fact]
     public void ReachedTierIsClaimedOnceAndUnreachedOrClaimedTiersAreRefused()

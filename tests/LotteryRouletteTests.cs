@@ -6,10 +6,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 and 9: the lottery and the roulette, played from the main scene.
-public class Job13Tests : PlayerTest
+// The lottery and the roulette, played from the main scene.
+public class LotteryRouletteTests : PlayerTest
 {
-    public Job13Tests()
+    public LotteryRouletteTests()
     {
         player.Start(dir);
         player.Run(ToMain);

@@ -2,11 +2,11 @@ using GamePlayer;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: a run from the battle button to its end, the results and the reward.
-public class Job10Tests : PlayerTest
+// A run from the battle button to its end, the results and the reward.
+public class RunTests : PlayerTest
 {
     // A new player on the main screen, the tutorial's first info closed, the starter gun mounted.
-    public Job10Tests()
+    public RunTests()
     {
         player.RealMsPerFrame = 0;
         player.Start(dir);
@@ -26,7 +26,7 @@ public class Job10Tests : PlayerTest
     static string Shown(string field) => ((Text)SceneTable.Get(GameOverUIManager.Instance, field)).text;
 
     [Fact]
-    public void RunFromBattleButtonToRewardPaysCoinsOnceAndSaves()
+    public void RunFromBattleButtonToRewardPaysCoinsOnceEachRoundAndSaves()
     {
         PlayToResults();
 
@@ -43,10 +43,16 @@ public class Job10Tests : PlayerTest
         player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3", "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
         Assert.Equal(coinBefore + reward, TankManager.Instance.Coin);
 
+        // The next round's reward is paid again.
+        PlayToResults();
+        int second = CoinCalculator.Instance.GetCoinFromThisGame();
+        player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
+        Assert.Equal(coinBefore + reward + second, TankManager.Instance.Coin);
+
         // The coins are in the save: the next start loads them.
         Restart();
         player.Run(ToMain);
-        Assert.Equal(coinBefore + reward, TankManager.Instance.Coin);
+        Assert.Equal(coinBefore + reward + second, TankManager.Instance.Coin);
     }
 
     [Fact]
@@ -58,20 +64,5 @@ public class Job10Tests : PlayerTest
 
         Assert.True(AlsaVo.CommonError.Instance.IsOpen);
         Assert.Equal("INVALID DATA", AlsaVo.CommonError.Instance.textTitle.text);
-    }
-
-    [Fact]
-    public void SecondRoundRewardCanBeTakenAgain()
-    {
-        PlayToResults();
-        player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
-        int afterFirst = TankManager.Instance.Coin;
-
-        PlayToResults();
-        int reward = CoinCalculator.Instance.GetCoinFromThisGame();
-        Assert.True(reward > 0);
-        player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
-
-        Assert.Equal(afterFirst + reward, TankManager.Instance.Coin);
     }
 }

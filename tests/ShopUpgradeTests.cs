@@ -3,10 +3,10 @@ using GamePlayer;
 using UnityEngine;
 using Xunit;
 
-// Job 11: the shop (buy with coins, too few coins, unpaid cash item) and the lobby upgrade popup.
-public class Job11Tests : PlayerTest
+// The shop (buy with coins, too few coins, unpaid cash item) and the lobby upgrade popup.
+public class ShopUpgradeTests : PlayerTest
 {
-    public Job11Tests()
+    public ShopUpgradeTests()
     {
         player.Start(dir);
         player.Run(ToMain);
