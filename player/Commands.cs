@@ -62,6 +62,20 @@ namespace GamePlayer
             return GameObject.Find(name);
         }
 
+        /// <summary>The values a person types or picks into the engine's input controls.</summary>
+        static readonly Dictionary<Type, string> InputValues = new Dictionary<Type, string>
+        {
+            { typeof(InputField), "set_text" }, { typeof(Dropdown), "set_value" }, { typeof(Toggle), "set_isOn" },
+        };
+
+        /// <summary>What "click Type.Method" may reach, as a person can in the scene: a game class's public OnClick… handler, or an input control's value.</summary>
+        public static bool IsPersonsInput(Type type, string method)
+        {
+            if (InputValues.TryGetValue(type, out string setter)) return method == setter;
+            return type.Assembly == typeof(TankManager).Assembly && method.StartsWith("OnClick", StringComparison.Ordinal)
+                && type.GetMethods(BindingFlags.Instance | BindingFlags.Public).Any(m => m.Name == method);
+        }
+
         /// <summary>Calls a method (any access) on target with string arguments converted to its parameters.</summary>
         public static object Invoke(object target, string method, string[] args)
         {

@@ -125,7 +125,7 @@ namespace GamePlayer
             {
                 switch (verb)
                 {
-                    case "click": ClickCommand(args); break;
+                    case "click": if (!ClickCommand(args)) frames = 0; break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0], true)); break;
                     case "drag": Drag(args[0], args[1]); break;
                     case "wait": Wait(float.Parse(args[0], CultureInfo.InvariantCulture)); frames = 0; break;
@@ -145,7 +145,8 @@ namespace GamePlayer
             return !Quit;
         }
 
-        void ClickCommand(string[] args)
+        /// <summary>A click; false when refused (then no time passes).</summary>
+        bool ClickCommand(string[] args)
         {
             string what = args[0];
             string[] rest = args.Skip(1).ToArray();
@@ -158,13 +159,19 @@ namespace GamePlayer
                 Component target = hash > 0
                     ? Commands.FindObject(typeName)?.GetComponent(Commands.TypeByName(typeName.Substring(0, hash)))
                     : Commands.Find(typeName);
-                if (target == null) { Out("(no active " + what.Substring(0, dot) + " in the scene)"); return; }
+                if (target == null) { Out("(no active " + what.Substring(0, dot) + " in the scene)"); return true; }
+                if (!Commands.IsPersonsInput(target.GetType(), what.Substring(dot + 1)))
+                {
+                    Out("(refused: " + what + " is not a button's OnClick… handler or an input control's value; press what the scene shows with click NAME, drag or key)");
+                    return false;
+                }
                 Commands.Invoke(target, what.Substring(dot + 1), rest);
-                return;
+                return true;
             }
             GameObject go = Commands.FindObject(string.Join(" ", args));
-            if (go == null) { Out("(nothing active named " + what + ")"); return; }
+            if (go == null) { Out("(nothing active named " + what + ")"); return true; }
             if (!Commands.Click(go)) Out("(" + what + " has no button or click handler)");
+            return true;
         }
 
         /// <summary>Press on FROM, a swipe up out of it, a drag over frames to TO, release there.</summary>

@@ -359,6 +359,9 @@ namespace GamePlayer
                     Type cls = AlertClasses.TryGetValue(type, out Type t) ? t : typeof(BaseAlert);
                     var alert = (BaseAlert)b.Add(type + "Alert", owner.transform, cls);
                     alert.alertType = type;
+                    // The message alert's close button (the handler AlertManager gives it).
+                    if (type == AlertManager.EAlertType.Msg)
+                        ((Button)b.Add("msgCloseBtn", alert.transform, typeof(Button))).onClick.AddListener(((AlertManager)owner).MakeSureOtehrAlertOff);
                     panels.Add(alert);
                 }
                 return panels;

@@ -58,13 +58,13 @@ public class PlanetsSettingsTutorialTests : PlayerTest
         Assert.Equal(ConstValue.clearPrevPlanetMsg, AlertText(AlertManager.EAlertType.Msg));
 
         // DESERT (1) is open but not the current planet: wait for the update.
-        player.Run(new[] { "click AlertManager.MakeSureOtehrAlertOff", "wait 1", "drag PlanetList#1 PlanetList#2", "click swiperWrapper" });
+        player.Run(new[] { "click msgCloseBtn", "wait 1", "drag PlanetList#1 PlanetList#2", "click swiperWrapper" });
         Assert.Equal("DESERT", PlanetText("planetTitleText"));
         Assert.Equal(ConstValue.waitForUpdateMsg, AlertText(AlertManager.EAlertType.Msg));
         Assert.True(PlanetManager.Instance.IsPlanetPanelOn);
 
         // EARTH (0) is the current planet: entering it closes the selector.
-        player.Run(new[] { "click AlertManager.MakeSureOtehrAlertOff", "wait 1", "drag PlanetList#0 PlanetList#1", "click swiperWrapper" });
+        player.Run(new[] { "click msgCloseBtn", "wait 1", "drag PlanetList#0 PlanetList#1", "click swiperWrapper" });
         Assert.False(PlanetManager.Instance.IsPlanetPanelOn);
     }
 

@@ -53,7 +53,6 @@ namespace AlsaVo.Server
         {
             public List<Account> accounts = new List<Account>();
             public List<MailGift> gifts = new List<MailGift>();
-            public HashSet<string> receipts = new HashSet<string>();
             public int nextMailId = 1;
         }
 
@@ -273,14 +272,8 @@ namespace AlsaVo.Server
                     };
                 }
                 case "/game/user/purchaseForOfflineUser":
-                {
-                    string receipt = form["receipt"];
-                    if (string.IsNullOrEmpty(receipt) || !state.receipts.Add(receipt))
-                    {
-                        return Refuse("error", "invalidReceipt");
-                    }
-                    return Ok;
-                }
+                    // No store here ever pays, so no receipt is real.
+                    return Refuse("error", "invalidReceipt");
             }
 
             var user = Find(form);
