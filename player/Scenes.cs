@@ -734,6 +734,7 @@ namespace GamePlayer
         {
             new[] { ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
             new[] { ItemType.MainGun, ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
+            new[] { ItemType.MainGun, ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
         };
 
         /// <summary>A pool object under owner whose poolObj is a prefab of itemType.</summary>

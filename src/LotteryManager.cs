@@ -534,6 +534,7 @@ public class LotteryManager : MonoBehaviour
             switch (uniqueTypes[i])
             {
                 case ItemType.Tank:
+                    // Find may return null when no lottery item of that type exists.
                     itemData = PlayerDataSaveManager.Instance.tankAsItems.Find((obj) => { return obj.buyType.Equals(BuyType.Lottery); });
                     break;
 
@@ -550,10 +551,6 @@ public class LotteryManager : MonoBehaviour
                     break;
             }
         }
-
-        // A type with no lottery item (Find gives null) shows coins, as a missing type does in the pool.
-        if (itemData == null)
-            itemData = coinReward;
 
         return itemData;
     }

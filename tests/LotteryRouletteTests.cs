@@ -53,6 +53,21 @@ public class LotteryRouletteTests : PlayerTest
         Assert.Equal(TankManager.Instance.Coin, saved.Coin);
         Assert.Equal(200 - ConstValue.LotteryPrice, saved.Dia);
         Assert.Equal(1, saved.LotteryTryCount);
+
+        // A rebuy: the pool holds the lottery tank as it holds the other types; the test draws it three
+        // times, the tank is won and the rest are revealed.
+        player.Run(new[] { "click usedMarkObj", "click callBackBtn" });
+        var pool = (List<DataItem>)SceneTable.Get(lottery, "lotteryRewardItems");
+        DataItem tank = pool.First(i => i.itemType == ItemType.Tank);
+        pool.Clear();
+        pool.AddRange(Enumerable.Repeat(tank, 3));
+        for (int i = 0; i < 3; i++)
+            player.Run(new[] { "click LotterySlot" + i });
+        player.Run(new[] { "wait 3" });
+
+        Assert.Empty(Engine.Exceptions);
+        Assert.All(lottery.lotterySlots, s => Assert.NotNull(s.slotItemData));
+        Assert.Equal(1, FileIOManager.Instance.LoadData().tankDatas[tank.itemIndex].currentObtainCount);
     }
 
     [Fact]
