@@ -277,8 +277,8 @@ public class DataWeaponItem : DataItem
     }
 
     /// <summary>
-    /// The coin is spent before the level goes up. The save here only happens in memory, and
-    /// nothing is written to disk.
+    /// The coin is spent before the level goes up, and the save is written once the level has
+    /// gone up.
     /// </summary>
     public bool UpgradeProcess()
     {
@@ -286,6 +286,7 @@ public class DataWeaponItem : DataItem
         {
             TankManager.Instance.SpendCoin(needCoinForUpgrade);
             levelUp();
+            PlayerDataSaveManager.Instance.Save();
             return true;
         }
         else

@@ -56,6 +56,7 @@ public class ShopUpgradeTests : PlayerTest
         Assert.Equal(1, gun.itemLevel);
         Assert.Equal(150 - price, TankManager.Instance.Coin);
         Assert.True(gun.GetCurrentPower() > power);
+        Assert.Equal(1, FileIOManager.Instance.LoadData().mainGunDatas[gun.itemIndex].currentLevel);
 
         // At the maximum level the button alerts and the level stays.
         int max = gun.itemMaxLevel, coin = TankManager.Instance.Coin;
