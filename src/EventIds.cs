@@ -99,7 +99,7 @@ public static class EventKey
 public static class UnityEventType
 {
     /// <summary>
-    /// Posted by NewInGameUIManager when the results panel comes up after a run ends.
+    /// Posted by NewInGameUIManager when a run ends, before the fade to the results panel.
     /// </summary>
     public const int EVENT_GAMEOVER_TO_UI = 30;
     public const int EVENT_RANK_REWARD_GET = ConstValue.EventQuestRewardUpdate;

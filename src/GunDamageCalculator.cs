@@ -55,6 +55,7 @@ public class GunDamageCalculator : MonoBehaviour
         {
 
             TotalDamage = 0;
+            GameOverUIManager.Instance.UpdateTotalDamageUI(TotalDamage);
 
             allEquipedCount = TankManager.Instance.GetEquipedAllSlotCount();
 

@@ -313,6 +313,13 @@ public class LastBoss : IngameBoss
 
     protected override void DestroySelf()
     {
+        // The game's end also returns a live last boss to its pool; only a kill by hits beats it.
+        if (!isDeadAlready)
+        {
+            base.DestroySelf();
+            return;
+        }
+
         // Raises BestPlanetIndex only from below 1, so it never passes 1 here.
         if (PlayerDataSaveManager.Instance.PlayerData.BestPlanetIndex < 1)
         {

@@ -204,6 +204,9 @@ public class NewInGameUIManager : MonoBehaviour
         }
 
         gameOverCor = StartCoroutine(IeShowGameOver());
+        // The field (enemies, bullets) goes back to its pools at the run's end, not with the
+        // results, so nothing is counted during the delay.
+        EventManager.Instance.EventPost(UnityEventType.EVENT_GAMEOVER_TO_UI, this);
     }
 
     private IEnumerator IeShowGameOver()
@@ -213,7 +216,6 @@ public class NewInGameUIManager : MonoBehaviour
         FadeInOutManager.Instance.FadeFromTo(ConstValue.FadeInGameCanvasIndex, ConstValue.FadeGameOverCanvasIndex, () =>
         {
             GameOverUIManager.Instance.PlayGameOverIntroAnim();
-            EventManager.Instance.EventPost(UnityEventType.EVENT_GAMEOVER_TO_UI, this);
         });
     }
 }

@@ -13,11 +13,14 @@ public class RunTests : PlayerTest
         player.Run(new[] { "wait 2", "click playButton", "wait 3", "click InfoAlert.OnClickBtnOnAlert", "drag DraggableRectBtn#1 TankSlot#0" });
     }
 
-    // The battle button, a few seconds of fighting, then the tank is finished off and the results come up.
+    // The battle button, a few seconds of fighting, then the tank is finished off with the last boss out
+    // (the test's call) and the results come up.
     void PlayToResults()
     {
         player.Run(new[] { "click battleBtn", "wait 8" });
         Assert.True(TankManager.Instance.isOnGame);
+        ObjectPoolManager.Instance.bossGroup.pools[3].PopObject().GetComponent<LastBoss>().Init(0);
+        player.Run(new[] { "wait 1" });
         IngameTank.Instance.Damaged(100000);
         player.Run(new[] { "wait 4" });
         Assert.False(TankManager.Instance.isOnGame);
@@ -34,6 +37,12 @@ public class RunTests : PlayerTest
         int kills = ScoreCalculator.Instance.CurrentZombieKillCount;
         Assert.True(kills > 0);
         Assert.True(ScoreCalculator.Instance.CurrentScore > 0);
+        // The results and the save hold the kills at the run's end, once; the live last boss was not beaten.
+        Assert.Equal(string.Format(ConstValue.normalZombieKillCountFormat, kills.ToString("N0")), Shown("topRateText"));
+        Assert.Equal(kills, PlayerDataSaveManager.Instance.PlayerData.ZombieKillCount);
+        Assert.Equal(0, NewInGameUIManager.Instance.CurrentClearCount);
+        Assert.Equal(0, PlayerDataSaveManager.Instance.PlayerData.BestPlanetIndex);
+        Assert.NotEqual("0", Shown("totalDamageText"));
         Assert.False(AlsaVo.CommonError.Instance.IsOpen);
         int reward = CoinCalculator.Instance.GetCoinFromThisGame();
         Assert.True(reward > 0);
@@ -43,8 +52,9 @@ public class RunTests : PlayerTest
         player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3", "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
         Assert.Equal(coinBefore + reward, TankManager.Instance.Coin);
 
-        // The next round's reward is paid again.
-        PlayToResults();
+        // The next round, quit from the pause panel, shows its own damage (dropped: 0); its reward is paid again.
+        player.Run(new[] { "click battleBtn", "wait 8", "click NewInGameUIManager.OnClickPauseBtn", "click NewInGameUIManager.OnClickHomeBtn", "wait 4" });
+        Assert.Equal("0", Shown("totalDamageText"));
         int second = CoinCalculator.Instance.GetCoinFromThisGame();
         player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
         Assert.Equal(coinBefore + reward + second, TankManager.Instance.Coin);
