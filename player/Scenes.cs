@@ -343,6 +343,9 @@ namespace GamePlayer
             SceneTable.Companions[typeof(GameOverUIManager)] = new[] { typeof(Animator) };
             SceneTable.Setups[typeof(StartInGameAnimation)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("", 2.5f, "SetActiveFalse");
             SceneTable.Setups[typeof(GameOverUIManager)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("GameOverIntro", 1.5f, "UpdateNewBestScore");
+            // The tank's death clip ends by putting the tank away at its start point (TankManager.DeadTank).
+            SceneTable.Companions[typeof(TankManager)] = new[] { typeof(Animator) };
+            SceneTable.Setups[typeof(TankManager)] = (b, c) => c.GetComponent<Animator>().AddClipEvent("Dead", 1f, "DeadTank");
 
             // Children some classes find by position.
             SceneTable.Setups[typeof(TankSlot)] = (b, c) =>
@@ -380,16 +383,23 @@ namespace GamePlayer
                         Type cls = type == ItemType.Drone ? typeof(DronSlot) : typeof(TankSlot);
                         var slot = (TankSlot)b.Add("Slot" + g + "_" + i + "_" + type, group.transform, cls);
                         slot.index = i;
-                        slot.transform.localPosition = new Vector3(-2f + 1.5f * i, 2f, 0f); // apart, so a drag meets one slot
+                        slot.transform.localPosition = SlotPlaces[g][i];
+                        ((BoxCollider2D)slot.GetComponent<Collider2D>()).size = Vector2.one * 0.3f;
                         SceneTable.Set(slot, "slotType", type);
                     }
-                    if (g > 0) group.gameObject.SetActive(false);
+                    // Every group starts switched off: the save's load turns on the group of the tank in use.
+                    group.gameObject.SetActive(false);
                     groups.Add(group);
                 }
                 // The tank body's slot: a tank dropped here switches the tank.
                 SceneTable.Set(b.Add("TankBodySlot", owner.transform, typeof(TankBodySlot)), "slotType", ItemType.Tank);
                 return groups;
             };
+            // The tank's body collider (sized from the tank's data on load and switch, switched on with the tank) is the
+            // one enemies run into: the IngameTank's own.
+            T["TankManager.tankBodyCol"] = (b, o) => b.Find<IngameTank>().GetComponent<Collider2D>();
+            // The tank's start point (where a run's end puts it back): an object of the scene beside the tank, not on it.
+            T["TankManager.initPosTrs"] = (b, o) => { var start = b.Object("initPosTrs", null).transform; start.position = o.transform.position; return start; };
             // A slot's guide sprite (the drop highlight) is its first child; its trigger is on the slot.
             T["TankSlot.guideSr"] = (b, o) => o.transform.GetChild(0).GetComponent<SpriteRenderer>();
             T["TankSlot.guideCol"] = (b, o) => o.GetComponent<Collider2D>();
@@ -440,6 +450,12 @@ namespace GamePlayer
             };
             T["AlsaVoDemo.config"] = (b, o) => ScriptableObject.CreateInstance<DemoConfig>(); // reads Resources/StaticData/DemoConfig in Load
             T["CashBundleOffer.bundle"] = (b, o) => Resources.Load<DataCash>("CashBundle/bundle0");
+            // A row for each item the bundle sells: the scene's CashList, then more beside it.
+            T["CashBundleOffer.rows"] = (b, o) =>
+            {
+                var first = b.Find<CashList>();
+                return ((CashBundleOffer)o).bundle.sellingItems.Select((item, i) => i == 0 ? first : b.Add("CashList" + i, first.transform.parent, typeof(CashList))).ToList();
+            };
             // The account screen's language list: SystemLanguage names (AlsaVoDemo parses the caption), User's supported languages.
             T["AlsaVoDemo.dropdownLanguage"] = (b, o) =>
             {
@@ -485,11 +501,12 @@ namespace GamePlayer
             T["DataEditor.dataCoinInRoulette"] = (b, o) => Resources.LoadAll<DataItem>("DataItem/Roulette").ToList();
 
             // Pools of the ObjectPoolManager: the pooled class of each.
-            T["ObjectPoolManager.draggingItemPool"] = (b, o) => Pool(b, o, "draggingItemPool", typeof(DraggingItem));
+            // The dragged weapon's box is the size of its icon (0.2), a mounted weapon's click box the size of its slot.
+            T["ObjectPoolManager.draggingItemPool"] = (b, o) => { var p = Pool(b, o, "draggingItemPool", typeof(DraggingItem)); ((BoxCollider2D)p.poolObj.GetComponent<Collider2D>()).size = Vector2.one * 0.2f; return p; };
             T["ObjectPoolManager.mainGunPool"] = (b, o) => Pool(b, o, "mainGunPool", typeof(EquipableItem));
             T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
             // A mounted weapon has a collider: a click on it (OnMouseDown) unequips it.
-            T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>(); return g; };
+            T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>().size = Vector2.one * 0.3f; return g; };
             T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
             // Enemy types: 0 the chaser from the edges, 1 the mad one (from stage 6), 2 the walker of line and tornado waves.
             T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameEnemy), typeof(IngameMadEnemy), typeof(IngameWalkEnemy));
@@ -504,12 +521,14 @@ namespace GamePlayer
             SceneTable.Setups[typeof(IngameEnemy)] = (b, c) => { c.gameObject.layer = EnemyLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << TankLayer)); };
             SceneTable.Setups[typeof(IngameTank)] = (b, c) => { c.gameObject.layer = TankLayer; SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer)); };
             SceneTable.Setups[typeof(IngameBullet)] = (b, c) => SceneTable.Set(c, "layerMask", (LayerMask)(1 << EnemyLayer));
-            // Enemy prefabs: a trigger body (the tank's OnTriggerEnter2D) and a walking speed in world units a second
-            // (move_speed and firstMoveSpeed hold the same inspector value: Init runs before Start copies it).
-            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; EnemySpeed(c, 1.2f); };
+            // Enemy prefabs: a trigger body (the tank's OnTriggerEnter2D) of a zombie's size (0.6 units; a boss 2) and a
+            // walking speed in world units a second, well below the bullets' (move_speed and firstMoveSpeed hold the same
+            // inspector value: Init runs before Start copies it).
+            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; EnemySize(c, 0.6f); EnemySpeed(c, 0.6f); };
             SceneTable.Setups[typeof(IngameWalkEnemy)] = (b, c) => EnemySpeed(c, 2f);
-            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => EnemySpeed(c, 0.6f);
-            SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer));
+            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => { EnemySpeed(c, 0.6f); EnemySize(c, 2f); };
+            // A guided bullet turns onto its target within a few frames (it blends its heading by rotationSpeed x the frame time).
+            SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => { SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer)); SceneTable.Set(c, "rotationSpeed", 10f); };
 
             // Set at run time: the owning pool (PoolableObject.Create), what a slot holds, what a dragged item came from.
             foreach (string key in new[] { "PoolableObject.Pool", "TankSlot.item", "TankSlot.currentItem", "EquipableItem.linkedSlot", "DraggingItem.draggedFrom", "TankSlot.equipedItemData" })
@@ -666,6 +685,12 @@ namespace GamePlayer
             }
             return view.btnObjs;
         }
+
+        static void EnemySize(Component enemy, float size)
+        {
+            ((BoxCollider2D)enemy.GetComponent<Collider2D>()).size = Vector2.one * size;
+        }
+
         static void EnemySpeed(Component enemy, float speed)
         {
             ((IngameEnemy)enemy).move_speed = speed;
@@ -740,6 +765,17 @@ namespace GamePlayer
             new[] { ItemType.MainGun, ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },
         };
 
+        /// <summary>Where each tank's slots sit (local to the tank): main guns in front, sub guns at the sides, the drone
+        /// behind, each beside the tank's body (a click on a mounted weapon meets the weapon, not the body). Two slots of
+        /// one type stand 0.4 or more apart, so a drag to one (its 0.3 trigger met by the dragged item's 0.2 box) neither
+        /// lands on nor grazes the other.</summary>
+        public static readonly Vector3[][] SlotPlaces =
+        {
+            new[] { new Vector3(0f, 0.6f), new Vector3(-0.6f, 0f), new Vector3(0.6f, 0f), new Vector3(0f, -0.6f) },
+            new[] { new Vector3(-0.2f, 0.6f), new Vector3(0.2f, 0.6f), new Vector3(-0.6f, 0f), new Vector3(0.6f, 0f), new Vector3(0f, -0.6f) },
+            new[] { new Vector3(-0.2f, 0.6f), new Vector3(0.2f, 0.6f), new Vector3(-0.6f, 0f), new Vector3(0.6f, 0f), new Vector3(0f, -0.6f) },
+        };
+
         /// <summary>A pool object under owner whose poolObj is a prefab of itemType.</summary>
         public static ObjectPool Pool(SceneBuilder b, Component owner, string name, Type itemType, Type poolType = null)
         {
@@ -748,12 +784,16 @@ namespace GamePlayer
             return pool;
         }
 
-        /// <summary>DataBullet.bulletIndex of a bullet prefab: its pool's position in ObjectPoolManager.bulletGroup.</summary>
+        /// <summary>A bullet prefab's DataBullet: bulletIndex, its pool's position in ObjectPoolManager.bulletGroup, and its
+        /// speed in world units a second (BulletSpeed; DataBullet's default of 1 would trail the zombies).</summary>
         static void SetBulletIndex(BaseBullet bullet, int index)
         {
             if (bullet.BulletData == null) SceneTable.Set(bullet, "data", new DataBullet());
             bullet.BulletData.bulletIndex = index;
+            bullet.BulletData.moveSpeed = BulletSpeed;
         }
+
+        public const float BulletSpeed = 10f;
 
         /// <summary>A PoolGroup under owner with one pool per item class, in order.</summary>
         public static PoolGroup Group(SceneBuilder b, Component owner, string name, params Type[] itemTypes)

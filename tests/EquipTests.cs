@@ -83,10 +83,10 @@ public class EquipTests : PlayerTest
         var save = PlayerDataSaveManager.Instance;
         var gun = save.mainGunItems[0];
         Obtain(save.tankAsItems[1], 1);
-        Obtain(save.subGunItems[0], 1);
+        Obtain(save.subGunItems[0], 2);
         player.Run(new[] { "wait 1", "drag " + Handle(gun) + " TankSlot0_MainGun", "wait 1" });
 
-        // tank1: its own slot group; its slots start empty; the sub gun goes on it.
+        // tank1: its own slot group; its slots start empty; a sub gun goes on each of its two sub gun slots.
         player.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
         Assert.Equal(1, save.PlayerData.currentUsedTankIndex);
         Assert.Equal(1, Saved().currentUsedTankIndex);
@@ -94,8 +94,8 @@ public class EquipTests : PlayerTest
         Assert.False(Slot(0, 0).gameObject.activeInHierarchy);
         Assert.Equal("tank1", ((SpriteRenderer)SceneTable.Get(TankManager.Instance, "sr")).sprite.name);
         Assert.Null(Slot(1, 0).item);
-        player.Run(new[] { "drag " + Handle(save.subGunItems[0]) + " TankSlot2_SubGun", "wait 1" });
-        Assert.Equal(new[] { -1, -1, 0, -1, -1 }, Saved().slotDatas[1].weaponIndex);
+        player.Run(new[] { "drag " + Handle(save.subGunItems[0]) + " TankSlot2_SubGun", "wait 1", "drag " + Handle(save.subGunItems[0]) + " TankSlot3_SubGun", "wait 1" });
+        Assert.Equal(new[] { -1, -1, 0, 0, -1 }, Saved().slotDatas[1].weaponIndex);
 
         // Back to tank0: its main gun is still there.
         player.Run(new[] { "drag " + Handle(save.tankAsItems[0]) + " TankBodySlot#0", "wait 1" });
@@ -112,5 +112,11 @@ public class EquipTests : PlayerTest
         player.Run(new[] { "drag " + Handle(save.tankAsItems[1]) + " TankBodySlot#0", "wait 1" });
         Assert.Equal(save.subGunItems[0], Slot(1, 2).item.GetItemData());
         Assert.Null(Slot(1, 0).item);
+
+        // Started again with tank1 in use: only its slot group shows.
+        Restart();
+        player.Run(ToMain);
+        Assert.True(Slot(1, 3).gameObject.activeInHierarchy);
+        Assert.False(Slot(0, 0).gameObject.activeInHierarchy);
     }
 }

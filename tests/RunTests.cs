@@ -1,4 +1,5 @@
 using GamePlayer;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,17 +14,19 @@ public class RunTests : PlayerTest
         player.Run(new[] { "wait 2", "click playButton", "wait 3", "click InfoAlert.OnClickBtnOnAlert", "drag DraggableRectBtn#1 TankSlot#0" });
     }
 
-    // The battle button, a few seconds of fighting, then the tank is finished off with the last boss out
-    // (the test's call) and the results come up.
+    // The battle button, a few seconds of fighting and a move by the joystick, then the tank is finished off with
+    // the last boss out (the test's call) and the results come up; the tank is back at its start point.
     void PlayToResults()
     {
-        player.Run(new[] { "click battleBtn", "wait 8" });
+        player.Run(new[] { "click battleBtn", "wait 4", "drag JoystickController shopBtn", "wait 4" });
         Assert.True(TankManager.Instance.isOnGame);
+        Assert.NotEqual(Vector3.zero, TankManager.Instance.transform.position);
         ObjectPoolManager.Instance.bossGroup.pools[3].PopObject().GetComponent<LastBoss>().Init(0);
         player.Run(new[] { "wait 1" });
         IngameTank.Instance.Damaged(100000);
         player.Run(new[] { "wait 4" });
         Assert.False(TankManager.Instance.isOnGame);
+        Assert.Equal(Vector3.zero, TankManager.Instance.transform.position);
     }
 
     static string Shown(string field) => ((Text)SceneTable.Get(GameOverUIManager.Instance, field)).text;
@@ -63,6 +66,28 @@ public class RunTests : PlayerTest
         Restart();
         player.Run(ToMain);
         Assert.Equal(coinBefore + reward + second, TankManager.Instance.Coin);
+    }
+
+    [Fact]
+    public void HundredthKillBringsTheBossAndItsDeathTheNextWave()
+    {
+        // A sub gun (bought in the game; the test's copy) on the tank's left beside the starter gun.
+        PlayerDataSaveManager.Instance.subGunItems[0].RewardProcess();
+        player.Run(new[] { "wait 1", "drag DraggableRectBtn#2 TankSlot1_SubGun", "click battleBtn", "wait 5" });
+        var bossText = (GameObject)SceneTable.Get(NewInGameUIManager.Instance, "bossTextObj");
+        Assert.False(bossText.activeSelf);
+
+        // The run's kills so far stand at 99 (set here): the next kill brings the boss and its warning.
+        MonsterSpawnManager.Instance.CurrentDestroyNumber = 99;
+        player.Run(new[] { "wait 2" });
+        Assert.True(bossText.activeSelf);
+        Assert.Equal(new[] { "WAVE : 1 / 20" }, Player.TextsNamed("waveText"));
+
+        // The weapons kill the boss as it walks in: the next wave begins.
+        player.Run(new[] { "wait 10" });
+        Assert.True(TankManager.Instance.isOnGame);
+        Assert.Equal(new[] { "WAVE : 2 / 20" }, Player.TextsNamed("waveText"));
+        Assert.False(bossText.activeSelf);
     }
 
     [Fact]
