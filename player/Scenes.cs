@@ -384,7 +384,7 @@ namespace GamePlayer
                         var slot = (TankSlot)b.Add("Slot" + g + "_" + i + "_" + type, group.transform, cls);
                         slot.index = i;
                         slot.transform.localPosition = SlotPlaces[g][i];
-                        ((BoxCollider2D)slot.GetComponent<Collider2D>()).size = Vector2.one * 0.3f;
+                        BoxSize(slot, 0.3f);
                         SceneTable.Set(slot, "slotType", type);
                     }
                     // Every group starts switched off: the save's load turns on the group of the tank in use.
@@ -502,7 +502,7 @@ namespace GamePlayer
 
             // Pools of the ObjectPoolManager: the pooled class of each.
             // The dragged weapon's box is the size of its icon (0.2), a mounted weapon's click box the size of its slot.
-            T["ObjectPoolManager.draggingItemPool"] = (b, o) => { var p = Pool(b, o, "draggingItemPool", typeof(DraggingItem)); ((BoxCollider2D)p.poolObj.GetComponent<Collider2D>()).size = Vector2.one * 0.2f; return p; };
+            T["ObjectPoolManager.draggingItemPool"] = (b, o) => { var p = Pool(b, o, "draggingItemPool", typeof(DraggingItem)); BoxSize(p.poolObj, 0.2f); return p; };
             T["ObjectPoolManager.mainGunPool"] = (b, o) => Pool(b, o, "mainGunPool", typeof(EquipableItem));
             T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
             // A mounted weapon has a collider: a click on it (OnMouseDown) unequips it.
@@ -524,9 +524,9 @@ namespace GamePlayer
             // Enemy prefabs: a trigger body (the tank's OnTriggerEnter2D) of a zombie's size (0.6 units; a boss 2) and a
             // walking speed in world units a second, well below the bullets' (move_speed and firstMoveSpeed hold the same
             // inspector value: Init runs before Start copies it).
-            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; EnemySize(c, 0.6f); EnemySpeed(c, 0.6f); };
+            SceneTable.Setups[typeof(IngameEnemy)] += (b, c) => { c.GetComponent<Collider2D>().isTrigger = true; BoxSize(c, 0.6f); EnemySpeed(c, 0.6f); };
             SceneTable.Setups[typeof(IngameWalkEnemy)] = (b, c) => EnemySpeed(c, 2f);
-            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => { EnemySpeed(c, 0.6f); EnemySize(c, 2f); };
+            SceneTable.Setups[typeof(IngameBoss)] = (b, c) => { EnemySpeed(c, 0.6f); BoxSize(c, 2f); };
             // A guided bullet turns onto its target within a few frames (it blends its heading by rotationSpeed x the frame time).
             SceneTable.Setups[typeof(GuidedBullet)] = (b, c) => { SceneTable.Set(c, "targetLayer", (LayerMask)(1 << EnemyLayer)); SceneTable.Set(c, "rotationSpeed", 10f); };
 
@@ -686,9 +686,10 @@ namespace GamePlayer
             return view.btnObjs;
         }
 
-        static void EnemySize(Component enemy, float size)
+        /// <summary>A square box collider of that size (world units) on the object.</summary>
+        static void BoxSize(Component owner, float size)
         {
-            ((BoxCollider2D)enemy.GetComponent<Collider2D>()).size = Vector2.one * size;
+            ((BoxCollider2D)owner.GetComponent<Collider2D>()).size = Vector2.one * size;
         }
 
         static void EnemySpeed(Component enemy, float speed)
