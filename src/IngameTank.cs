@@ -63,6 +63,7 @@ public class IngameTank : BaseUnit
 
     protected override void Start()
     {
+        base.Start();
         EventManager.Instance.AddListener(EventName.GAME_START, new EventData(gameObject
             , (poster) => StartIngame()
             ));      

@@ -521,9 +521,8 @@ public class LotteryManager : MonoBehaviour
     private DataItem GetRandomUniqueItemForOnlyShowRestOfItem (ItemType exceptType)
     {
         DataItem itemData = coinReward;
-        // repeat is 0 to 3, so with 0 the result is coins, and the last type in the list is never
-        // picked.
-        int repeat = Random.Range(0, uniqueTypes.Length);
+        // repeat is 0 to 4: with 0 the result is coins, else the type at repeat - 1.
+        int repeat = Random.Range(0, uniqueTypes.Length + 1);
 
         for (int i = 0; i < repeat; i++)
         {

@@ -204,13 +204,16 @@ public class NewInGameUIManager : MonoBehaviour
         }
 
         gameOverCor = StartCoroutine(IeShowGameOver());
-        // The field (enemies, bullets) goes back to its pools at the run's end, not with the
-        // results, so nothing is counted during the delay.
-        EventManager.Instance.EventPost(UnityEventType.EVENT_GAMEOVER_TO_UI, this);
     }
 
     private IEnumerator IeShowGameOver()
     {
+        // The field (enemies, bullets) and the tank go back at the run's end, not with the results,
+        // so nothing is counted during the delay; a frame after the end's handlers (the guns'
+        // damage), as the tank's slots are put away with it.
+        yield return null;
+        EventManager.Instance.EventPost(UnityEventType.EVENT_GAMEOVER_TO_UI, this);
+
         yield return new WaitForSecondsRealtime(gameOverDelay);
 
         FadeInOutManager.Instance.FadeFromTo(ConstValue.FadeInGameCanvasIndex, ConstValue.FadeGameOverCanvasIndex, () =>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GamePlayer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -68,6 +69,11 @@ public class LotteryRouletteTests : PlayerTest
         Assert.Empty(Engine.Exceptions);
         Assert.All(lottery.lotterySlots, s => Assert.NotNull(s.slotItemData));
         Assert.Equal(1, FileIOManager.Instance.LoadData().tankDatas[tank.itemIndex].currentObtainCount);
+
+        // The reveal's fillers are coins or any type of the list, its last (the drone) too.
+        MethodInfo filler = typeof(LotteryManager).GetMethod("GetRandomUniqueItemForOnlyShowRestOfItem", BindingFlags.Instance | BindingFlags.NonPublic);
+        var shown = Enumerable.Range(0, 200).Select(_ => ((DataItem)filler.Invoke(lottery, new object[] { ItemType.Coin })).itemType).ToHashSet();
+        Assert.Equal(new[] { ItemType.Coin, ItemType.Tank, ItemType.MainGun, ItemType.SubGun, ItemType.Drone }.ToHashSet(), shown);
     }
 
     [Fact]

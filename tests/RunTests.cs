@@ -55,9 +55,11 @@ public class RunTests : PlayerTest
         player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3", "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
         Assert.Equal(coinBefore + reward, TankManager.Instance.Coin);
 
-        // The next round, quit from the pause panel, shows its own damage (dropped: 0); its reward is paid again.
-        player.Run(new[] { "click battleBtn", "wait 8", "click NewInGameUIManager.OnClickPauseBtn", "click NewInGameUIManager.OnClickHomeBtn", "wait 4" });
+        // The next round, moved by the joystick and quit from the pause panel, shows its own damage (dropped: 0),
+        // the tank is back at its start point; its reward is paid again.
+        player.Run(new[] { "click battleBtn", "wait 8", "drag JoystickController shopBtn", "click NewInGameUIManager.OnClickPauseBtn", "click NewInGameUIManager.OnClickHomeBtn", "wait 4" });
         Assert.Equal("0", Shown("totalDamageText"));
+        Assert.Equal(Vector3.zero, TankManager.Instance.transform.position);
         int second = CoinCalculator.Instance.GetCoinFromThisGame();
         player.Run(new[] { "click GameOverUIManager.OnClickNormalRewardBtn", "wait 3" });
         Assert.Equal(coinBefore + reward + second, TankManager.Instance.Coin);

@@ -12,11 +12,13 @@ namespace UnityEngine
         // What the game reported, for tests: (board, score) in order.
         public static List<(string board, long score)> ReportedScores = new List<(string, long)>();
         public static int LeaderboardsShown;
+        private static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
         public static ILocalUser localUser => user;
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
+            if (!achievements.TryGetValue(achievementID, out double p) || progress > p) achievements[achievementID] = progress;
             Debug.Log("Social.ReportProgress " + achievementID + " " + progress);
             callback?.Invoke(true);
         }
@@ -30,7 +32,9 @@ namespace UnityEngine
 
         public static void ShowAchievementsUI()
         {
-            Debug.Log("Social.ShowAchievementsUI");
+            var parts = new List<string>();
+            foreach (var kv in achievements) parts.Add(kv.Key + "=" + kv.Value);
+            Debug.Log("Social.ShowAchievementsUI: " + string.Join(", ", parts));
         }
 
         public static void ShowLeaderboardUI()
@@ -48,6 +52,7 @@ namespace UnityEngine
         {
             user = new LocalUser();
             ReportedScores.Clear();
+            achievements.Clear();
             LeaderboardsShown = 0;
         }
 
