@@ -506,7 +506,7 @@ namespace GamePlayer
             T["ObjectPoolManager.mainGunPool"] = (b, o) => Pool(b, o, "mainGunPool", typeof(EquipableItem));
             T["ObjectPoolManager.arrowWarningPool"] = (b, o) => Pool(b, o, "arrowWarningPool", typeof(WarningArrow));
             // A mounted weapon has a collider: a click on it (OnMouseDown) unequips it.
-            T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>().size = Vector2.one * 0.3f; return g; };
+            T["ObjectPoolManager.gunGroup"] = (b, o) => { var g = Group(b, o, "gunGroup", typeof(EquipableItem)); BoxSize(g.pools[0].poolObj.gameObject.AddComponent<BoxCollider2D>(), 0.3f); return g; };
             T["ObjectPoolManager.bulletGroup"] = (b, o) => Group(b, o, "bulletGroup", BulletTypes);
             // Enemy types: 0 the chaser from the edges, 1 the mad one (from stage 6), 2 the walker of line and tornado waves.
             T["ObjectPoolManager.enemyGroup"] = (b, o) => Group(b, o, "enemyGroup", typeof(IngameEnemy), typeof(IngameMadEnemy), typeof(IngameWalkEnemy));
