@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -122,8 +123,9 @@ public class DataEditor : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only the last item's hash is kept, so the result depends on the final element alone; an
-    /// empty array leaves hashByte null and Convert throws, which CreateHash reports as null.
+    /// Each item is hashed together with the hash before it, so the result depends on every element
+    /// and its place; an empty array leaves hashByte null and Convert throws, which CreateHash
+    /// reports as null.
     /// </summary>
     string HashProcess (DataItem[] t, HMACSHA256 hmac)
     {
@@ -132,7 +134,7 @@ public class DataEditor : MonoBehaviour
         {
             // Hashes GetHashCode, which for a class without an override is not stable between
             // runs.
-            hashByte = hmac.ComputeHash (BitConverter.GetBytes (item.GetHashCode()));
+            hashByte = hmac.ComputeHash ((hashByte ?? new byte[0]).Concat (BitConverter.GetBytes (item.GetHashCode())).ToArray ());
         }
         return Convert.ToBase64String (hashByte);
     }

@@ -237,14 +237,13 @@ public class DataItem : ScriptableObject
     }
 
     /// <summary>
-    /// Ad items sort first. Then items sort by grade, with coin items first within the same grade
-    /// and then by amount. If both items are ads, the result is -1 either way, so this is not a
-    /// consistent ordering.
+    /// Ad items sort first. Then items sort by grade, with coin items first within the same grade,
+    /// other buy types in their order, and then by amount. Two ad items compare as any other two.
     /// </summary>
     public virtual int Compare(DataItem item)
     {
-        if (buyType == BuyType.Ads) return -1;
-        if (item.buyType == BuyType.Ads) return 1;
+        if (buyType == BuyType.Ads && item.buyType != BuyType.Ads) return -1;
+        if (item.buyType == BuyType.Ads && buyType != BuyType.Ads) return 1;
 
         if (grade.CompareTo(item.grade) == 0)
         {
@@ -260,7 +259,7 @@ public class DataItem : ScriptableObject
                 }
                 else
                 {
-                    return 1;
+                    return item.buyType.Equals(BuyType.Coin) ? 1 : buyType.CompareTo(item.buyType);
                 }
             }
         }

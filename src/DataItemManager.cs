@@ -80,6 +80,10 @@ public class DataItemManager : MonoBehaviour {
             DataItem data = treasureItems[i];
             AddTreasureDataItemIntoDic(data);
         }
+
+        for (int i = 0; i < rouletteRewardItems.Count; i++) {
+            AddRouletteDataItemIntoDic(rouletteRewardItems[i]);
+        }
     }
 
     private void AddDataItemIntoDic1(DataWeaponItem dataItem) {

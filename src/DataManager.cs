@@ -39,11 +39,11 @@ public class DataManager : MonoBehaviour
 
     void Awake()
     {
-        // Only the first instance loads the stage table. A later Awake destroys the registered
-        // instance component, not the new one.
+        // Only the first instance loads the stage table. A later Awake destroys its own
+        // component and leaves the registered one.
         if (instance)
         {
-            Destroy(instance);
+            Destroy(this);
         }
         else
         {

@@ -390,15 +390,15 @@ public class DataWeaponItem : DataItem
 
     /// <summary>
     /// Ads items sort first, then by grade. Within the same grade, coin items come before other buy
-    /// types, and the same buy type is ordered by needValue.
+    /// types, other buy types go in their order, and the same buy type is ordered by needValue.
     /// </summary>
     public override int Compare(DataItem item)
     {
-        if(buyType == BuyType.Ads)
+        if(buyType == BuyType.Ads && item.buyType != BuyType.Ads)
         {
             return -1;
         }
-        if(item.buyType == BuyType.Ads)
+        if(item.buyType == BuyType.Ads && buyType != BuyType.Ads)
         {
             return 1;
         }
@@ -412,7 +412,7 @@ public class DataWeaponItem : DataItem
             {
                 return -1;
             }
-            return 1;
+            return item.buyType.Equals(BuyType.Coin) ? 1 : buyType.CompareTo(item.buyType);
         }
 
         return grade.CompareTo(item.grade);

@@ -156,8 +156,11 @@ public class FileIOManager : MonoBehaviour
                 using (HMACSHA256 hmac = new HMACSHA256(Project.ProjectSecretCodeByte))
                 {
                     string quantidadeDeFlips = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(dataString)));
+                    // Editor only: in a build the log would show the hash an edited save needs.
+#if UNITY_EDITOR
                     Debug.Log(quantidadeDeFlips);
                     Debug.Log(txtFromSafeFile);
+#endif
 
                     // The hash is recomputed over the exact text read, so any edit or whitespace
                     // change fails the comparison.

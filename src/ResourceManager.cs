@@ -22,7 +22,7 @@ public class ResourceManager : MonoBehaviour
     {
         if (instance)
         {
-            Destroy(instance);
+            Destroy(this);
             return;
         }
 

@@ -129,12 +129,12 @@ public class TankManager : MonoBehaviour
             TankSlot slot = slotGroup.GetTankSlotByIndex(item.slotIndex);
 
             if (slot == null)
-                return;
+                break;
             if (slot.item != null)
                 continue;
 
             if (!slot.SlotType.Equals(item.slotType))
-                return;
+                break;
 
             var value = GetBestWeaponItemFromLeftItemsByType(slot.SlotType);
             if (value == null)
@@ -703,7 +703,7 @@ public class TankManager : MonoBehaviour
     private void SwitchTank(DataTankAsItem tankData)
     {
         sr.sprite = tankData.itemSprites[0];
-        shadowSr.sprite = TankData.itemSprites[0];
+        shadowSr.sprite = tankData.itemSprites[0];
     }
 
     #region Slow

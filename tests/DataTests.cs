@@ -69,16 +69,38 @@ public class DataTests
         Assert.False(ErrorShown, "static-data hash differs from src/Resources/sdhn.txt; current SDHN[" + hash + "]");
     }
 
-    [Fact]
-    public void AChangedPriceFailsTheStaticDataCheck()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)] // an element before the last counts as well
+    public void AChangedPriceFailsTheStaticDataCheck(bool last)
     {
         Fresh();
         var editor = SceneDataEditor();
-        editor.dataCoinInShop.Last().needDiaForBuyArray[0] += 1;
+        (last ? editor.dataCoinInShop.Last() : editor.dataCoinInShop.First()).needDiaForBuyArray[0] += 1;
 
         editor.ValidCheck();
 
         Assert.True(ErrorShown);
         Assert.Equal("INVALID DATA", AlsaVo.CommonError.Instance.textTitle.text);
+    }
+
+    [Fact]
+    public void ShopOrderIsTheSameWhicheverItemIsComparedFirst()
+    {
+        Fresh();
+        DataItem ads = Resources.Load<DataItem>("DataItem/Coin/coin0_ads"), dia = Resources.Load<DataItem>("DataItem/Coin/coin1_dia");
+        DataItem cash = Resources.Load<DataItem>("DataItem/Cash/cash0");
+        Assert.Equal(0, ads.Compare(ads));
+        Assert.Equal(-1, ads.Compare(dia));
+        Assert.Equal(-Math.Sign(cash.Compare(dia)), Math.Sign(dia.Compare(cash)));
+
+        var adsWeapon = ScriptableObject.CreateInstance<DataWeaponItem>();
+        var diaWeapon = ScriptableObject.CreateInstance<DataWeaponItem>();
+        var lotteryWeapon = ScriptableObject.CreateInstance<DataWeaponItem>();
+        adsWeapon.buyType = BuyType.Ads;
+        diaWeapon.buyType = BuyType.Dia;
+        lotteryWeapon.buyType = BuyType.Lottery;
+        Assert.Equal(0, adsWeapon.Compare(adsWeapon));
+        Assert.Equal(-Math.Sign(diaWeapon.Compare(lotteryWeapon)), Math.Sign(lotteryWeapon.Compare(diaWeapon)));
     }
 }

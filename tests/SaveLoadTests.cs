@@ -21,10 +21,14 @@ public class SaveLoadTests : PlayerTest
         player.Run(Equip);
 
         Restart();
+        var log = new StringWriter();
+        player.Out = log.WriteLine;
         player.Run(ToMain);
 
         Assert.False(CommonError.Exists && CommonError.Instance.IsOpen);
         Assert.Equal(0, PlayerDataSaveManager.Instance.PlayerData.slotDatas[0].weaponIndex[0]);
+        // The load logs no hash that an edited save could copy.
+        Assert.DoesNotContain(File.ReadAllText(Path.Combine(dir, "udnh.dat")), log.ToString());
     }
 
     [Fact]
