@@ -562,6 +562,7 @@ namespace GamePlayer
                     var step = (TutoInfoBtn)b.Add("TutoStep" + i, c.transform, typeof(TutoInfoBtn));
                     step.SetIndex(i, i + 1);
                     SceneTable.Set(step, "localKey", "tuto" + i);
+                    SceneTable.Set(step, "isNeedLocalizeInit", true);
                 }
             };
 
@@ -641,6 +642,7 @@ namespace GamePlayer
             {
                 var info = (InfoBtn)b.Add("rankInfoBtn", c.transform, typeof(InfoBtn));
                 SceneTable.Set(info, "localKey", "rankInfo");
+                SceneTable.Set(info, "isNeedLocalizeInit", true);
                 info.gameObject.AddComponent<Button>().onClick.AddListener(info.OnClickInfoBtn); // its button, wired in the scene
             };
             SceneTable.Counts["AudioManager.sfxClips"] = 26;

@@ -36,14 +36,11 @@ public class CanvasFadeInOut : MonoBehaviour
     }
 
     /// <summary>
-    /// The wait object is cached on the first call, so only the first delay ever passed is used.
+    /// Each call waits its own delay.
     /// </summary>
     private IEnumerator IeFadeIn(float delay = 0f)
     {
-        if (waitForFadeInOut == null)
-        {
-            waitForFadeInOut = new WaitForSecondsRealtime(delay);
-        }
+        waitForFadeInOut = new WaitForSecondsRealtime(delay);
 
         yield return waitForFadeInOut;
         StartCoroutine(IeFadeInOut(true));
@@ -92,9 +89,9 @@ public class CanvasFadeInOut : MonoBehaviour
         while (nowTime < fadeInOutTime)
         {
             nowTime += Time.unscaledDeltaTime;
-            // The ratio always divides by fadeInTime, even while fading out. Unscaled time keeps
-            // fades running during a pause.
-            nowAlpa = Mathf.Lerp(nowAlpa, finishAlpa, nowTime / fadeInTime);
+            // The ratio divides by this fade's own time. Unscaled time keeps fades running during a
+            // pause.
+            nowAlpa = Mathf.Lerp(nowAlpa, finishAlpa, nowTime / fadeInOutTime);
 
             allCanvasManager.SetCanvasGroupsAlpa(nowAlpa);
 

@@ -28,6 +28,7 @@ public class CashItemBuyBtn : MonoBehaviour
         }
         else
         {
+            firstPriceText.gameObject.SetActive(true);
             var price = (int)(data.totalPrice * 1.5f);
             firstPriceText.text = string.Format(firstPriceFormat, price.ToString("N0"));
         }

@@ -20,14 +20,14 @@ public class CashList : MonoBehaviour
 
         for (int i = 0; i < itemImgs.Length; i++)
         {
-            // Image slots past the sprite count: only the first extra one is hidden, and the loop
-            // stops there, so later slots keep their old state.
+            // Image slots past the sprite count are hidden; the others are shown with their sprite.
             if (i >= itemData.itemSprites.Length)
             {
                 itemImgs[i].gameObject.SetActive(false);
-                break;
+                continue;
             }
             
+            itemImgs[i].gameObject.SetActive(true);
             itemImgs[i].sprite = itemData.itemSprites[i];
         }
 

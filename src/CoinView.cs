@@ -25,7 +25,7 @@ public class CoinView : MonoBehaviour {
 
     public float ViewSize {
         get {
-            return coinText.rectTransform.localScale.x;
+            return parentRectTrs.localScale.x;
         }
         set {
             parentRectTrs.localScale = Vector3.one * value;

@@ -7,8 +7,11 @@ public class DeviceCheck : MonoBehaviour
 
     public void Start ()
     {
-        // Active only when onlyAOS is set and onlyIOS is not; the running platform is never
-        // consulted.
+        // Active only when the running platform's flag is set and the other one is not.
+#if UNITY_IOS
+        gameObject.SetActive (onlyIOS && !onlyAOS);
+#else
         gameObject.SetActive (onlyAOS && !onlyIOS);
+#endif
     }
 }

@@ -69,6 +69,7 @@ public class DraggableItemBtn : MonoBehaviour
 
             EventListenItemUnEquip(tankSlot.currentItem);
         });
+        EventManager.Instance.AddListener(ConstValue.EventCode.UnEquipItem, data);
         // Dragging disables scrolling. DraggingItem.EndDrag posts ReadyDragNextChance, which turns
         // it back on.
         EventManager.Instance.AddListener(EVENT_TYPE.ReadyDragNextChance, new EventData(gameObject, (Poster) =>

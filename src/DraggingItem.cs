@@ -133,7 +133,7 @@ public class DraggingItem : PoolableObject
         EventManager.Instance.EventPost(EVENT_TYPE.ChangeTankToEquipState, this);
         IsAlreadyInSlot = false;
 
-        for (int i = 0; i < itemData.itemSprites.Length; ++i)
+        for (int i = 0; i < itemData.itemSprites.Length && i < itemSrs.Length; ++i)
         {
             itemSrs[i].sprite = itemData.itemSprites[i];
         }

@@ -255,8 +255,8 @@ public class GameOverUIManager : MonoBehaviour
 
     public void OnClickAdsBtn()
     {
-        // Guards against paying twice; the flag is only set inside the delayed callback, so taps
-        // made during the fade are not blocked by it.
+        // Guards against paying twice; the flag is set as soon as the ad has rewarded, so taps
+        // made during the fade are blocked by it.
         if (isAlreadyTakeReward)
         {
             return;
@@ -265,10 +265,10 @@ public class GameOverUIManager : MonoBehaviour
         // The coins are added only from the rewarded-ad callback, after the fade back home.
         AlsavoMopubManager.Instance.RvShow(() =>
         {
+            isAlreadyTakeReward = true;
             OnClickHomeBtn(() =>
             {
                 TankManager.Instance.AddCoin(adsRewardCoin);
-                isAlreadyTakeReward = true;
             }, 0.5f);
         });
     }

@@ -31,10 +31,10 @@ public class GoodsAlert : BaseAlert
     {
         for (int i = 0; i < itemImgs.Length; i++)
         {
-            // Slots beyond the item's sprite count are hidden; slots in range are set but not
-            // turned back on.
+            // Slots beyond the item's sprite count are hidden; slots in range are set and shown.
             if (i < dataItem.itemSprites.Length)
             {
+                itemImgs[i].gameObject.SetActive(true);
                 itemImgs[i].sprite = dataItem.itemSprites[i];
             }
             else

@@ -24,8 +24,12 @@ public class InfoBtn : MonoBehaviour
 
     protected virtual void Start()
     {
-        // AlsaVo.Language Localization Setting
-        infoString = AlsaVo.Language.Instance.Get(localTag, localKey);
+        // AlsaVo.Language Localization Setting, for a button that asks for it; the others keep
+        // their serialized infoString.
+        if (isNeedLocalizeInit)
+        {
+            infoString = AlsaVo.Language.Instance.Get(localTag, localKey);
+        }
 
         // This second lookup uses the same tag and key, so it gives the same result as the line
         // above.

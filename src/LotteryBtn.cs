@@ -55,12 +55,12 @@ public class LotteryBtn : MonoBehaviour
     {
         this.itemData = data;
 
-        // Images past the sprite count are hidden but never shown again here, so a later item with
-        // more sprites keeps those images hidden.
+        // Images past the sprite count are hidden; the others are shown with their sprite.
         for (int i = 0; i < itemImage.Length; i++)
         {
             if (itemData.itemSprites.Length > i)
             {
+                itemImage[i].gameObject.SetActive(true);
                 itemImage[i].sprite = itemData.itemSprites[i];
             }
             else

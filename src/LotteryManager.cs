@@ -231,7 +231,8 @@ public class LotteryManager : MonoBehaviour
             return;
         }
 
-        if (HasRewardGet)
+        // Three of a kind already opened: its reveal and reward are on their way.
+        if (HasRewardGet || opendItemsDic.ContainsValue(lotteryMaxCountToGet))
         {
             AlertManager.Instance.MsgAlert(ConstValue.tryOtherLotteryMsg);
             return;

@@ -25,11 +25,12 @@ public class Mail : MonoBehaviour
     {
         CommonLoading.Instance.Close ();
         JsonMails result = JsonUtility.FromJson<JsonMails> (res.resultText);
-        // The count comes from the server list, but only the 20 prebuilt rows exist; a 21st mail
-        // would index past the list.
+        // The count comes from the server list; past the 20 prebuilt rows a row is added for each
+        // further mail.
         User.MailCount = result.list.Length;
         for (int i = 0; i < result.list.Length; i++)
         {
+            if (i >= list.Count) list.Add (Instantiate (ori, listParent));
             // RoundtripKind keeps the offset or UTC marker in the timestamp so that ToLocalTime
             // converts it correctly.
             var d = DateTime.Parse (result.list[i].create_time, null, System.Globalization.DateTimeStyles.RoundtripKind);
@@ -66,7 +67,7 @@ public class Mail : MonoBehaviour
             // The template itself is the first row, giving 20 rows in total with the 19 clones.
             list.Add (ori);
             ori.gameObject.SetActive (false);
-            // Sets the fixed row capacity that InitMailList relies on.
+            // The rows made in advance; InitMailList adds more for a longer list.
             for (int i = 0; i < 19; i++)
             {
                 list.Add (Instantiate (ori, listParent));

@@ -65,22 +65,22 @@ public class RankList : MonoBehaviour
     }
 
     /// <summary>
-    /// If the score is below the goal, the fill is the score above the previous goal divided by the
-    /// full goal, not by the gap between the goals. With prev 1000, goal 3000 and score 2000 this
-    /// gives 1000/3000, about 0.33. A goal of zero gives NaN or infinity.
+    /// The fill is the score above the previous goal divided by the gap between the goals, full at
+    /// the goal. With prev 1000, goal 3000 and score 2000 this gives 1000/2000 = 0.5. A gap of zero
+    /// gives NaN or infinity.
     /// </summary>
     public float GetCurrentFillAmount(int currentScore, int goalScore, int prevRankGoalScore)
     {
         int fitScore = 0;
         if (currentScore >= goalScore)
         {
-            fitScore = goalScore;
+            fitScore = goalScore - prevRankGoalScore;
         }
         else
         {
             fitScore = Mathf.Max(currentScore - prevRankGoalScore, 0);
         }
-        return (float)fitScore / (float)goalScore;
+        return (float)fitScore / (float)(goalScore - prevRankGoalScore);
     }
 
     private void UpdateRewardUI()

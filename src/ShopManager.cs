@@ -214,13 +214,15 @@ public class ShopManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each back call peels one layer, so this loops until the canvas is disabled.
+    /// Each back call peels one layer, so this loops until the canvas is disabled. An item list
+    /// fading out or an alert closing stays up until later frames, so the shop closes under it.
     /// </summary>
     public void ExitShopRightNow()
     {
         while (IsShopActive)
         {
             OnClickBackButton();
+            if (ShopBtnGroupActive || AlertManager.Instance.IsAnyAlertOn) IsShopActive = false;
         }
     }
 

@@ -292,19 +292,19 @@ public class SlotMachineManager : MonoBehaviour {
         float nowTime = 0;
         float maxTime = 0.2f;
         Color lastColor = colorTo;
-        Color currentColor = onText.color;
+        Color currentColor = rollingBtnImg.color;
 
         while (nowTime < maxTime)
         {
             // Lerping from the already moved colour makes the fade ease out rather than run
             // linearly; the colour is set exactly at the end.
             currentColor = Color.Lerp(currentColor, lastColor, nowTime / maxTime);
-            onText.color = currentColor;
+            rollingBtnImg.color = currentColor;
 
             nowTime += Time.deltaTime;
             yield return null;
         }
-        onText.color = lastColor;
+        rollingBtnImg.color = lastColor;
     }
     [Space(20)]
     [SerializeField]
@@ -400,8 +400,7 @@ public class SlotMachineManager : MonoBehaviour {
         {
             int tryCount = 0;
             int randIndex = 0;
-            // Each item gets an unused random index; after 80 misses the last drawn index is
-            // reused, which can overwrite an earlier item and leave a null in the array.
+            // Each item gets an unused random index; after 80 misses GetRandIndex finds a free one.
             while(tryCount < 80)
             {
                 tryCount++;
@@ -412,6 +411,7 @@ public class SlotMachineManager : MonoBehaviour {
                     break;
                 }
             }
+            if (checkedIndexs.Count == i) randIndex = GetRandIndex(checkedIndexs, rewardItems.Count);
             randomSortedRewardItems[randIndex] = rewardItems[i];
         }
     }
@@ -518,9 +518,8 @@ public class SlotMachineManager : MonoBehaviour {
         IsRollingNow = true;
         IsEmpty = false;
         UnSelectLastSlot();
-        // The start index is drawn from the reward slot count, not the roulette slot count, so the
-        // spin always begins in the first few machine slots.
-        CurrentRouletteIndex = Random.Range(0, rewardSlotAmount);
+        // The start index is any of the machine's slots.
+        CurrentRouletteIndex = Random.Range(0, rouletteSlotAmount);
 
         currentChangeCount = 0;
         SetCurrentRewardSlotAndNextSlot();

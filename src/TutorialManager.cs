@@ -66,6 +66,8 @@ public class TutorialManager : MonoBehaviour
         {
             waitForNextAdding = new WaitForSecondsRealtime(1.0f);
         }
+        // A wait stopped part way keeps its deadline; each restart counts the second again.
+        waitForNextAdding.Reset();
         yield return waitForNextAdding;
         yield return new WaitUntil(() => PlayerDataSaveManager.Instance.IsLoadAll);
         StartTutorialByIndex(TutorialIndex);

@@ -177,11 +177,11 @@ public class WeaponBtn : MonoBehaviour
         // update content image
         for (int i = 0; i < weaponImgs.Count; i++)
         {
-            // Images beyond the sprite count hide only the first extra one, then stop.
+            // Images beyond the sprite count are hidden.
             if(i >= itemData.itemSprites.Length)
             {
                 weaponImgs[i].gameObject.SetActive(false);
-                break;
+                continue;
             }
             weaponImgs[i].sprite = itemData.itemSprites[i];
         }

@@ -64,7 +64,12 @@ public class LotteryRouletteTests : PlayerTest
         pool.AddRange(Enumerable.Repeat(tank, 3));
         for (int i = 0; i < 3; i++)
             player.Run(new[] { "click LotterySlot" + i });
-        player.Run(new[] { "wait 3" });
+        // Slots still closed while the rest are revealed draw nothing more: no second three of a kind.
+        pool.AddRange(Enumerable.Repeat(lottery.coinReward, 3));
+        coin = TankManager.Instance.Coin;
+        player.Run(new[] { "click LotterySlot11", "click LotterySlot10", "click LotterySlot9", "wait 3" });
+        Assert.Equal(3, pool.Count);
+        Assert.Equal(coin, TankManager.Instance.Coin);
 
         Assert.Empty(Engine.Exceptions);
         Assert.All(lottery.lotterySlots, s => Assert.NotNull(s.slotItemData));

@@ -1,3 +1,4 @@
+using System.Linq;
 using AlsaVo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,6 +25,8 @@ public class RankMailTests : PlayerTest
         BtnInMain badge = OtherButtonManager.Instance.rankBtn;
         Assert.True(badge.btnAlertObj.activeSelf);
         Assert.Equal("1", badge.alertText.text);
+        // Tier 3's bar: 2000 of the 20000 between its goal and tier 2's.
+        Assert.Equal(0.1f, RankGroupManager.Instance.GetFillAmountByGoalIndex(3), 3);
 
         player.Run(new[] { "click RankList#1", "click RankList#3", "wait 0.5" });
         Assert.Equal(coin + 500, TankManager.Instance.Coin);
@@ -58,5 +61,12 @@ public class RankMailTests : PlayerTest
         Assert.False(CommonLoading.Instance.IsOpen);
         Assert.Equal("0", GameObject.Find("textMailCount").GetComponent<Text>().text);
         Assert.Contains("/game/user/receiveMail", player.Server.Requests);
+
+        // A mailbox longer than its 20 rows made in advance lists every mail.
+        for (int i = 0; i < 21; i++) player.Server.AddMail("Gift", "No. " + i, i + 1);
+        player.Run(new[] { "click mailButton", "wait 0.5" });
+        Assert.Empty(Engine.Exceptions);
+        Assert.Equal(21, User.MailCount);
+        Assert.Equal(21, UnityEngine.Object.FindObjectsOfType<MailList>().Count(m => m.gameObject.activeSelf));
     }
 }
