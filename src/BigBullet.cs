@@ -47,9 +47,8 @@ public class BigBullet : ShotGunSpreadBullet
             spreadBullet.SetBulletScale(scaleOfExplosion);
         }
 
-        // The flag is set to false here, so the guard at the top of this method never returns
-        // early.
-        isAlreadyExploed = false;
+        // Set here so a second call before the bullet is recycled opens no second fan.
+        isAlreadyExploed = true;
     }
 
     protected override void ActionWhenOutOfTime()

@@ -7,12 +7,12 @@ public class ExplosionBullet : ThrouableBullet
 
     /// <summary>
     /// A repeat trigger from the same collider reuses the cached unit without another GetComponent
-    /// call.
+    /// call; a collider with no unit is looked up again and not hit.
     /// </summary>
     protected new virtual void OnTriggerEnter2D(Collider2D collision)
     {
         // 이미 명중함.
-        if (collision.Equals(lastHitCol))
+        if (collision.Equals(lastHitCol) && hitUnit != null)
         {
             linkedIngameBullet.ColliderTrigger(hitUnit);
         }

@@ -90,8 +90,8 @@ public class GageView : MonoBehaviour
 
         targetImg.fillAmount = lastFillAmount;
 
-        // Clears followGageCor even when this run animated gageImg.
-        followGageCor = null;
+        // Only the follow bar's own run clears followGageCor.
+        if (targetImg == lerpImg) followGageCor = null;
     }
 
     public void UpdateStateTextOnGage(float currentState, float maxState)

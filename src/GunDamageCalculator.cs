@@ -136,8 +136,9 @@ public class GunDamageCalculator : MonoBehaviour
         GunDamageList list = gunDmgLists[index];
         list.SetActive(true);
 
-        // The share is the weapon's damage divided by the total, for example 300 / 1200 = 0.25.
-        list.UpdateUI(itemData, damage * 1f / TotalDamage, IsBest);
+        // The share is the weapon's damage divided by the total, for example 300 / 1200 = 0.25; 0
+        // when no weapon dealt damage.
+        list.UpdateUI(itemData, TotalDamage > 0 ? damage * 1f / TotalDamage : 0, IsBest);
     }
 
     void  SetActiveFalseAllGunDmgList()

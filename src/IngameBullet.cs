@@ -148,8 +148,9 @@ public class IngameBullet : BaseUnit
             if (detect.collider != null)
             {
                 // Re-hitting the cached collider reuses the cached unit without calling
-                // GetComponent, and the lockout limits how often it lands.
-                if (detect.collider.Equals(lasthitCol))
+                // GetComponent, and the lockout limits how often it lands; a collider with no unit
+                // is looked up again and not hit.
+                if (detect.collider.Equals(lasthitCol) && hitUnit != null)
                 {
                     // 하이퍼랩 (과)부화 합성 시 같은 충돌체라고 인식되지 않는 현상 해결하기 위함
                     ColliderTrigger(hitUnit);
@@ -170,9 +171,9 @@ public class IngameBullet : BaseUnit
         }
         else
         {
-            // A zero-direction box cast only tests overlap at the current position, and it uses no
-            // layer mask.
-            RaycastHit2D detect = Physics2D.BoxCast(transform.position, Vector2.one * RayLength, 0, Vector2.zero);
+            // A zero-direction box cast only tests overlap at the current position, on the same
+            // layers as the ray.
+            RaycastHit2D detect = Physics2D.BoxCast(transform.position, Vector2.one * RayLength, 0, Vector2.zero, Mathf.Infinity, layerMask);
 
 
             if (detect.collider != null)

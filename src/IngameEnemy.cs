@@ -138,6 +138,8 @@ public class IngameEnemy : BaseUnit
     public virtual void Init(int stage_index)
     {
         IsAlreadyStartDestroy = false;
+        // A slow stopped by the pool never cleared its handle.
+        slowCor = null;
 
         move_speed = firstMoveSpeed;
         StageData data = DataManager.Instance.GetStageData(stage_index);
@@ -215,9 +217,8 @@ public class IngameEnemy : BaseUnit
 
         while (nowTime < maxTime && gameObject.activeInHierarchy)
         {
-            // Speed is multiplied every frame, so it decays over time. For example, 0.8 over 3
-            // frames gives 0.8³ ≈ 0.51 of the start speed.
-            move_speed *= slowRate;
+            // The start speed times slowRate for the whole duration.
+            move_speed = firstMoveSpeed * slowRate;
             nowTime += Time.deltaTime;
             yield return null;
         }

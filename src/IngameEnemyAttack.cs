@@ -65,6 +65,8 @@ public class IngameEnemyAttack : IngameEnemy
     public override void Init(int stage_index)
     {
         colliderItsef.enabled = true;
+        // An off period stopped by the pool never cleared its handle.
+        colloiderCor = null;
         PushItInSec();
 
         base.Init(stage_index);

@@ -47,7 +47,7 @@ public class IngameTank : BaseUnit
     {
         if (instance)
         {
-            Destroy(instance);
+            Destroy(this);
             return;
         }
 

@@ -12,11 +12,11 @@ public class LayserBullet : BaseBullet
 
     /// <summary>
     /// Hitting the same collider again re-sends the unit cached from the first hit instead of
-    /// looking it up again.
+    /// looking it up again; a collider with no unit is looked up again and not hit.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.Equals(lastHitCol))
+        if (collision.Equals(lastHitCol) && hitUnit != null)
         {
             this.linkedIngameBullet.ColliderTrigger(hitUnit);
             return;

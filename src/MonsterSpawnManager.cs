@@ -28,7 +28,7 @@ public class MonsterSpawnManager : MonoBehaviour
     {
         if (instance)
         {
-            DestroyImmediate(instance);
+            DestroyImmediate(this);
             return;
         }
 

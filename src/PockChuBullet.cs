@@ -14,9 +14,9 @@ public class PockChuBullet : ThrouableBullet
     public override void TriggerCol()
     {
         currentScaleCount++;
-        // Each hit adds scalePlus, so after 4 hits at 0.25 the scale is 2.0. maxBigScaleCount is
-        // not checked here.
-        SetBulletScale(1f + currentScaleCount * scalePlus);
+        // Each hit adds scalePlus up to maxBigScaleCount hits, so after 4 hits at 0.25 the scale
+        // is 2.0.
+        SetBulletScale(1f + Mathf.Min(currentScaleCount, maxBigScaleCount) * scalePlus);
         base.TriggerCol();
     }
 

@@ -55,10 +55,9 @@ public class SimultaionTank : MonoBehaviour
                 sr.enabled = true;
                 break;
         }
-        // The event is posted before data is updated, so listeners that read data still see the
-        // previous item.
-        EventManager.Instance.EventPost((int)EVENT_TYPE.TANK_CHANGE_MODEL, this);
+        // data is set before the event, so listeners that read it see the new item.
         this.data = data;
+        EventManager.Instance.EventPost((int)EVENT_TYPE.TANK_CHANGE_MODEL, this);
         item.SetItemData(data);
         // Switches the equipped item into simulated attacks against the dummy.
         item.SetSimulationAttak(true);

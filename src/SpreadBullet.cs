@@ -85,8 +85,7 @@ public class SpreadBullet : BaseBullet
     }
     private void SetRotationByCount(int index, int count)
     {
-        // Integer division: with 22 cells each step is 16 degrees, so the full circle is not
-        // reached exactly.
-        transform.localRotation = Quaternion.Euler(Vector3.forward * (360 / count * index));
+        // With 22 cells each step is 360 / 22 ≈ 16.4 degrees, so the cells share the full circle.
+        transform.localRotation = Quaternion.Euler(Vector3.forward * (360f / count * index));
     }
 }

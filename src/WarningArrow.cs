@@ -101,6 +101,11 @@ public class WarningArrow : PoolableObject
     public void InitWarning(Vector2 targetPos,Vector2 dir, float duration, Color color)
     {
         AudioManager.Instance.PlaySfxByIndex(14);
+        // An arrow still following a target stops following it.
+        if (followCor != null)
+        {
+            StopCoroutine(followCor);
+        }
         SetPos(targetPos, Vector2.zero);
         SetDir(dir);
         SetColor(color);

@@ -61,8 +61,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        private const int DefaultRaycastLayers = ~(1 << 2);
-
         private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void ResetState() => touching.Clear();
@@ -124,7 +122,7 @@ namespace UnityEngine
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => Cast(origin, Vector2.zero, direction, distance, layerMask);
 
-        public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction) => Cast(origin, size / 2f, direction, float.PositiveInfinity, DefaultRaycastLayers);
+        public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask) => Cast(origin, size / 2f, direction, distance, layerMask);
 
         // Sweeps a box of half size `half` (zero for a ray) along the direction; the nearest collider hit wins.
         private static RaycastHit2D Cast(Vector2 origin, Vector2 half, Vector2 direction, float distance, int layerMask)
