@@ -10,8 +10,6 @@ public class CanvasFadeInOut : MonoBehaviour
     [SerializeField] private float fadeInTime = 0.5f;
     [SerializeField] private float fadeOutTime = 0.5f;
 
-    private WaitForSecondsRealtime waitForFadeInOut;
-
     private bool isFading = false;
 
     public bool IsFading { get { return isFading; } }
@@ -40,9 +38,7 @@ public class CanvasFadeInOut : MonoBehaviour
     /// </summary>
     private IEnumerator IeFadeIn(float delay = 0f)
     {
-        waitForFadeInOut = new WaitForSecondsRealtime(delay);
-
-        yield return waitForFadeInOut;
+        yield return new WaitForSecondsRealtime(delay);
         StartCoroutine(IeFadeInOut(true));
     }
 
