@@ -29,11 +29,12 @@ public class SpreadBullet : BaseBullet
         {
             return;
         }
+        int spreadMax = maxSpreadCount;
         if(TankManager.Instance.IsSimulation)
         {
-            // In simulation the maximum is forced to 1, which also changes the extra cell count
-            // below.
-            maxSpreadCount = 1;
+            // In simulation the maximum is 1 for this spread, which changes the extra cell count
+            // below; the serialized maximum stays for the reset and for a normal game.
+            spreadMax = 1;
         }
 
         if (currentSpreadCount < 1)
@@ -43,7 +44,7 @@ public class SpreadBullet : BaseBullet
 
         // Deeper generations add two cells per level; with 20 cells, max 2 and current 1 this
         // gives 22.
-        CreateCellByCount(cellCount + ((maxSpreadCount - currentSpreadCount) * 2));
+        CreateCellByCount(cellCount + ((spreadMax - currentSpreadCount) * 2));
     }
     protected override void InitWhenDie()
     {
