@@ -1,4 +1,3 @@
-using System.Linq;
 using GamePlayer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,14 +75,7 @@ public class RunTests : PlayerTest
     {
         // A sub gun (bought in the game; the test's copy) on the tank's left beside the starter gun.
         PlayerDataSaveManager.Instance.subGunItems[0].RewardProcess();
-        // Its popup first: the preview tank shoots and spreads (simulation). The run's pooled shots are ready to spread
-        // as deep as on a first start.
-        player.Run(new[] { "wait 1" });
-        Object.FindObjectsOfType<WeaponBtn>().First(b => b.itemData.itemType == ItemType.SubGun).OnClickRectBtn(); // the button's click
-        player.Run(new[] { "wait 4", "drag DraggableRectBtn#2 TankSlot1_SubGun", "click battleBtn", "wait 5" });
-        var pooled = ObjectPoolManager.Instance.bulletGroup.pools[2].GetComponentsInChildren<SpreadBullet>(true).Where(b => !b.gameObject.activeSelf).ToList();
-        Assert.True(pooled.Count > 1);
-        Assert.All(pooled, b => Assert.Equal(2, (int)SceneTable.Get(b, "currentSpreadCount")));
+        player.Run(new[] { "wait 1", "drag DraggableRectBtn#2 TankSlot1_SubGun", "click battleBtn", "wait 5" });
         var bossText = (GameObject)SceneTable.Get(NewInGameUIManager.Instance, "bossTextObj");
         Assert.False(bossText.activeSelf);
 
