@@ -581,7 +581,7 @@ namespace GamePlayer
                 return new List<CanvasGroup> { main, language };
             };
 
-            // The shop (job 11): its canvas holds the category menu (btnGroup: one btnInShopMenu tab per kind) and
+            // The shop: its canvas holds the category menu (btnGroup: one btnInShopMenu tab per kind) and
             // the item list (shopBtnGroup around itemBtnRootTrs); each menu's animator clips fade its group.
             SceneTable.Setups[typeof(ShopManager)] = (b, c) =>
             {
@@ -623,7 +623,7 @@ namespace GamePlayer
                 T["Viewer." + field] = (b, o) => b.Add(field, ViewerButtons(b, (Viewer)o)[0].transform, field == "goodsImg" ? typeof(Image) : typeof(Text));
             }
             T["Viewer.UnableBtnText"] = (b, o) => b.Add("UnableBtnText", ViewerButtons(b, (Viewer)o)[1].transform, typeof(Text));
-            // The stat rows (job 19): rank, zombies killed, games played, each with its title; an info button beside them.
+            // The stat rows: rank, zombies killed, games played, each with its title; an info button beside them.
             T["InfoListGroup.infoLists"] = (b, o) => StatRows.Select(r =>
             {
                 var row = b.Add(r.type.Name, o.transform, r.type);
