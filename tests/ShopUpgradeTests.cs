@@ -15,7 +15,7 @@ public class ShopUpgradeTests : PlayerTest
     static string MsgAlertText()
     {
         var alert = GameObject.Find("MsgAlert").GetComponent<BaseAlert>();
-        return alert.IsAlertOn ? (string)((UnityEngine.UI.Text)SceneTable.Get(alert, "alertText")).text : null;
+        return alert.IsAlertOn ? ((UnityEngine.UI.Text)SceneTable.Get(alert, "alertText")).text : null;
     }
 
     [Fact]
