@@ -445,7 +445,7 @@ namespace GamePlayer
                 GameObject go = NewObject(name, parent, false);
                 return AddComponent(go, concrete, ctx, depth);
             }
-            // Data assets come from the table (SceneTable.Refs, after data.md); others stay empty.
+            // Data assets come from the table (SceneTable.Refs); others stay empty.
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 return null;
             if (type.IsAbstract || type == typeof(Object)) return null;

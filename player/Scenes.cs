@@ -126,7 +126,7 @@ namespace GamePlayer
             b.Root<Init>("Init");
             b.Root<LoadScene>("LoadScene");
             var menu = b.Root<MenuManager>("MenuManager");
-            // The update notes the title lists (data.md: UpdateNotes/updateDatas).
+            // The update notes the title lists (Resources/UpdateNotes/updateDatas).
             var notes = Resources.Load<TextAsset>("UpdateNotes/updateDatas");
             if (notes != null) JsonUtility.FromJsonOverwrite(notes.text, menu);
             // The planet swiper behind the title, with its three pages (TitlePlanet.names).
@@ -272,7 +272,7 @@ namespace GamePlayer
                 SetBulletIndex(bullet, BulletIndex(path));
         }
 
-        /// <summary>Bullet prefab classes by bullet index (data.md: 0 main gun, 1 big main gun, 2 sub gun, 3 drone).</summary>
+        /// <summary>Bullet prefab classes by bullet index (0 main gun, 1 big main gun, 2 sub gun, 3 drone).</summary>
         public static readonly Type[] BulletTypes = { typeof(GuidedBullet), typeof(BigBullet), typeof(SpreadBullet), typeof(GuidedBullet) };
 
         // ---- button wiring ----
@@ -370,7 +370,7 @@ namespace GamePlayer
                 return panels;
             };
 
-            // Tank slot groups: index = tank index (data.md "Scene shape").
+            // Tank slot groups: index = tank index.
             T["TankManager.slotGroups"] = (b, owner) =>
             {
                 var groups = new List<TankSlotGroup>();
@@ -433,7 +433,7 @@ namespace GamePlayer
             T["BaseDron.SlotGroup"] = (b, o) => { SceneTable.Set(o, "firstPos", o.transform.localPosition); return o.transform.parent.gameObject; };
             SceneTable.Skip.Add("BaseDron.rotationAnchorObj");
 
-            // Data assets (data.md).
+            // Data assets.
             T["PlayerDataSaveManager.tankAsItems"] = (b, o) => Resources.LoadAll<DataTankAsItem>("DataItem/Tank").ToList();
             T["PlayerDataSaveManager.mainGunItems"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/MainGun").ToList();
             T["PlayerDataSaveManager.subGunItems"] = (b, o) => Resources.LoadAll<DataWeaponItem>("DataItem/Sub1").ToList();
@@ -760,7 +760,7 @@ namespace GamePlayer
             { AlertManager.EAlertType.Info, typeof(InfoAlert) },
         };
 
-        /// <summary>Slot types of each tank's slot group, by slot index (data.md).</summary>
+        /// <summary>Slot types of each tank's slot group, by slot index.</summary>
         public static readonly ItemType[][] SlotLayouts =
         {
             new[] { ItemType.MainGun, ItemType.SubGun, ItemType.SubGun, ItemType.Drone },

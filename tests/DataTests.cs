@@ -18,7 +18,7 @@ public class DataTests
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "datatests-" + Guid.NewGuid().ToString("N"));
     }
 
-    /// <summary>The scene's DataEditor: its arrays filled from the Resources paths of notes data.md.</summary>
+    /// <summary>The scene's DataEditor: its arrays filled from their Resources paths.</summary>
     static DataEditor SceneDataEditor()
     {
         var editor = new GameObject("DataEditor").AddComponent<DataEditor>();
