@@ -72,7 +72,7 @@ public class BaseUnit : PoolableObject
 
     protected virtual void Start()
     {
-        EventManager.Instance.AddListener((int)GameEvent.GAME_END, new EventData(gameObject, poster =>
+        EventManager.Instance.AddListener(GameEvent.GAME_END, new EventData(gameObject, poster =>
         {
             GameEnd();
         }));
