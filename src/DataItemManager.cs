@@ -47,21 +47,21 @@ public class DataItemManager : MonoBehaviour {
         treasureItems.Clear();
         rouletteRewardItems.Clear();
         for (int i = 0; i < searchFolderNamesInResources.Length; i++) {
-            DataWeaponItem[] items = Resources.LoadAll<DataWeaponItem>(rootPath + searchFolderNamesInResources[i] + lastPath) as DataWeaponItem[];
+            DataWeaponItem[] items = Resources.LoadAll<DataWeaponItem>(rootPath + searchFolderNamesInResources[i] + lastPath);
             foreach (DataWeaponItem item in items) {
                 weaponItems.Add(item);
             }
         }
 
         for (int i = 0; i < treasureItemsFolderNames.Length; i++) {
-            DataItem[] items = Resources.LoadAll<DataItem>(rootPath + treasureItemsFolderNames[i] + lastPath) as DataItem[];
+            DataItem[] items = Resources.LoadAll<DataItem>(rootPath + treasureItemsFolderNames[i] + lastPath);
             foreach (DataItem item in items) {
                 treasureItems.Add(item);
             }
         }
 
         for (int i = 0; i < rouletteItemsFolderNames.Length; i++) {
-            DataItem[] items = Resources.LoadAll<DataItem>(rootPath + rouletteItemsFolderNames[i] + lastPath) as DataItem[];
+            DataItem[] items = Resources.LoadAll<DataItem>(rootPath + rouletteItemsFolderNames[i] + lastPath);
             foreach (DataItem item in items) {
                 rouletteRewardItems.Add(item);
             }
