@@ -73,7 +73,7 @@ public class DataItemManager : MonoBehaviour {
         for (int i = 0; i < weaponItems.Count; i++) {
             // 관리하고 싶은 카테고리의 값만 넣어주면 된다.
             DataWeaponItem data = weaponItems[i];
-            AddDataItemIntoDic1(data);
+            AddWeaponDataItemIntoDic(data);
         }
 
         for (int i = 0; i < treasureItems.Count; i++) {
@@ -86,7 +86,7 @@ public class DataItemManager : MonoBehaviour {
         }
     }
 
-    private void AddDataItemIntoDic1(DataWeaponItem dataItem) {
+    private void AddWeaponDataItemIntoDic(DataWeaponItem dataItem) {
         ItemType itemType = dataItem.itemType;
         if (!weaponItemDic.ContainsKey(itemType)) {
             weaponItemDic.Add(itemType, new List<DataWeaponItem>());
