@@ -72,13 +72,11 @@ public class DataItemManager : MonoBehaviour {
     private void InitItemDic() {
         for (int i = 0; i < weaponItems.Count; i++) {
             // 관리하고 싶은 카테고리의 값만 넣어주면 된다.
-            DataWeaponItem data = weaponItems[i];
-            AddWeaponDataItemIntoDic(data);
+            AddWeaponDataItemIntoDic(weaponItems[i]);
         }
 
         for (int i = 0; i < treasureItems.Count; i++) {
-            DataItem data = treasureItems[i];
-            AddTreasureDataItemIntoDic(data);
+            AddTreasureDataItemIntoDic(treasureItems[i]);
         }
 
         for (int i = 0; i < rouletteRewardItems.Count; i++) {
