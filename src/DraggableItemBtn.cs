@@ -151,10 +151,10 @@ public class DraggableItemBtn : MonoBehaviour
     IEnumerator IeStartDragAfterDelay(float delay = 0.1f)
     {
         yield return new WaitForSeconds(delay);
-        EquipableItem itemImFabulous;
+        EquipableItem equipableItem;
 
         // Only EquipableItem can be dragged. Others stop before anything is taken from the pool.
-        if (!GetItem(item, out itemImFabulous))
+        if (!GetItem(item, out equipableItem))
         {
             yield break;
         }
