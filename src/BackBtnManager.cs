@@ -34,7 +34,7 @@ public class BackBtnManager : MonoBehaviour
             return;
         }
 
-        AudioManager.Instance.PlaySfxByIndex(5);
+        AudioManager.Instance.PlaySfxByIndex(EFxIndex.Sfx_Btn);
 
         // Checks run in priority order: the topmost panel closes first and the rest are skipped.
         if(AlertManager.Instance.IsAnyAlertOn)
