@@ -55,7 +55,7 @@ public class BtnInMain : MonoBehaviour
                     return 1;
 
                 case EMainBtnType.LOTTERY:
-                    if(TankManager.Instance.Dia < 80)
+                    if(TankManager.Instance.Dia < ConstValue.LotteryPrice)
                     {
                         return 0;
                     }
