@@ -33,7 +33,7 @@ public class DataTankAsItem : DataWeaponItem
     /// </summary>
     public int GetTankHpByLevel(int level)
     {
-        return Mathf.RoundToInt(defaultValue * Mathf.Pow(1.05f, level));
+        return Mathf.RoundToInt(defaultValue * Mathf.Pow(ConstValue.tankUpgradeHpAmount, level));
     }
 
     public int GetTankHp()

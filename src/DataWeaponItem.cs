@@ -129,7 +129,7 @@ public class DataWeaponItem : DataItem
         for (int i = 0; i < needCoinForUpgradeArray.Length; i++)
         {
             needCoinForUpgradeArray[i] = resultCoin;
-            resultCoin = Mathf.Clamp(((int)(resultCoin * 1.25f)), 0, 99999999);
+            resultCoin = Mathf.Clamp(((int)(resultCoin * ConstValue.ItemUpgradePriceUpRate)), 0, 99999999);
         }
     }
 
@@ -243,7 +243,7 @@ public class DataWeaponItem : DataItem
     /// </summary>
     public int GetPowerByLevel(int level)
     {
-        return Mathf.FloorToInt(defaultValue * Mathf.Pow(1.1f, level));
+        return Mathf.FloorToInt(defaultValue * Mathf.Pow(ConstValue.WeaponUpgradePowerRate, level));
     }
 
     /// <summary>
