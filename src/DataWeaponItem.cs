@@ -291,9 +291,7 @@ public class DataWeaponItem : DataItem
         }
         else
         {
-            string msg = string.Empty;
-            msg = ConstValue.notEnoughCoinMsg;
-            AlertManager.Instance.MsgAlert(msg);
+            AlertManager.Instance.MsgAlert(ConstValue.notEnoughCoinMsg);
         }
 
         return false;
