@@ -23,11 +23,11 @@ public class ScrollHasDragItem : MonoBehaviour
     }
     private void Start()
     {
-        EventManager.Instance.AddListener((int)GameEvent.CantResponseBegindDragEvent, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster)
+        EventManager.Instance.AddListener(GameEvent.CantResponseBegindDragEvent, new EventData(gameObject, delegate (Component poster)
         {
             scrollRect.vertical = false;
         }));
-        EventManager.Instance.AddListener((int)GameEvent.CanResponseEndDragEvent, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster)
+        EventManager.Instance.AddListener(GameEvent.CanResponseEndDragEvent, new EventData(gameObject, delegate (Component poster)
         {
             scrollRect.vertical = true;
         }));

@@ -43,7 +43,7 @@ public class SelectBtn : MonoBehaviour
     {
         // Each group of buttons shares one event id. Every button hears a click and is selected
         // only if it posted it.
-        EventManager.Instance.AddListener(theseBtnClickEventId, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster)
+        EventManager.Instance.AddListener(theseBtnClickEventId, new EventData(gameObject, delegate (Component poster)
         {
             SetSelect(poster.Equals(this));
         }));

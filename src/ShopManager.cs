@@ -67,7 +67,7 @@ public class ShopManager : MonoBehaviour
             UpdateAlertInBtnUI();
             if (value)
             {
-                EventManager.Instance.EventPost((int)EVENT_TYPE.ON_SHOWITEM_INSHOP, this);
+                EventManager.Instance.EventPost(EVENT_TYPE.ON_SHOWITEM_INSHOP, this);
                 shopBtnGroupAnim.Play(shopBtnintro);
             }
             else shopBtnGroupAnim.Play(shopBtnOutro);

@@ -57,7 +57,7 @@ public class SimultaionTank : MonoBehaviour
         }
         // data is set before the event, so listeners that read it see the new item.
         this.data = data;
-        EventManager.Instance.EventPost((int)EVENT_TYPE.TANK_CHANGE_MODEL, this);
+        EventManager.Instance.EventPost(EVENT_TYPE.TANK_CHANGE_MODEL, this);
         item.SetItemData(data);
         // Switches the equipped item into simulated attacks against the dummy.
         item.SetSimulationAttak(true);
