@@ -137,12 +137,10 @@ public class ShopManager : MonoBehaviour
     private void CreateItemBtnInShop()
     {
         DataItem[] dataItems;
-        var weaponItemList = DataItemManager.Instance.weaponItems.ToArray();
-        dataItems = weaponItemList;
+        dataItems = DataItemManager.Instance.weaponItems.ToArray();
         CreateItemBtnFromArray(dataItems);
 
-        var goods = DataItemManager.Instance.treasureItems.ToArray();
-        dataItems = goods;
+        dataItems = DataItemManager.Instance.treasureItems.ToArray();
         CreateGoodsItemBtnFromArray(dataItems);
     }
 
@@ -327,8 +325,7 @@ public class ShopManager : MonoBehaviour
     {
         if (data.itemType.Equals(ItemType.Coin) || data.itemType.Equals(ItemType.Dia))
         {
-            var type = data.itemType;
-            switch (type)
+            switch (data.itemType)
             {
                 case ItemType.Coin:
                     AlertManager.Instance.GoodsAlert(data.itemInfoString, data);

@@ -147,9 +147,7 @@ public class TankManager : MonoBehaviour
     }
     private DataWeaponItem GetBestWeaponItemFromLeftItemsByType(ItemType type)
     {
-        DataWeaponItem item = WeaponBtnManager.Instance.GetDataWeaponItemAmongRestOfItems(type);
-
-        return item;
+        return WeaponBtnManager.Instance.GetDataWeaponItemAmongRestOfItems(type);
     }
     /// <summary>
     /// Unequips every filled slot on the current tank and saves once at the end.
@@ -347,10 +345,7 @@ public class TankManager : MonoBehaviour
         }
         else
         {
-            var msg = "";
-            msg = ConstValue.notEnoughDiaMsg;
-            
-            AlertManager.Instance.MsgAlert(msg);
+            AlertManager.Instance.MsgAlert(ConstValue.notEnoughDiaMsg);
             
             return false;
         }
@@ -367,9 +362,7 @@ public class TankManager : MonoBehaviour
         }
         else
         {
-            var msg = "";
-            msg = ConstValue.notEnoughCoinMsg;
-            AlertManager.Instance.MsgAlert(msg);
+            AlertManager.Instance.MsgAlert(ConstValue.notEnoughCoinMsg);
 
 
             return false;

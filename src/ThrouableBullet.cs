@@ -32,9 +32,8 @@ public class ThrouableBullet : BaseBullet
         float nowTime = 0.0f;
         float maxTime = duration * 0.5f;
 
-        float a = 1.0f;
         float finishAlpa = 0.0f;
-        float currentAlpa = a;
+        float currentAlpa = 1.0f;
         SetBulletAlpa(currentAlpa);
         while (nowTime < maxTime)
         {
