@@ -27,7 +27,6 @@ public class SkidMark : PoolableObject
         float nowTime = 0;
         float maxTime = 1;
 
-        var sprColor = sr.color;
         var firstAlpa = 1;
 
         var lastAlpa = 0;

@@ -56,8 +56,6 @@ public class TankSlot : MonoBehaviour
         }));
         EventManager.Instance.AddListener(ConstValue.EventCode.DragOffTankSlot, new EventData(gameObject, (Component poster) =>
         {
-            var draggingItem = poster.GetComponent<DraggingItem>();
-            
             if(GetGuideSrAlpha() > 0)
             {
                 SetGuideSrAlpa(0.35f);

@@ -64,8 +64,6 @@ public class Viewer : MonoBehaviour
     {
         UpdateRankIcon(itemData);
 
-        Color titleColor = Color.white;;
-
         UpdateAttributeViewer(itemData, mainColor);
         // A preview never offers a button, so the disabled one is always shown with the preview
         // text.
