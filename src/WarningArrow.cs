@@ -28,7 +28,7 @@ public class WarningArrow : PoolableObject
 
     public void InitWarning(Transform targetTrs, Vector2 offset, float duration)
     {
-        AudioManager.Instance.PlaySfxByIndex(14);
+        AudioManager.Instance.PlaySfxByIndex((int)AudioName.SFX.WARNING);
         if(setActiveCor != null)
         {
             StopCoroutine(setActiveCor);
@@ -100,7 +100,7 @@ public class WarningArrow : PoolableObject
 
     public void InitWarning(Vector2 targetPos,Vector2 dir, float duration, Color color)
     {
-        AudioManager.Instance.PlaySfxByIndex(14);
+        AudioManager.Instance.PlaySfxByIndex((int)AudioName.SFX.WARNING);
         // An arrow still following a target stops following it.
         if (followCor != null)
         {

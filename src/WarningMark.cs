@@ -17,7 +17,7 @@ public class WarningMark : PoolableObject
 
     public void Init(Vector3 showPos)
     {
-        AudioManager.Instance.PlaySfxByIndex(14);
+        AudioManager.Instance.PlaySfxByIndex((int)AudioName.SFX.WARNING);
         transform.position = showPos;
         StartCoroutine(IePushItSelf());
     }
