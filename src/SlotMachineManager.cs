@@ -70,7 +70,7 @@ public class SlotMachineManager : MonoBehaviour {
 
     DataItem currentDataItem;
 
-    WaitForSeconds waitForNextCheck = new WaitForSeconds(60);
+    WaitForSeconds waitForNextCheck = new WaitForSeconds(minSeconds);
     const float minSeconds = 60;
     const float hourSeconds = 3600;
 
@@ -587,7 +587,7 @@ public class SlotMachineManager : MonoBehaviour {
 
         //2. 뽑힌 슬롯의 보상 아이템 가지기
         DataItem dataItem = currentDataItem;
-        AudioManager.Instance.PlaySfxByIndex(16);
+        AudioManager.Instance.PlaySfxByIndex(EFxIndex.Sfx_Get_Item);
         AlertManager.Instance.RewardAlert(string.Format(ConstValue.rewardGetFormat, dataItem.itemInfoString), dataItem);
         dataItem.RewardProcess();
         UpdateOtherPanel();
