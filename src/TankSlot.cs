@@ -89,7 +89,7 @@ public class TankSlot : MonoBehaviour
 
         // The name is the slot's sibling index followed by its type, for example TankSlot3_
         // followed by the type.
-        name = string.Format("{0}{2}_{1}",tankSlotName,slotType, transform.GetSiblingIndex());
+        name = string.Format(tankSlotNameFormat,tankSlotName,slotType, transform.GetSiblingIndex());
     }
 
     bool isDragging;
