@@ -152,9 +152,9 @@ public class ShopManager : MonoBehaviour
             // 살 수 있는 것들만 나타냄
             if (data.IsSellInShop)
             {
-                ItemBtnInShop obj = Instantiate(prefab, itemBtnRootTrs);
-                itemBtns.Add(obj);
-                obj.InitBtn(data);
+                ItemBtnInShop itemBtn = Instantiate(prefab, itemBtnRootTrs);
+                itemBtns.Add(itemBtn);
+                itemBtn.InitBtn(data);
                 weaponItemsInShop.Add(data as DataWeaponItem);
             }
         }
@@ -168,9 +168,9 @@ public class ShopManager : MonoBehaviour
             // 살 수 있는 것들만 나타냄
             if (data.IsSellInShop)
             {
-                GoodsBtnInShop obj = Instantiate(goodsPrefab, itemBtnRootTrs);
-                goodsBtns.Add(obj);
-                obj.InitBtn(data);
+                GoodsBtnInShop goodsBtn = Instantiate(goodsPrefab, itemBtnRootTrs);
+                goodsBtns.Add(goodsBtn);
+                goodsBtn.InitBtn(data);
             }
         }
     }

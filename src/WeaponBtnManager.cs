@@ -59,7 +59,7 @@ public class WeaponBtnManager : MonoBehaviour
 
     public DataWeaponItem GetDataWeaponItemAmongRestOfItems(ItemType type)
     {
-        DataWeaponItem temp = null;
+        DataWeaponItem foundItem = null;
         // Searches from the end of the sorted list and returns the last equipable item of the
         // type, or null if none.
         for (int i = weaponBtns.Count - 1; i >= 0; i--)
@@ -69,13 +69,13 @@ public class WeaponBtnManager : MonoBehaviour
             {
                 if (item.IsEquipalbeRightNow)
                 {
-                    temp = item;
+                    foundItem = item;
                     break;
                 }
             }
         }
 
-        return temp;
+        return foundItem;
     }
 
     private void CreateWeaponBtns()
@@ -102,9 +102,9 @@ public class WeaponBtnManager : MonoBehaviour
             return;
         }
 
-        var obj = Instantiate(prefab, contentsRoot);
-        obj.InitItemBtn(data);
-        weaponBtns.Add(obj);
+        var weaponBtn = Instantiate(prefab, contentsRoot);
+        weaponBtn.InitItemBtn(data);
+        weaponBtns.Add(weaponBtn);
     }
 
     public void CreateWeaponBtnAndSort(DataWeaponItem data)
