@@ -37,11 +37,11 @@ public class ShotGunSpreadBullet : BaseBullet
 
             SetRotationByCount(i);
             spreadTrs.localPosition = spreadPos;
-            var temp = ObjectPoolManager.Instance.bulletGroup.pools[spreadBulletData.GetBulletData().bulletIndex]
+            var spreadBullet = ObjectPoolManager.Instance.bulletGroup.pools[spreadBulletData.GetBulletData().bulletIndex]
                 .PopObject().GetComponent<BaseBullet>();
             // Spread bullets carry the same linkedItem as the shell.
-            temp.linkedItem = linkedItem;
-            temp.ShootTo(transform.up, spreadTrs.position);
+            spreadBullet.linkedItem = linkedItem;
+            spreadBullet.ShootTo(transform.up, spreadTrs.position);
         }
     }
 

@@ -219,10 +219,10 @@ public class TankSlot : MonoBehaviour
         // cleared and nothing is unequipped.
         if (currentDraggingItemFromMe != null)
         {
-            var list = draggingItem.GetItemData().GetCurrentLinkedSlot();
+            var linkedSlots = draggingItem.GetItemData().GetCurrentLinkedSlot();
 
-            if (list != null)
-                if(!list.Contains(this))
+            if (linkedSlots != null)
+                if(!linkedSlots.Contains(this))
                 {
                     currentDraggingItemFromMe.draggedFrom = null;
                     return;

@@ -242,11 +242,11 @@ public class Viewer : MonoBehaviour
         else if (itemData.upgradeType == (int)UpgradeProperty.Hp)
         {
             // An Hp upgrade type is expected to come only from a DataTankAsItem. Any other item
-            // makes t null and the next line throws.
-            DataTankAsItem t = itemData as DataTankAsItem;
-            int currentTankHp = t.GetTankHp();
-            int maxTankHp = t.GetTankHpByLevel(t.itemMaxLevel);
-            int nextLevelTankHp = t.GetTankHpByLevel(itemData.itemLevel + 1);
+            // makes tankData null and the next line throws.
+            DataTankAsItem tankData = itemData as DataTankAsItem;
+            int currentTankHp = tankData.GetTankHp();
+            int maxTankHp = tankData.GetTankHpByLevel(tankData.itemMaxLevel);
+            int nextLevelTankHp = tankData.GetTankHpByLevel(itemData.itemLevel + 1);
             nextLevelTankHp = Mathf.Min(nextLevelTankHp, maxTankHp);
             //Hp
             {
@@ -277,12 +277,12 @@ public class Viewer : MonoBehaviour
             }
 
             //hidden Attack Info
-            if (t.hiddenItems.Length > 0)
+            if (tankData.hiddenItems.Length > 0)
             {
                 int currentPower = 0;
-                for (int i = 0; i < t.hiddenItems.Length; i++)
+                for (int i = 0; i < tankData.hiddenItems.Length; i++)
                 {
-                    currentPower += t.hiddenItems[i].GetCurrentPower();
+                    currentPower += tankData.hiddenItems[i].GetCurrentPower();
                 }
                 int maxPower = currentPower;
                 attributeViewer[(int)AttributeType.Third].gameObject.SetActive(true);
