@@ -261,7 +261,7 @@ public class Viewer : MonoBehaviour
             }
             //Move Speed
             {
-                float currentTankSpeed = (itemData as DataTankAsItem).tankSpeed;
+                float currentTankSpeed = tankData.tankSpeed;
                 // Fixed full-scale value for the speed bar.
                 float maxTankSpeed = 3f;
 
