@@ -35,10 +35,10 @@ public class EnemyPatternSpawner : MonoBehaviour
     {
         mainCamera = Camera.main;
         waitForWarningMark = new WaitForSeconds(waitForWarning);
-        EventManager.Instance.AddListener((int)EEvent.EndStage, new EventData(this.gameObject, (poster) => {
+        EventManager.Instance.AddListener(EEvent.EndStage, new EventData(this.gameObject, (poster) => {
             StopAllCoroutines();
         }));
-        EventManager.Instance.AddListener((int)EEvent.GameOver, new EventData(this.gameObject, (poster) => {
+        EventManager.Instance.AddListener(EEvent.GameOver, new EventData(this.gameObject, (poster) => {
             StopAllCoroutines();
         }));
     }

@@ -70,19 +70,19 @@ public class EquipableItemManager : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        EventManager.Instance.AddListener((int)EEvent.EquipItem, new EventData(this.gameObject, (poster) => {
+        EventManager.Instance.AddListener(EEvent.EquipItem, new EventData(this.gameObject, (poster) => {
             EventListen();
         }));
-        EventManager.Instance.AddListener((int)EEvent.EndStage, new EventData(this.gameObject, (poster) => {
+        EventManager.Instance.AddListener(EEvent.EndStage, new EventData(this.gameObject, (poster) => {
             EventListen();
         }));
-        EventManager.Instance.AddListener((int)EEvent.GameOver, new EventData(this.gameObject, (poster) => {
+        EventManager.Instance.AddListener(EEvent.GameOver, new EventData(this.gameObject, (poster) => {
             EventListen();
         }));
     }
 
     private void EventListen()
     {
-        EventManager.Instance.EventPost((int)EEvent.UpdateDamageText, this);
+        EventManager.Instance.EventPost(EEvent.UpdateDamageText, this);
     }
 }

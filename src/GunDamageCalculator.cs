@@ -51,7 +51,7 @@ public class GunDamageCalculator : MonoBehaviour
 
         // State is reset for every new run because the pooled rows and the totals carry over
         // between runs.
-        EventManager.Instance.AddListener((int)GameEvent.INIT_INGAME, new EventData(gameObject, (p1 =>
+        EventManager.Instance.AddListener(GameEvent.INIT_INGAME, new EventData(gameObject, (p1 =>
         {
 
             TotalDamage = 0;

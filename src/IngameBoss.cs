@@ -47,7 +47,7 @@ public class IngameBoss : IngameEnemy
                 if (!isDeadByTankHit)
                 {
                     // 보스 사망 -> 리바이브 때 사용
-                    EventManager.Instance.EventPost((int)GameEvent.BOSS_KILLED, this);
+                    EventManager.Instance.EventPost(GameEvent.BOSS_KILLED, this);
                 }
 
                 DestroySelf(!isDeadByTankHit);

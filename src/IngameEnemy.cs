@@ -48,7 +48,7 @@ public class IngameEnemy : BaseUnit
             if (!isDeadAlready && current_hp <= 0)
             {
                 isDeadAlready = true;
-                EventManager.Instance.EventPost((int)GameEvent.STAGE_PROGRESS_UP);
+                EventManager.Instance.EventPost(GameEvent.STAGE_PROGRESS_UP);
                 DestroySelf(true);
             }
         }
@@ -74,11 +74,11 @@ public class IngameEnemy : BaseUnit
           GameEnd();
         });
 
-        EventManager.Instance.AddListener((int)GameEvent.BOMB, ed);
+        EventManager.Instance.AddListener(GameEvent.BOMB, ed);
 
-        EventManager.Instance.AddListener((int)GameEvent.GAME_END, ed);
+        EventManager.Instance.AddListener(GameEvent.GAME_END, ed);
 
-        EventManager.Instance.AddListener((int)GameEvent.BOSS_KILLED, new EventData(gameObject, poster =>
+        EventManager.Instance.AddListener(GameEvent.BOSS_KILLED, new EventData(gameObject, poster =>
         {
             BossDestroy();
         }));
@@ -100,7 +100,7 @@ public class IngameEnemy : BaseUnit
 
         AudioManager.Instance.PlaySfxByIndex((int)ESfxList.ANIMAL_CRY);
 
-        EventManager.Instance.EventPost((int)GameEvent.ENEMY_KILLED, this);
+        EventManager.Instance.EventPost(GameEvent.ENEMY_KILLED, this);
 
         base.DestroySelf();
     }

@@ -332,9 +332,9 @@ public class LastBoss : IngameBoss
         }
 
         AudioManager.Instance.PlaySfxByIndex((int)SFXType.Kill);
-        EventManager.Instance.EventPost((int)GameEvent.Score, this);
-        EventManager.Instance.EventPost((int)GameEvent.IngameEnd, this);
-        EventManager.Instance.EventPost((int)GameEvent.LastBossDead, this);
+        EventManager.Instance.EventPost(GameEvent.Score, this);
+        EventManager.Instance.EventPost(GameEvent.IngameEnd, this);
+        EventManager.Instance.EventPost(GameEvent.LastBossDead, this);
 
         base.DestroySelf();
     }
