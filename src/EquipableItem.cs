@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Weapon mounted on a tank slot: it fires and turns while a round runs and tallies the damage it
@@ -112,7 +111,7 @@ public class EquipableItem : Item
     {
         // Coroutines are stopped first so that a restart never leaves two attack or rotation loops
         // running.
-        EventManager.Instance.AddListener((int)GameEvent.IngameStart, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster)
+        EventManager.Instance.AddListener(GameEvent.IngameStart, new EventData(gameObject, delegate (Component poster)
         {
             StopAllCoroutines();
             StartCoroutine(IeStartAttack());
@@ -122,14 +121,14 @@ public class EquipableItem : Item
             // total.
             TotalDamageFromCurrentGame = 0;
         }));
-        EventManager.Instance.AddListener((int)GameEvent.IngameEnd, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster) 
+        EventManager.Instance.AddListener(GameEvent.IngameEnd, new EventData(gameObject, delegate (Component poster) 
         {
             StopAllCoroutines();
             ResetRotation();
             // Only a finished round reports damage; a failed round drops it.
             GunDamageCalculator.Instance.PushGunDmgList(GetItemData(), TotalDamageFromCurrentGame);
         }));
-        EventManager.Instance.AddListener((int)GameEvent.IngameFail, new EventData(gameObject, (UnityAction<Component>)delegate (Component poster) 
+        EventManager.Instance.AddListener(GameEvent.IngameFail, new EventData(gameObject, delegate (Component poster) 
         {
             StopAllCoroutines();
             ResetRotation();
