@@ -232,7 +232,7 @@ public class GameOverUIManager : MonoBehaviour
 
         // The callback runs inside the fade, after the camera zooms in and the tank is turned back
         // on, and is delayed by callbackDelay.
-        FadeInOutManager.Instance.FadeFromTo(4, 2, () =>
+        FadeInOutManager.Instance.FadeFromTo(ConstValue.FadeGameOverCanvasIndex, ConstValue.FadeMainCanvasIndex, () =>
         {
             // return to original place
             CameraController.Instance.ZoomIn();
@@ -248,7 +248,7 @@ public class GameOverUIManager : MonoBehaviour
 
     public void OnClickPlayBtn()
     {
-        FadeInOutManager.Instance.FadeFromTo(4, 2);
+        FadeInOutManager.Instance.FadeFromTo(ConstValue.FadeGameOverCanvasIndex, ConstValue.FadeMainCanvasIndex);
         TankManager.Instance.SetTankActive(true);
         OtherButtonManager.Instance.OnClickBattleBtn();
     }
