@@ -48,11 +48,11 @@ public class HpView : MonoBehaviour
 
     public void SetActiveView(bool isActive)
     {
-        var alpha1 = isActive ? 0.0f : 1.0f;
-        var alpha2 = isActive ? 1.0f : 0.0f;
+        var firstAlpha = isActive ? 0.0f : 1.0f;
+        var lastAlpha = isActive ? 1.0f : 0.0f;
         
         // Off로 갈 땐 끝난 뒤 Off를 시키고, On으로 갈 땐 켜고 페이드 인
-        FadeInOutByGoalAlpha(alpha1, alpha2, () => hpWrapObj.SetActive(isActive), !isActive);
+        FadeInOutByGoalAlpha(firstAlpha, lastAlpha, () => hpWrapObj.SetActive(isActive), !isActive);
     }
 
     public void FadeInOutByGoalAlpha(float firstAlpha, float lastAlpha, UnityAction callback, bool isCallBackAtLast = true)

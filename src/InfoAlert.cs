@@ -105,8 +105,8 @@ public class InfoAlert : BaseAlert
         var trsPoint = targetRect.position;
 
         var pivot = Vector2.zero;
-        var anchor1 = Vector2.zero;
-        var anchor2 = Vector2.zero;
+        var anchorMax = Vector2.zero;
+        var anchorMin = Vector2.zero;
 
         Vector2 anchor = Vector2.zero;
 
@@ -121,10 +121,10 @@ public class InfoAlert : BaseAlert
             anchor = WorldToView(targetRect.transform.position);
         }
 
-        anchor1.y = anchor.y;
-        anchor2.y = anchor.y;
+        anchorMax.y = anchor.y;
+        anchorMin.y = anchor.y;
 
-        anchor1 = anchor2 = anchor;
+        anchorMax = anchorMin = anchor;
 
         switch (verType)
         {
@@ -157,8 +157,8 @@ public class InfoAlert : BaseAlert
                 break;
         }
 
-        rectTrs.anchorMax = anchor1;
-        rectTrs.anchorMin = anchor2;
+        rectTrs.anchorMax = anchorMax;
+        rectTrs.anchorMin = anchorMin;
         rectTrs.pivot = pivot;
     }
 

@@ -118,19 +118,19 @@ public class JoystickController : MonoBehaviour
                 {
                     if (fingerId == touch.fingerId)
                     {
-                        Vector2 temp = touch.position - startPos;
-                        Vector2 temp2 = temp.normalized;
+                        Vector2 offset = touch.position - startPos;
+                        Vector2 direction = offset.normalized;
                         // The direction is always normalized, so movement does not scale with drag
                         // distance once past the start point.
-                        vector = temp2;
+                        vector = direction;
 
                         // Past the radius (half the rect width), the base is pulled along behind
                         // the finger, so the knob never sits farther than that radius from the
                         // base.
-                        if (temp.magnitude >= halfSize.x)
+                        if (offset.magnitude >= halfSize.x)
                         {
-                            temp = temp2 * halfSize.x;
-                            startPos = touch.position - temp;
+                            offset = direction * halfSize.x;
+                            startPos = touch.position - offset;
                             transform.position = ScreenToWorldPos(startPos);
 
                             ball.position = ScreenToWorldPos(touch.position);
