@@ -145,11 +145,11 @@ public class EnemyPatternSpawner : MonoBehaviour
 
     private void MakeWalker(Vector3 startPos, Vector3 _moveDirection)
     {
-        IngameEnemy ingameBullet = ResourceManager.Instance.GetEnemyFromPool(2);
-        ingameBullet.transform.position = startPos;
-        ingameBullet.SetMoveDirection(_moveDirection);
-        ingameBullet.Init(currentStageIndex);
-        MonsterSpawnManager.Instance.ingameEnemies.Add(ingameBullet);
+        IngameEnemy ingameEnemy = ResourceManager.Instance.GetEnemyFromPool(2);
+        ingameEnemy.transform.position = startPos;
+        ingameEnemy.SetMoveDirection(_moveDirection);
+        ingameEnemy.Init(currentStageIndex);
+        MonsterSpawnManager.Instance.ingameEnemies.Add(ingameEnemy);
     }
 
 

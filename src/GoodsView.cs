@@ -19,7 +19,7 @@ public class GoodsView : MonoBehaviour
     {
         // check whether player have buyable amount
         var isBuyAble = false;
-        var isTitleTextShow = true;
+        var isGoodsImgShow = true;
 
         // Money source image setting
         switch (type)
@@ -37,7 +37,7 @@ public class GoodsView : MonoBehaviour
             case BuyType.Cash:
                 isBuyAble = true;
                 // Cash hides the currency icon and keeps the previous sprite.
-                isTitleTextShow = false;
+                isGoodsImgShow = false;
                 break;
             case BuyType.Ads:
                 isBuyAble = true;
@@ -45,8 +45,7 @@ public class GoodsView : MonoBehaviour
                 break;
         }
 
-        // Despite the name, this flag shows or hides the currency icon, not the title.
-        goodsImg.gameObject.SetActive(isTitleTextShow);
+        goodsImg.gameObject.SetActive(isGoodsImgShow);
 
         goodsAmount.text = price.ToString("N0"); // string type value
         goodsAmount.color = isReward ? Color.white : ColorSetting.GetBuyAbleTextColor(isBuyAble);

@@ -213,19 +213,19 @@ public class IngameEnemy : BaseUnit
     {
         float nowTime = 0;
         float maxTime = duration;
-        float firstMoveSpeed = move_speed;
+        float speedBeforeSlow = move_speed;
 
         while (nowTime < maxTime && gameObject.activeInHierarchy)
         {
             // The start speed times slowRate for the whole duration.
-            move_speed = firstMoveSpeed * slowRate;
+            move_speed = speedBeforeSlow * slowRate;
             nowTime += Time.deltaTime;
             yield return null;
         }
 
         // The speed from the moment the slow began is restored, and that speed may itself already
         // be reduced.
-        move_speed = firstMoveSpeed;
+        move_speed = speedBeforeSlow;
         slowCor = null;
 
     }
