@@ -28,7 +28,7 @@ public class InfoList : MonoBehaviour
         }
     }
 
-    public void Iint(string title, string value, Sprite titleIcon)
+    public void Init(string title, string value, Sprite titleIcon)
     {
         titleText.text = title;
         valueText.text = value;

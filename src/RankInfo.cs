@@ -13,6 +13,6 @@ public class RankInfo : InfoList
     public override void UpdateValue()
     {
         var rankData = RankGroupManager.Instance.GetRankDataForBestScore();
-        Iint(titleText.text, rankData.rankName, rankData.Sprite);
+        Init(titleText.text, rankData.rankName, rankData.Sprite);
     }
 }
