@@ -7,8 +7,6 @@ public class GamePlayCountInfo : InfoList
 {
     protected override string GetValueString()
     {
-        int gamePlayCount = PlayerNeedToWatchAds.Instance.PlayCount;
-
-        return gamePlayCount.ToString("N0");
+        return PlayerNeedToWatchAds.Instance.PlayCount.ToString("N0");
     }
 }

@@ -47,8 +47,6 @@ public class IngameWalkEnemy : IngameEnemy
 
     private bool IsVisiable()
     {
-        var result = TankManager.Instance.CheckVisiable(transform.position);
-
-        return result;
+        return TankManager.Instance.CheckVisiable(transform.position);
     }
 }
