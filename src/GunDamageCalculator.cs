@@ -111,7 +111,7 @@ public class GunDamageCalculator : MonoBehaviour
             {
                 GunDmgData data = gunDmgDatas[i];
 
-                PushBtnToRoot(i, data.dataItem, data.damage,(i == 0)? true : false);
+                PushBtnToRoot(i, data.dataItem, data.damage,i == 0);
             }
         }
 
