@@ -15,8 +15,6 @@ public class GoodsAlert : BaseAlert
 
     public DataItem ItemData => dataItem;
 
-    [SerializeField]
-
     public override void InitAlert(string message, DataItem dataItem)
     {
         this.dataItem = dataItem;
