@@ -72,7 +72,7 @@ public class OtherButtonManager : MonoBehaviour
         mainBtns.Add(planetBtn);
         mainBtns.Add(rankBtn);
 
-        EventManager.Instance.AddListener((int)EventNumber.CH_Coin, new EventData(gameObject, (Component poster) =>
+        EventManager.Instance.AddListener(EventNumber.CH_Coin, new EventData(gameObject, (Component poster) =>
         {
             EventListenCoinChange();
         }));
@@ -87,7 +87,7 @@ public class OtherButtonManager : MonoBehaviour
         if(!IsPlanetBtnNeedToShow)
         {
             // If the button is hidden now, it appears when tutorial step 25 posts its event.
-            EventManager.Instance.AddListener((int)EventNumber.IN_tutorial25, new EventData(gameObject, (Component poster) =>
+            EventManager.Instance.AddListener(EventNumber.IN_tutorial25, new EventData(gameObject, (Component poster) =>
             {
                 IsPlanetBtnNeedToShow = true;
             }));
@@ -118,7 +118,7 @@ public class OtherButtonManager : MonoBehaviour
 
     void PostOnClick()
     {
-        EventManager.Instance.EventPost((int)EventNumber.OnMainBtnClick);
+        EventManager.Instance.EventPost(EventNumber.OnMainBtnClick);
     }
 
     public void OnClickPlanetBtn()
@@ -270,7 +270,7 @@ public class OtherButtonManager : MonoBehaviour
             CameraController.Instance.ZoomOut(() =>
             {
                 TankManager.Instance.InitVisiableArea(false);
-                EventManager.Instance.EventPost((int)EventNumber.GameStart, this);
+                EventManager.Instance.EventPost(EventNumber.GameStart, this);
             });
         }, 0f);
 

@@ -82,7 +82,7 @@ public class PlayerDataSaveManager : MonoBehaviour
         DataLoadFromDB();
         IsLoadAll = true;
 
-        EventManager.Instance.AddListener((int)EventNumber.OnWannaSaveGameData, new EventData(gameObject, (arg0) =>
+        EventManager.Instance.AddListener(EventNumber.OnWannaSaveGameData, new EventData(gameObject, (arg0) =>
         {
             Save();
         }));
