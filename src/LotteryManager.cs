@@ -88,7 +88,7 @@ public class LotteryManager : MonoBehaviour
         get
         {
             // Fixed price in dia for one lottery round.
-            return 80;
+            return ConstValue.LotteryPrice;
         }
     }
 
@@ -261,7 +261,7 @@ public class LotteryManager : MonoBehaviour
     private void GiveRewardToClient(DataItem rewardItem)
     {
         HasRewardGet = true;
-        AudioManager.Instance.PlaySfxByIndex(16);
+        AudioManager.Instance.PlaySfxByIndex(EFxIndex.Sfx_Get_Item);
         AlertManager.Instance.RewardAlert(string.Format(ConstValue.rewardGetFormat, rewardItem.itemName), rewardItem);
         rewardItem.RewardProcess();
     }

@@ -45,7 +45,7 @@ public class MonsterSpawnManager : MonoBehaviour
         get { return current_destroy_number; }
         set 
         { 
-            current_destroy_number = Mathf.Clamp(value, 0, 100);
+            current_destroy_number = Mathf.Clamp(value, 0, ConstValue.goal_destroy_number);
         }
     }
 
@@ -214,10 +214,10 @@ public class MonsterSpawnManager : MonoBehaviour
         }
         else
         {
-            current_destroy_number = Mathf.Clamp(current_destroy_number + 1, 0, 100);
+            current_destroy_number = Mathf.Clamp(current_destroy_number + 1, 0, ConstValue.goal_destroy_number);
         }
 
-        if (current_destroy_number < 100)
+        if (current_destroy_number < ConstValue.goal_destroy_number)
         {
             UpdateEnemyViewUI();
         }
@@ -260,7 +260,7 @@ public class MonsterSpawnManager : MonoBehaviour
     IEnumerator IeStartWave()
     {
         current_destroy_number = 0; 
-        while(current_destroy_number < 100)
+        while(current_destroy_number < ConstValue.goal_destroy_number)
         {
             yield return null;
         }

@@ -265,7 +265,7 @@ public class OtherButtonManager : MonoBehaviour
     {
         AudioManager.Instance.PlaySfxByIndex(12);
         System.GC.Collect();
-        FadeInOutManager.Instance.FadeFromTo(2, 3, () =>
+        FadeInOutManager.Instance.FadeFromTo(ConstValue.FadeMainCanvasIndex, ConstValue.FadeInGameCanvasIndex, () =>
         {
             CameraController.Instance.ZoomOut(() =>
             {
