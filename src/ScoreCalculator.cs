@@ -5,14 +5,14 @@ using UnityEngine.UI;
 using AlsaVo;
 
 /// <summary>
-/// Keeps the current score in startValue and per-game kill counts. Best score and best stage live
+/// Keeps the current score and per-game kill counts. Best score and best stage live
 /// in saved player data.
 /// </summary>
 public class ScoreCalculator : MonoBehaviour
 {
     static ScoreCalculator instance;
     [SerializeField] private RankView[] rankViews;
-    int startValue = 0;
+    int currentScore = 0;
 
     public static ScoreCalculator Instance
     {
@@ -80,7 +80,7 @@ public class ScoreCalculator : MonoBehaviour
     {
         EventManager.Instance.AddListener(EVENT_TYPE.StartGame, new EventData(gameObject, (poster) =>
         {
-            startValue = 0;
+            currentScore = 0;
             UpdateScorePanel();
             CurrentZombieKillCount = 0;
             CurrentBossKillCount = 0;
@@ -115,12 +115,12 @@ public class ScoreCalculator : MonoBehaviour
     {
         get
         {
-            return startValue;
+            return currentScore;
         }
         // Negative values are stored as 0.
         set
         {
-            startValue = Mathf.Clamp(value, 0, int.MaxValue);
+            currentScore = Mathf.Clamp(value, 0, int.MaxValue);
         }
     }
 
@@ -146,7 +146,7 @@ public class ScoreCalculator : MonoBehaviour
     {
         // The best score is read before the comparison, so the panel shows the previous best.
         // Previous 100 and score 150 give 150, 100 and true.
-        int score = startValue;
+        int score = currentScore;
         int bestScore = BestScore;
         // Kills are added to the achievement total on every call of this method.
         AchievementManager.Instance.ZombieKillCount += CurrentZombieKillCount;
@@ -169,12 +169,12 @@ public class ScoreCalculator : MonoBehaviour
 
     public virtual int GetTotalValueFromThisGame()
     {
-        return startValue;
+        return currentScore;
     }
 
     int GetCurrentScore()
     {
-        return startValue;
+        return currentScore;
     }
 
     void UpdateScorePanel()
