@@ -15,7 +15,7 @@ public class MonsterSpawnManager : MonoBehaviour
     }
     Camera mainCamera;
     int current_destroy_number;
-    int MaxStageIndex = 100;
+    int stageCount = 100;
     public GameObject lastBossAnimationParentObj;
 
     public List<Component> ingameEnemies = new List<Component>();
@@ -82,7 +82,7 @@ public class MonsterSpawnManager : MonoBehaviour
     {
         EnemyMakeDelay = defaultEnemySpawnDelay;
 
-        MaxStageIndex = DataManager.Instance.GetStageCount();
+        stageCount = DataManager.Instance.GetStageCount();
         enemyDestoryEvent = new EventData(gameObject,
            (poster) =>
            {
@@ -125,7 +125,7 @@ public class MonsterSpawnManager : MonoBehaviour
         // back to the default of 0.2 seconds.
         set
         {
-            current_stage_index = Mathf.Clamp(value, 0, MaxStageIndex - 1);
+            current_stage_index = Mathf.Clamp(value, 0, stageCount - 1);
             if (current_stage_index >= ScoreCalculator.Instance.BestStageIndex)
             {
                 SetEnemyMakeDelay(1);
