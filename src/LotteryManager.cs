@@ -416,7 +416,7 @@ public class LotteryManager : MonoBehaviour
             opendItemsDic.Clear();
 
         if (lotteryRewardItems == null)
-            lotteryRewardItems = new List<DataItem>(); ;
+            lotteryRewardItems = new List<DataItem>();
 
         if (lotteryRewardItems.Count > 0)
             lotteryRewardItems.Clear();

@@ -175,7 +175,7 @@ public class PopUpManager : MonoBehaviour
     /// </summary>
     Color GetTitleColorByIndex(DataItem dataItem, int index)
     {
-        Color titleColor = Color.grey; ;
+        Color titleColor = Color.grey;
         switch (index)
         {
             case 0:
