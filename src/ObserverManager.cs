@@ -51,8 +51,7 @@ public class ObserverManager : MonoBehaviour
         {
             // Every chain starts with an empty handler, so removing the last real listener leaves
             // a non-null delegate and EventPost never invokes null.
-            EventHandler newHandler = DefaultEventHandler;
-            eventHandlerDic.Add(eventName, newHandler);
+            eventHandlerDic.Add(eventName, DefaultEventHandler);
 
             eventHandlerDic[eventName] += handlingEvent;
         }
