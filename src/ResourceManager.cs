@@ -64,8 +64,7 @@ public class ResourceManager : MonoBehaviour
     {
         PoolGroup monsterPoolGroup = ObjectPoolManager.Instance.enemyGroup;
 
-        int maxTypeIndex = monsterPoolGroup.pools.Length;
-        int modifyType = Mathf.Clamp(type, 0, maxTypeIndex-1);
+        int modifyType = Mathf.Clamp(type, 0, monsterPoolGroup.pools.Length-1);
 
         return monsterPoolGroup.pools[modifyType].PopObject().GetComponent<IngameEnemy>();
     }
