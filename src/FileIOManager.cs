@@ -109,7 +109,7 @@ public class FileIOManager : MonoBehaviour
     /// </summary>
     public void SaveData(PlayerSaveData data)
     {
-        string quantidadeDeFlips = null;
+        string dataHash = null;
 
         try
         {
@@ -117,12 +117,12 @@ public class FileIOManager : MonoBehaviour
 
             using (HMACSHA256 hmac = new HMACSHA256(Project.ProjectSecretCodeByte))
             {
-                quantidadeDeFlips = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(json)));
+                dataHash = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(json)));
             }
 
             // Hash is written first; a failure between the two writes leaves a hash that no longer
             // matches the data and load rejects it.
-            File.WriteAllText(UserDataHashPath, quantidadeDeFlips);
+            File.WriteAllText(UserDataHashPath, dataHash);
             File.WriteAllText(UserDataPath, json);
         }
         catch (Exception e)
@@ -155,16 +155,16 @@ public class FileIOManager : MonoBehaviour
 
                 using (HMACSHA256 hmac = new HMACSHA256(Project.ProjectSecretCodeByte))
                 {
-                    string quantidadeDeFlips = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(dataString)));
+                    string dataHash = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(dataString)));
                     // Editor only: in a build the log would show the hash an edited save needs.
 #if UNITY_EDITOR
-                    Debug.Log(quantidadeDeFlips);
+                    Debug.Log(dataHash);
                     Debug.Log(txtFromSafeFile);
 #endif
 
                     // The hash is recomputed over the exact text read, so any edit or whitespace
                     // change fails the comparison.
-                    if (string.IsNullOrEmpty(quantidadeDeFlips) || string.IsNullOrEmpty(txtFromSafeFile) || txtFromSafeFile != quantidadeDeFlips)
+                    if (string.IsNullOrEmpty(dataHash) || string.IsNullOrEmpty(txtFromSafeFile) || txtFromSafeFile != dataHash)
                     {
                         CommonError.Instance.Show("LOAD ERROR", "Data loading failed. Please contact the development team.");
                         return null;
