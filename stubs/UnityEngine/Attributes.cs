@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    // No usage limit, as in the engine (a script carries one on a method).
+    // No usage limit, as in the engine.
     public sealed class SerializeField : Attribute { }
 
     public sealed class HideInInspector : Attribute { }
