@@ -31,8 +31,7 @@ public class InfoBtn : MonoBehaviour
             infoString = AlsaVo.Language.Instance.Get(localTag, localKey);
         }
 
-        // This second lookup uses the same tag and key, so it gives the same result as the line
-        // above.
+        // This second lookup uses the same tag and key as the one above.
         if (isInvalidLocalize)
         {
             infoString = AlsaVo.Language.Instance.Get(localTag, localKey);
